@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.Assertions;
+
+/// <summary>
+/// The protected constructor means only subclasses can create instances.
+/// </summary>
+public abstract class DateBaseExcel {
+
+	#region частц│Х
+	protected DateBaseExcel() {
+		
+	}
+	#endregion	
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+
+public class EffectController {
+
+	/// <summary>
+	/// The factor is fixed from the first frame's deltaTime, so each frame covers the same share of
+	/// the remaining gap. With speed 5 and deltaTime 0.02, that share is 0.1.
+	/// </summary>
+	public static IEnumerator OpenWin(Transform tran, Vector3 startScale, Vector3 endScale, float speed = 1) {
+		float time = speed * Time.deltaTime;
+		// Scale is set before activation, so the window first appears at startScale.
+		tran.transform.localScale = startScale;
+		tran.gameObject.SetActive(true);
+		// The loop checks only x, so y and z stop whenever x does.
+		while(tran.localScale.x < endScale.x) {
+			tran.localScale = new Vector3(Mathf.Lerp(tran.localScale.x, endScale.x, time), 
+				                             Mathf.Lerp(tran.localScale.y, endScale.y, time), 
+				                             Mathf.Lerp(tran.localScale.z, endScale.z, time));
+			yield return 0;
+		}
+	}
+
+	public static IEnumerator CloseWin(Transform tran, Vector3 startScale, Vector3 endScale, float speed = 1) {
+		float time = speed * Time.deltaTime;
+		// Scale snaps to startScale first, and the object is deactivated only after the loop ends.
+		tran.transform.localScale = startScale;
+		while (tran.localScale.x < endScale.x) {
+			tran.localScale = new Vector3(Mathf.Lerp(tran.localScale.x, endScale.x, time), 
+				                             Mathf.Lerp(tran.localScale.y, endScale.y, time), 
+				                             Mathf.Lerp(tran.localScale.z, endScale.z, time));
+			yield return 0;
+		}
+		tran.gameObject.SetActive(false);
+	}
+}

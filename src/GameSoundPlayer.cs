@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain class, not a component, so it is reached through GetSoundPlayer instead of being placed in
+/// a scene.
+/// </summary>
+public class GameSoundPlayer{
+
+    static GameSoundPlayer soundPlayer;
+
+    AudioSource gameSound;
+
+    GameSoundPlayer(){
+        // The AudioSource lives on a new scene object; it is not made persistent here, so a scene
+        // load can destroy it and leave gameSound broken.
+        GameObject soundPlayer = new GameObject();
+        soundPlayer.AddComponent<AudioSource>();
+        gameSound = soundPlayer.GetComponent<AudioSource>();
+    }
+    public static GameSoundPlayer GetSoundPlayer(){
+        if(soundPlayer==null){
+            soundPlayer = new GameSoundPlayer();
+        }
+        return soundPlayer;
+    }
+    public bool SoundIsPlay(){
+        return gameSound.isPlaying;
+    }
+    public void PlayWithName(string name){
+        // The clip is reloaded only when the name changes; a repeat name replays the loaded clip
+        // from its start.
+        if(gameSound.clip==null||gameSound.clip.name.ToString()!=name){
+            gameSound.clip =Resources.Load( "Music/"+name) as AudioClip;
+        }
+        gameSound.Play();
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class LightControl : MonoBehaviour {
+
+	public float a ;
+	// Use this for initialization
+	void Start () 
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+
+		// Fixed grey tint; only alpha a changes, rewritten every frame.
+		Color c = new Color(0.5f,0.5f,0.5f,a);
+		renderer.material.SetColor("_TintColor",c);
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+namespace Skill
+{
+    /// <summary>
+    /// Skill that gives a live army unit a timed attack bonus from Parameter1 that lasts for
+    /// Parameter2 seconds.
+    /// </summary>
+    public class AddDamage : SkillDispose
+    {
+
+        private float m_addDamage;
+        private float m_time;
+        private string m_effect;
+
+        public AddDamage(SkillMsg msg)
+        {
+            m_addDamage = msg.GetParameter1();
+            m_time = msg.GetParameter2();
+            m_effect = msg.GetHitEffect();
+        }
+
+        public void Dispose(GameObject gobj)
+        {
+            if (gobj == null)
+                return;
+            var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
+            // Dead or non-army targets get no bonus and no effect.
+            if (hp == null || hp.currentLife <= 0)
+                return;
+            // Each cast adds its own component and timer, so casts on the same unit stack.
+            AddDamageBehaviour a = gobj.AddComponent<AddDamageBehaviour>();
+            a.SetAdd(m_addDamage);
+            a.SetTime(m_time);
+            a.Add();
+
+            var effect = Resources.Load(m_effect) as GameObject;
+            if (effect != null)
+            {
+                SkillEffect.PlayHitEffectByGameObject(effect, gobj);
+            }
+            else
+                Debug.LogError("No have " + m_effect);
+        }
+
+        public void Dispose(GameObject gobj, GameObject releaser)
+        {
+        }
+    }
+}

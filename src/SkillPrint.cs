@@ -1,0 +1,13 @@
+using UnityEngine;
+using Skill;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class SkillPrint {
+	
+	public SkillPrint()
+	{
+	}
+	
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Rainbow.CheckPointManager;
+using Rainbow.ConfigManager;
+using Rainbow.Utils;
+using UnityEngine;
+using Rainbow.UserFile;
+using Rainbow.LoadResourceManager;
+
+public class StaffController : MonoBehaviour
+{
+    private Dictionary<string, string[]> staffContent;
+    private Dictionary<string, Dictionary<string, string>> staffDicContent;
+
+    public SpriteText content;
+    public UIScrollList scrollList;
+
+    string ID = "1";
+
+    void Start()
+    {
+        // Turning the list off and then on fires its OnDisable and OnEnable handlers again. Both
+        // lines are needed, in this order.
+        scrollList.gameObject.SetActive(false);
+        scrollList.gameObject.SetActive(true);
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class test : MonoBehaviour {
+
+    float wid = 1280;
+    float hit = 800;
+    float xscale;
+    float yscale;
+
+    public GameObject oo;    
+
+    // Use this for initialization
+    void Start()
+    {
+        print(Screen.width);
+        print(Screen.height);
+
+        // At 1280x800 the x and z scales are exactly 103 and 65. They grow in proportion to the
+        // screen's width and height.
+        xscale = (float)Screen.width / wid;
+        yscale = (float)Screen.height / hit;
+        oo.transform.localScale = new Vector3(xscale * 103f, 1, yscale * 65);        
+    }
+
+
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
