@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Singleton registry of both sides' unit objects. Owner.Jerry maps to m_jerrys, and every other
+/// Singleton registry of both sides' unit objects. Owner.JERRY maps to m_jerrys, and every other
 /// Owner value maps to m_toms.
 /// </summary>
 public class CharacterList 
@@ -85,7 +85,7 @@ public class CharacterList
 
     public int GetCount(Owner owner)
     {
-        if (owner == Owner.Jerry)
+        if (owner == Owner.JERRY)
         {
             return m_jerrys.Count;
         }
@@ -110,7 +110,7 @@ public class CharacterList
     /// </summary>
     public void Del(StarStrike_ArmyUnit armyUnit)
     {
-        if (armyUnit.owner == Owner.Jerry)
+        if (armyUnit.owner == Owner.JERRY)
         {
             m_jerrys.Remove(armyUnit.gameObject);
         }
@@ -122,7 +122,7 @@ public class CharacterList
 
     public GameObject Get(Owner owner, int i)
     {
-        if (owner == Owner.Jerry)
+        if (owner == Owner.JERRY)
         {
             return m_jerrys[i];
         }
@@ -148,7 +148,7 @@ public class CharacterList
 
     public List<GameObject> Gets(Owner owner)
     {
-        if (owner == Owner.Jerry)
+        if (owner == Owner.JERRY)
         {
             return m_jerrys;
         }

@@ -495,7 +495,7 @@ public class CutControl : MonoBehaviour
         // every button untouched.
         switch (type)
         {
-            case EnumController.BtnType.Preparation:
+            case EnumController.BtnType.ReadyRoom:
                 readyRommButton.SetControlState(UIButton.CONTROL_STATE.HOVER);
                 readyRoomTitle.SetControlState(UIButton.CONTROL_STATE.HOVER);
                 break;
@@ -524,7 +524,7 @@ public class CutControl : MonoBehaviour
         // Unlisted types, such as None, leave every button untouched.
         switch (type)
         {
-            case EnumController.BtnType.Preparation:
+            case EnumController.BtnType.ReadyRoom:
                 readyRommButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
                 readyRoomTitle.SetControlState(UIButton.CONTROL_STATE.DISABLED);
                 break;

@@ -1,5 +1,3 @@
-using Rainbow.ConfigManager;
-using Rainbow.Utils;
 using UnityEngine;
 using System;
 using System.Net.NetworkInformation;

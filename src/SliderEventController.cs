@@ -1,5 +1,3 @@
-using Rainbow.LoadResourceManager;
-using Rainbow.UserFile;
 using UnityEngine;
 
 public class SliderEventController : MonoBehaviour

@@ -1,10 +1,5 @@
 using System.Collections.Generic;
-using Rainbow.CheckPointManager;
-using Rainbow.ConfigManager;
-using Rainbow.Utils;
 using UnityEngine;
-using Rainbow.UserFile;
-using Rainbow.LoadResourceManager;
 
 public class StaffController : MonoBehaviour
 {

@@ -67,14 +67,6 @@ public enum Owner
     TOM,
 }
 
-public enum ScreenScaleType
-{
-    None,
-    Center,
-    Fit,
-    Full,
-}
-
 /// <summary>
 /// The values are implicit by order, so inserting a member shifts every value after it, including
 /// TOM_LOSE_ANIMATION_ENDED.

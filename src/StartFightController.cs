@@ -1,5 +1,4 @@
 using System.Security.Cryptography;
-using Rainbow.Particle;
 using UnityEngine;
 
 /// <summary>

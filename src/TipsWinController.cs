@@ -1,8 +1,4 @@
-using CommonLib;
-using Rainbow.LoadResourceManager;
-using ULogin.Net;
 using UnityEngine;
-using TJ_Interface;
 
 public class TipsWinController : MonoBehaviour
 {

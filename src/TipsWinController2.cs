@@ -1,12 +1,4 @@
-using CommonLib;
-using Rainbow.CheckPointManager;
-using Rainbow.ConfigManager;
-using Rainbow.LoadResourceManager;
-using Rainbow.UserFile;
-using Rainbow.Utils;
-using ULogin.Net;
 using UnityEngine;
-using JetBrains.Annotations;
 
 public class TipsWinController2 : MonoBehaviour {
     public UIButton[] bgBtn;

@@ -1,5 +1,3 @@
-using CommonLib;
-using Rainbow.Interface;
 using UnityEngine;
 using EnumController;
 

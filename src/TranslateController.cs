@@ -1,4 +1,3 @@
-using Rainbow.CheckPointManager;
 using UnityEngine;
 
 public class TranslateController : MonoBehaviour

@@ -118,7 +118,7 @@ namespace Skill
 				return false;
 			}
 
-			if(m_releaser.GetComponent<StarStrike_ArmyUnit>().owner == Owner.PLAYER)
+			if(m_releaser.GetComponent<StarStrike_ArmyUnit>().owner == Owner.JERRY)
 			{
 				if(GameElement.GetElement.GetCenter(gobj).x > GameElement.GetElement.GetCenter(m_releaser).x)
 				{

@@ -1,0 +1,127 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The battle scene (Mini_Game) as the tests need it: the dialogue's FinishDialog, the start
+/// banner under the HUD, one heroine in the team (10 water, no cooldown) with her warrior button,
+/// JerryBase at x -20, and a level of one wave of one enemy coming from x 10. Units are prefabs
+/// with a body box and a "RangeCollider2" child box.
+/// </summary>
+class BattleScene
+{
+    public FinishDialog finish;
+    public ActionButton warriorButton;
+    public StarStrike_Base jerryBase;
+    public GameObject[] winObjects, loseObjects;
+
+    public BattleScene(int heroineDamage, int enemyLife, int enemyDamage, int baseLife)
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        new GameObject("UserProfile").AddComponent<UserProfileManager>();
+        new GameObject("AnimationController").AddComponent<AnimationController>();
+        new GameObject("KillEnemiesManager").AddComponent<KillEnemiesManager>();
+        foreach (string key in new[] { "id", "price", "cooldown", "mark" })
+            PlayerPrefs.SetString("slot0_" + key, key == "price" ? "10" : key == "id" ? "1000003" : "0");
+
+        GameObject prompt = new GameObject("LevelPrompt");
+        prompt.AddComponent<StarStrike_StartLevelPrompt>().enabled = false;
+        GameObject hud = new GameObject("In Game EZGUI");
+        hud.SetActive(false);
+        InGameUIDemo demo = hud.AddComponent<InGameUIDemo>();
+        demo.warriorPrefabs = new[] { Unit("Heroine", 100, heroineDamage) };
+        warriorButton = Child(hud, "0").AddComponent<ActionButton>();
+        warriorButton.gameObject.AddComponent<UIButton>();
+        demo.warriorButtons = new[] { warriorButton };
+        demo.spawnPoint = At("HeroineSpawn", -18);
+        Banner(Child(hud, "StartFight"));
+
+        GameObject baseObj = new GameObject("JerryBase", typeof(CenterOffset), typeof(BoxCollider));
+        baseObj.transform.position = new Vector3(-20, 0, 0);
+        baseObj.SetActive(false);
+        jerryBase = baseObj.AddComponent<StarStrike_Base>();
+        jerryBase.currentLife = baseLife;
+
+        winObjects = new[] { Off("WinBattleControl"), Off("SuccessController") };
+        loseObjects = new[] { Off("CombatFailure"), Off("CombatFailureRock"), Off("LoseController") };
+        StarStrike_LevelManager level = new GameObject("LevelManager").AddComponent<StarStrike_LevelManager>();
+        level.level = new StarStrike_LevelDefinition { waves = new[] { new StarStrike_WaveDefinition { enemyPrefab = Unit("Enemy", enemyLife, enemyDamage) } } };
+        level.tomSpawnPoint = At("TomSpawn", 10);
+        level.winObjects = winObjects;
+        level.loseObjects = loseObjects;
+
+        finish = new GameObject("FinishDialog").AddComponent<FinishDialog>();
+        finish.m_ObjLevelPromt = prompt;
+        finish.m_InGameUIDemo = hud;
+        finish.m_ObjJerryBase = baseObj;
+        finish.m_ObjHero = Off("Hero");
+        finish.m_ObjNvPu1 = Off("NvPu1");
+        finish.m_ObjNvPu2 = Off("NvPu2");
+        finish.m_ObjHuaPao = Off("HuaPao");
+    }
+
+    /// <summary>
+    /// The dialogue is over: the battle objects come on and the banner runs until IN_GAME.
+    /// </summary>
+    public bool Begin()
+    {
+        finish.GameBegin();
+        return EngineHost.RunUntil(() => Is(StarStrike_GameState.IN_GAME), 300);
+    }
+
+    public static bool Is(StarStrike_GameState state)
+    {
+        return StarStrike_GameStateManager.GetInstance().IsCurrentState(state);
+    }
+
+    static GameObject Unit(string name, int life, int damage)
+    {
+        GameObject body = new GameObject(name, typeof(CenterOffset), typeof(BoxCollider));
+        StarStrike_ArmyUnit unit = body.AddComponent<StarStrike_ArmyUnit>();
+        unit.maxLife = life;
+        unit.m_Damage = damage;
+        unit.speed = 5;
+        unit.attackInterval = 0.5f;
+        GameObject range = Child(body, "RangeCollider2");
+        range.AddComponent<BoxCollider>().size = new Vector3(4, 1, 1);
+        range.AddComponent<StarStrike_RangeCollider2>().armyUnit = unit;
+        EngineHost.RegisterPrefab(name, body);
+        return body;
+    }
+
+    /// <summary>
+    /// StartFightController with a blank object for each of its pieces; "start" holds the
+    /// renderer it resets after the fade.
+    /// </summary>
+    static void Banner(GameObject obj)
+    {
+        StartFightController banner = obj.AddComponent<StartFightController>();
+        foreach (FieldInfo f in typeof(StartFightController).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            GameObject piece = Child(obj, f.Name);
+            f.SetValue(banner, f.FieldType == typeof(Transform) ? (object)piece.transform : piece);
+        }
+        Child(Child(banner.start, "0"), "0").AddComponent<MeshRenderer>().material.color = Color.white;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
+    }
+
+    static Transform At(string name, float x)
+    {
+        GameObject obj = new GameObject(name);
+        obj.transform.position = new Vector3(x, 0, 0);
+        return obj.transform;
+    }
+
+    static GameObject Off(string name)
+    {
+        GameObject obj = new GameObject(name);
+        obj.SetActive(false);
+        return obj;
+    }
+}
