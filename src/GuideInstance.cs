@@ -101,7 +101,7 @@ public class GuideInstance
 	
 	public delegate void AnimDelegate();
 	public AnimDelegate _AnimDelegate;
-	public  IEnumerator Play(Animation animation, string clipName, bool useTimeScale,System.Action onComplete)
+	public  IEnumerator Play(Animation animation, string clipName, bool useTimeScale = false,System.Action onComplete = null)
 	{
 		if(!useTimeScale)
 		{

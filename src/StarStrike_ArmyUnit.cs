@@ -30,6 +30,8 @@ public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
     public bool m_Is_pause;
     public bool m_Is_invincible;
     public GameObject m_objCurrentForward;
+    /// <summary>The heroine's own skill (AddDamageBehaviour and Unfreeze reach it).</summary>
+    public Skill.SkillBase m_objSkill;
 
     internal StarStrike_ArmyBehaviourAdapter behaviour;
 
