@@ -49,6 +49,7 @@ public class GuideDialog : MonoBehaviour {
         m_dialog.transform.localScale = new Vector3(1f, 1f, 1f);
         m_dialog.GetComponent<DialogingText>().SetMsg(m_msg);
         m_dialog.GetComponent<DialogingText>().m_MaskOff = m_MaskOff;
+        m_dialog.GetComponent<DialogingText>().isLastStep = isLastStep;
         m_dialog.GetComponent<DialogingText>().m_guide = this.gameObject;
         StartCoroutine(GuideInstance.Instance.Play(m_dialog.GetComponent<Animation>(), "Dialoging2_1"));
     }

@@ -44,6 +44,7 @@ public class GuideDialog2 : MonoBehaviour {
         m_dialog.transform.localScale = new Vector3(1f, 1f, 1f);
         m_dialog.GetComponent<DialogingTexture>().SetTexture(m_texture);
         m_dialog.GetComponent<DialogingTexture>().m_MaskOff = m_MaskOff;
+        m_dialog.GetComponent<DialogingTexture>().isLastStep = isLastStep;
         // Closing the dialog destroys this step through m_guide, and OnDestroy then spawns next.
         m_dialog.GetComponent<DialogingTexture>().m_guide = this.gameObject;
         StartCoroutine(GuideInstance.Instance.Play(m_dialog.GetComponent<Animation>(), "Dialoging2_1"));

@@ -1,0 +1,158 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J25: the new-player guide. GuideInstance is a process-wide singleton, so each test (and each
+/// "restart") drops it, as a new run of the game would.
+/// </summary>
+public class GuideTests
+{
+    static void Restart()
+    {
+        typeof(GuideInstance).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    static Animation Clips(GameObject obj, params string[] names)
+    {
+        Animation anim = obj.AddComponent<Animation>();
+        foreach (string name in names)
+            anim.AddClip(new AnimationClip { length = 0.5f, wrapMode = name == "Click" ? WrapMode.Loop : WrapMode.Once }, name);
+        return anim;
+    }
+
+    static GameObject Prefab(string name, System.Type step)
+    {
+        GameObject obj = new GameObject(name);
+        obj.AddComponent(step);
+        EngineHost.RegisterPrefab(name, obj);
+        return obj;
+    }
+
+    /// <summary>
+    /// The hub at guide step 2: the mask, the guide's prefabs, the button the step points at, and
+    /// GuideChoose holding step 2 (a text dialog, then a click on "ModeButton") and step 3.
+    /// </summary>
+    static GameObject BuildHub(out UIButton target, out GameObject choose, bool dialogEndsStep = false)
+    {
+        EngineHost.Reset(System.IO.Path.GetTempFileName());
+        Restart();
+        PlayerPrefs.SetInt("GuideStep", 2);
+        new GameObject("UserProfile").AddComponent<UserProfileManager>();
+        GameObject ui = new GameObject("UserUI");
+        Clips(new GameObject("Masking", typeof(GuideMask)), "masking", "masked");
+        target = new GameObject("ModeButton").AddComponent<UIButton>();
+        target.transform.parent = ui.transform;
+
+        GameObject dialog = Prefab("Dialoging_1", typeof(DialogingText));
+        Clips(dialog, "Dialoging2_1", "Dialoging2_2");
+        DialogingText text = dialog.GetComponent<DialogingText>();
+        text.m_text = dialog.AddComponent<TextMesh>();
+        text.m_buttom = new GameObject("Close").AddComponent<UIButton>();
+        text.m_buttom.transform.parent = dialog.transform;
+        GameObject finger = Prefab("GuideFinger", typeof(GuideFinger));
+        Clips(finger, "Click");
+        finger.GetComponent<GuideFinger>().m_finger = finger.transform;
+
+        GuideClick click = Prefab("Step2Click", typeof(GuideClick)).GetComponent<GuideClick>();
+        click.m_name = "ModeButton";
+        click.m_time = 0.5f;
+        click.collider = new GameObject("Blocker", typeof(BoxCollider));
+        click.isLastStep = click.m_MaskOff = true;
+        GuideDialog say = Prefab("Step2", typeof(GuideDialog)).GetComponent<GuideDialog>();
+        say.m_msg = "Choose a mode.";
+        say.m_DelyTime = 0.5f;
+        say.m_MaskOn = true;
+        say.next = dialogEndsStep ? null : click.gameObject;
+        say.isLastStep = dialogEndsStep;
+
+        choose = new GameObject("GuideChoose");
+        choose.SetActive(false);
+        choose.AddComponent<GuideChoose>().m_guide = new[] { null, say.gameObject, Prefab("Step3", typeof(GuideDialog)) };
+        choose.SetActive(true);
+        return ui;
+    }
+
+    [Fact]
+    public void PressingTheShownControlAdvancesAndSavesTheStep()
+    {
+        GameObject ui = BuildHub(out UIButton target, out GameObject choose);
+        EngineHost.RunFor(1);
+        Assert.Equal("Choose a mode.", GameObject.Find("Dialoging_1(Clone)").GetComponent<TextMesh>().text);
+        GameObject.Find("Dialoging_1(Clone)/Close").GetComponent<UIButton>().Press();
+
+        // The dialog closes; the click step points the finger at the button, lifted above the mask.
+        EngineHost.RunFor(2);
+        Assert.Null(GameObject.Find("Step2(Clone)"));
+        Assert.NotNull(GameObject.Find("UserUI/GuideFinger(Clone)"));
+        Assert.Equal(LayerMask.NameToLayer("Guide"), target.gameObject.layer);
+        Assert.Equal(2, PlayerPrefs.GetInt("GuideStep"));
+
+        target.Press();
+        EngineHost.RunFor(1);
+        Assert.Equal(3, PlayerPrefs.GetInt("GuideStep"));
+        Assert.Equal(0, target.gameObject.layer);
+        Assert.Null(target.GetComponent<GuideButton>());
+        Assert.Equal(1, ui.transform.childCount); // the step and its finger removed themselves
+        Assert.Empty(EngineHost.Exceptions);
+
+        // A restart reads the saved step back through UserProfileManager and resumes at step 3.
+        Restart();
+        choose.SetActive(false);
+        choose.SetActive(true);
+        Assert.Equal(3, GuideInstance.Instance.GetGuideStep());
+        Assert.NotNull(GameObject.Find("Step3(Clone)"));
+    }
+
+    [Fact]
+    public void ClosingADialogThatEndsTheStepSavesIt()
+    {
+        BuildHub(out UIButton target, out GameObject choose, true);
+        EngineHost.RunFor(1);
+        GameObject.Find("Dialoging_1(Clone)/Close").GetComponent<UIButton>().Press();
+        EngineHost.RunFor(1);
+        Assert.Null(GameObject.Find("Step2(Clone)"));
+        Assert.Equal(3, PlayerPrefs.GetInt("GuideStep"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// Third battle (2001003) at guide step 4: once the start banner is over the game stops, the
+    /// guide brings the water counter and warrior button 0 into view, and after 10 real seconds
+    /// the game goes on and the guide object goes away.
+    /// </summary>
+    [Fact]
+    public void BattleGuidePausesAndResumesTheGame()
+    {
+        BattleScene scene = new BattleScene(50, 40, 5, 100);
+        Restart();
+        PlayerPrefs.SetInt("GuideStep", 4);
+        PlayerPrefs.SetString("gameID", "2001003");
+        Transform hud = scene.warriorButton.transform.parent;
+        hud.parent = new GameObject("FD_MiNiGame").transform;
+        GameObject buttons = new GameObject("Warrior Buttons");
+        buttons.transform.parent = hud;
+        scene.warriorButton.transform.parent = buttons.transform;
+        new GameObject("Water Power").transform.parent = hud;
+        GameObject guide = new GameObject("Guide4", typeof(GuideStep4));
+        guide.transform.parent = hud;
+        guide.SetActive(false);
+        StarStrike_StartLevelPrompt.instance.Guide4 = guide;
+        InGameUIDemo demo = hud.GetComponent<InGameUIDemo>();
+
+        Assert.True(scene.Begin());
+        Assert.True(EngineHost.RunUntil(() => Time.timeScale == 0, 30));
+        Assert.True(guide.activeSelf);
+        float water = demo.water, time = Time.time;
+        EngineHost.RunFor(6);
+        Assert.Equal(water, demo.water);
+        Assert.Equal(time, Time.time);
+        Assert.Equal(-317.6251f, scene.warriorButton.transform.localPosition.x, 3);
+
+        Assert.True(EngineHost.RunUntil(() => Time.timeScale == 1, 150));
+        EngineHost.RunFor(1);
+        Assert.True(guide == null);
+        Assert.True(demo.water > water);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}

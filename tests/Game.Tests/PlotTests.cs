@@ -1,0 +1,103 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J10: the plot before the battle of stage 2001001 (Plotdialogue 1: Panda on the left with two
+/// pages, then Lily on the right), on the battle scene of BattleScene. The tap camera looks along
+/// +z at the "DialogBK" background (screen centre) and the "SkipBt" button (top right).
+/// </summary>
+public class PlotTests
+{
+    static readonly Vector3 Background = new Vector3(480, 320, 0), Skip = new Vector3(864, 576, 0);
+
+    BattleScene battle;
+    Dialog dialog;
+    TextMesh text;
+
+    void Build(string gameId = "2001001")
+    {
+        battle = new BattleScene(50, 40, 5, 100);
+        UserFile.LoadAllResource();
+        PlayerPrefs.SetString("gameID", gameId);
+        GameObject cam = new GameObject("UICamera", typeof(Camera));
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+
+        dialog = new GameObject("Dialog").AddComponent<Dialog>();
+        dialog.m_ObjCameraRoot = new GameObject("CameraRoot");
+        new GameObject("Camera").transform.parent = dialog.m_ObjCameraRoot.transform;
+        dialog.background = Tapped("BK", "DialogBK", Vector3.zero, new Vector3(20, 20, 1)).AddComponent<UIButton>();
+        dialog.skipButton = Tapped("Skip", "SkipBt", new Vector3(6, 4, -1), Vector3.one).transform;
+        dialog.Label = new GameObject("Label").AddComponent<UIButton>();
+        dialog.m_sCharaterName = new GameObject("Name").AddComponent<UIButton>();
+        dialog.LabelTexture = new[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+        dialog.Name = new[] { "Panda", "Lily" };
+        dialog.NameTexture = dialog.LabelTexture;
+        dialog.PlayerPic = dialog.LabelTexture;
+        dialog.Prefab = new GameObject("Portrait");
+        dialog.Prefab.AddComponent<UIButton>();
+        dialog.DialogText = new GameObject("DialogText");
+        text = dialog.DialogText.AddComponent<TextMesh>();
+        dialog._FinishDialog = battle.finish;
+        EngineHost.Frames(30);
+    }
+
+    static GameObject Tapped(string name, string tag, Vector3 at, Vector3 size)
+    {
+        GameObject obj = new GameObject(name);
+        obj.tag = tag;
+        obj.transform.position = at;
+        obj.AddComponent<BoxCollider>().size = size;
+        return obj;
+    }
+
+    bool Typing => dialog.DialogText.GetComponent<TypewriterEffectDialog>() != null;
+
+    [Fact]
+    public void TwoSpeakerPlotStepsThroughOnTapsToTheFight()
+    {
+        Build();
+        Assert.Equal("Panda", dialog.m_sCharaterName.name);
+        Assert.Same(dialog.LabelTexture[0], dialog.Label.renderer.material.mainTexture); // left side
+        Assert.True(Typing);
+        EngineHost.Click(Background);   // the whole first page at once
+        Assert.False(Typing);
+        Assert.Contains("attack!", text.text);
+        EngineHost.Click(Background);   // second page
+        Assert.True(EngineHost.RunUntil(() => !Typing, 200));
+        Assert.Contains("stop them.", text.text);
+        EngineHost.Click(Background);   // next speaker slides in on the right
+        EngineHost.Frames(30);
+        Assert.Equal("Lily", dialog.m_sCharaterName.name);
+        Assert.Same(dialog.LabelTexture[1], dialog.Label.renderer.material.mainTexture);
+        EngineHost.Click(Background);
+        Assert.Contains("Leave it to me!", text.text);
+        Assert.False(BattleScene.Is(StarStrike_GameState.IN_GAME));
+
+        EngineHost.Click(Background);   // past the last speaker
+        Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
+        Assert.True(dialog == null);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void SkipEndsThePlotAndStartsTheFight()
+    {
+        Build();
+        EngineHost.Click(Skip);
+        Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
+        Assert.True(dialog == null);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Theory]
+    [InlineData("2001003")] // no PlotId
+    [InlineData("2002001")] // a boss stage
+    public void StageWithoutPlotStartsTheFightAtOnce(string gameId)
+    {
+        Build(gameId);
+        Assert.True(dialog == null);
+        Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
