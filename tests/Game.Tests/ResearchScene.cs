@@ -1,0 +1,95 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The hub pieces the research and welfare screens use, built as the FD_ChooseLevel scene and its
+/// prefabs would be: the profile and tables, AnimationController, CutControl (its Start not run),
+/// the door, and the ShowMessage / TipsWin prefabs.
+/// </summary>
+static class ResearchScene
+{
+    public static GameObject Hub()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        new GameObject("UserProfile").AddComponent<UserProfileManager>();
+        UserFile.LoadAllResource();
+        GetMeiziData.Reset();
+        MaterialControl.Reset();
+        new GameObject("AnimationController").AddComponent<AnimationController>();
+        GameObject root = new GameObject("Hub");
+        CutControl cut = root.AddComponent<CutControl>();
+        cut.enabled = false;
+        Wire(cut);
+
+        GameObject door = Kid(root, "Door");
+        door.SetActive(false);
+        Wire(door.AddComponent<DoorController>());
+        door.SetActive(true);
+
+        GameObject message = new GameObject("ShowMessage");
+        foreach (string name in new[] { "UpGradeSuccess", "AdvancedSuccess", "BuySuccess" })
+        {
+            GameObject banner = Kid(message, name);
+            banner.SetActive(false);
+            UpgradeSuccess success = Wire(banner.AddComponent<UpgradeSuccess>());
+            success.upgradeTexture = success.advancedTexture = success.buyTexture = new Texture[7];
+        }
+        EngineHost.RegisterPrefab("Prefabs/ShowMessage", message);
+        GameObject tips = new GameObject("TipsWin");
+        foreach (string name in new[] { "Background", "MaterialTipsText", "CoinTipsText", "OverUpperLimitText" })
+            Kid(tips, name);
+        EngineHost.RegisterPrefab("Prefabs/TipsWin", tips);
+        return root;
+    }
+
+    /// <summary>The tip the last TipsWin shows, or null.</summary>
+    public static string Tip()
+    {
+        GameObject win = GameObject.Find("TipsWin(Clone)");
+        if (win == null) return null;
+        foreach (Transform t in win.transform)
+            if (t.gameObject.activeSelf && t.name != "Background") return t.name;
+        return null;
+    }
+
+    /// <summary>The child at path "a/b" (each piece made if missing, with a renderer as a sprite has).</summary>
+    public static GameObject Kid(GameObject parent, string path)
+    {
+        foreach (string part in path.Split('/'))
+        {
+            Transform t = parent.transform.Find(part);
+            if (t == null)
+            {
+                t = new GameObject(part, typeof(MeshRenderer)).transform;
+                t.parent = parent.transform;
+            }
+            parent = t.gameObject;
+        }
+        return parent;
+    }
+
+    public static T Kid<T>(GameObject parent, string path) where T : Component
+    {
+        GameObject go = Kid(parent, path);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Every public object field still empty (GameObject, Transform, engine or UI kit component,
+    /// MusicPlayer) gets a child named after the field, as the scene links its pieces.
+    /// </summary>
+    public static T Wire<T>(T script) where T : Component
+    {
+        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            System.Type type = f.FieldType;
+            if (f.GetValue(script) != null) continue;
+            if (type == typeof(GameObject)) f.SetValue(script, Kid(script.gameObject, f.Name));
+            else if (type == typeof(Transform)) f.SetValue(script, Kid(script.gameObject, f.Name).transform);
+            else if (typeof(Component).IsAssignableFrom(type) && (type.Assembly != typeof(CutControl).Assembly || type == typeof(MusicPlayer)))
+                f.SetValue(script, Kid(script.gameObject, f.Name).AddComponent(type));
+        }
+        return script;
+    }
+}
