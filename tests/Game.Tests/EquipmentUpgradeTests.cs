@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using EnumController;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J18: the hero's mask and staff cards, the upgrade panel and the advance panel.</summary>
+public class EquipmentUpgradeTests
+{
+    /// <summary>The two cards, each with its open button, over the shared upgrade and advance panels.</summary>
+    static Dictionary<EquipmentType, UpGradeAndAdvancedBtnController> Screen(out UpGradeController up, out AdvancedController adv, out InitialCommonController common, int staffLevel = 1)
+    {
+        GameObject root = ResearchScene.Hub();
+        PlayerPrefs.SetInt("coin", 1000);
+        PlayerPrefs.SetInt("staffLevel", staffLevel);
+        root.SetActive(false);
+        common = ResearchScene.Wire(ResearchScene.Kid(root, "controller").AddComponent<InitialCommonController>());
+        GameObject upPanel = ResearchScene.Kid(root, "UpGradePanel"), advPanel = ResearchScene.Kid(root, "AdvancedPanel");
+        upPanel.SetActive(false);
+        advPanel.SetActive(false);
+        up = upPanel.AddComponent<UpGradeController>();
+        adv = advPanel.AddComponent<AdvancedController>();
+        UIButton background = ResearchScene.Kid<UIButton>(root, "Background");
+        var open = new Dictionary<EquipmentType, UpGradeAndAdvancedBtnController>();
+        foreach (EquipmentType type in new[] { EquipmentType.Mask, EquipmentType.Staff })
+        {
+            GameObject card = ResearchScene.Kid(root, type + "StartUpGrade");
+            InitialEquipmentController item = card.AddComponent<InitialEquipmentController>();
+            item.equipmentType = type;
+            item.btn = card.GetComponent<UIButton>() ?? card.AddComponent<UIButton>();
+            ResearchScene.Wire(item);
+            UpGradeAndAdvancedBtnController btn = card.AddComponent<UpGradeAndAdvancedBtnController>();
+            btn.equipment = type;
+            btn.upGradePanel = upPanel;
+            btn.advancedPanel = advPanel;
+            btn.UpGradeOrAdvanced = item.upGradeOrAdvanced;
+            btn.btnUpGrade = item.btn;
+            btn.upAdvancedBtn = item.upAdvancedBtn;
+            btn.upGradeBtn = item.upGradeBtn;
+            btn.Background = background;
+            open[type] = btn;
+            if (type == EquipmentType.Mask)
+            {
+                up.maskStartUpGrade = adv.maskStartAdvanced = item.btn;
+                up.maskUpGradeOrAdvanced = adv.maskUpGradeOrAdvanced = item.upGradeOrAdvanced;
+                up.maskUpGradeBtn = adv.maskUpGradeBtn = item.upGradeBtn;
+                up.maskUpAdvancedBtn = adv.maskUpAdvancedBtn = item.upAdvancedBtn;
+                adv.maskAdvancedCoin = item.coin;
+                adv.maskLevel = item.level;
+                adv.maskRankIcon = item.rankIcon;
+                adv.maskRankNum = item.rankNum;
+            }
+            else
+            {
+                up.staffStartUpGrade = adv.staffStartUpGrade = item.btn;
+                up.staffUpGradeOrAdvanced = adv.staffUpGradeOrAdvanced = item.upGradeOrAdvanced;
+                up.staffUpGradeBtn = adv.staffUpGradeBtn = item.upGradeBtn;
+                up.staffUpAdvancedBtn = adv.staffUpAdvancedBtn = item.upAdvancedBtn;
+                adv.staffUpGradeCoin = item.coin;
+                adv.staffLevel = item.level;
+                adv.staffRankIcon = item.rankIcon;
+                adv.staffRankNum = item.rankNum;
+            }
+        }
+        up.controller = common.gameObject;
+        up.materialIcon = new List<UIButton>();
+        up.totalMaterialNum = new List<SpriteText>();
+        for (int i = 1; i <= 3; i++)
+        {
+            up.materialIcon.Add(ResearchScene.Kid<UIButton>(upPanel, "materialIcon" + i));
+            ResearchScene.Kid(up.materialIcon[i - 1].gameObject, "Icon Background");
+            up.totalMaterialNum.Add(ResearchScene.Kid<SpriteText>(upPanel, "num" + i));
+        }
+        ResearchScene.Wire(up);
+        ResearchScene.Wire(adv);
+        ResearchScene.Kid(adv.materialIcon.gameObject, "Icon Background");
+        root.SetActive(true);
+        EngineHost.Frame();
+        return open;
+    }
+
+    /// <summary>Presses the card's button and lets the panel scale in.</summary>
+    static void Open(UpGradeAndAdvancedBtnController card)
+    {
+        card.btnUpGrade.Press();
+        EngineHost.RunFor(1);
+    }
+
+    [Fact]
+    public void MaskUpgradeSpendsCoinsAndWhiteMaterialsAndIsRefusedWithoutMaterials()
+    {
+        var open = Screen(out UpGradeController up, out AdvancedController adv, out InitialCommonController common);
+        foreach (int id in new[] { 30001001, 30001002, 30001003 }) MaterialControl.instance.AddData(id, 3);
+        InitialEquipmentController mask = open[EquipmentType.Mask].GetComponent<InitialEquipmentController>();
+        Assert.Equal("lv.1/20", mask.level.Text);
+        Assert.Equal("100", common.bloodVal.Text);
+
+        Open(open[EquipmentType.Mask]);
+        Assert.Equal(new[] { "50", "2", "1", "1" }, new[] { up.needGoldNum.Text, up.totalMaterialNum[0].Text, up.totalMaterialNum[1].Text, up.totalMaterialNum[2].Text });
+        up.upGradeBtn.Press();
+        Assert.Equal(2, PlayerPrefs.GetInt("maskLevel"));
+        Assert.Equal(950, PlayerPrefs.GetInt("coin"));
+        Assert.Contains("30001001'1", PlayerPrefs.GetString("Material"));
+        Assert.Equal("lv.2/20", mask.level.Text);
+        Assert.Equal("110", common.bloodVal.Text);
+        EngineHost.RunFor(4);
+
+        Open(open[EquipmentType.Mask]);
+        up.upGradeBtn.Press();
+        Assert.Equal("MaterialTipsText", ResearchScene.Tip());
+        Assert.Equal(2, PlayerPrefs.GetInt("maskLevel"));
+        Assert.Equal(950, PlayerPrefs.GetInt("coin"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void StaffAdvanceAtTheBandTopSpendsTheStepMaterialAndRaisesTheCap()
+    {
+        var open = Screen(out UpGradeController up, out AdvancedController adv, out InitialCommonController common, 20);
+        MaterialControl.instance.AddData(31001009, 1);
+        InitialEquipmentController staff = open[EquipmentType.Staff].GetComponent<InitialEquipmentController>();
+        Assert.Equal("0", staff.upGradeOrAdvanced.Text);
+
+        Open(open[EquipmentType.Staff]);
+        Assert.True(adv.gameObject.activeSelf);
+        adv.UpAdvancedBtn.Press();
+        Assert.Equal(25, PlayerPrefs.GetInt("staffRank"));
+        Assert.Contains("31001009'0", PlayerPrefs.GetString("Material"));
+        Assert.Equal("lv.20/25", staff.level.Text);
+        Assert.Equal("1", staff.upGradeOrAdvanced.Text);
+        EngineHost.RunFor(4);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
