@@ -374,12 +374,6 @@ public class ExControl : MonoBehaviour
             {
                 AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_1"));
                 AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_2"));
-                // The source count is reduced and saved before the cap check further down. If the
-                // cap then stops the trade, the spent materials are not given back.
-                int oldN = materialDic[beClickId.ToString()];
-                newCount = oldN - advBeforeNum;
-                instance.AddData(beClickId, newCount);
-                instance.SaveData();
 
                 //增加素材到兑换结果
 
@@ -424,6 +418,9 @@ public class ExControl : MonoBehaviour
                     return;
                 }
 
+                int oldN = materialDic[beClickId.ToString()];
+                newCount = oldN - advBeforeNum;
+                instance.AddData(beClickId, newCount);
                 instance.AddData(theNewIdM, materialDic[theNewIdM] + get);
                 allNum = materialDic[theNewIdM];
                 instance.SaveData();
@@ -577,10 +574,6 @@ public class ExControl : MonoBehaviour
         {
             AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_1"));
             AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_2"));
-            int oldN = materialDic[beClickId.ToString()];
-            newCount = oldN - beforeNum;
-            instance.AddData(beClickId, newCount);
-            instance.SaveData();
 
             int num =
                 int.Parse(
@@ -607,6 +600,9 @@ public class ExControl : MonoBehaviour
                 LoadResourceController.ShowOverUpperLimitText();
                 return;
             }
+            int oldN = materialDic[beClickId.ToString()];
+            newCount = oldN - beforeNum;
+            instance.AddData(beClickId, newCount);
             instance.AddData(theNewIdM, materialDic[theNewIdM] + get);
             allNum = materialDic[theNewIdM];
             instance.SaveData();
