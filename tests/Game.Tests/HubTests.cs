@@ -1,0 +1,47 @@
+using UnityEngine;
+using Xunit;
+
+public class HubTests
+{
+    [Fact]
+    public void WelfareTabOpensBehindTheDoorWithAVoiceLine()
+    {
+        HubScene hub = new HubScene(0, 100);
+        CutControl cut = hub.cut;
+        DoorController door = DoorController.instance;
+        Assert.True(cut.readyRoom.activeSelf);
+
+        cut.welfareButton.Press();
+        Assert.True(EngineHost.RunUntil(() => door.background.activeSelf, 5));
+        // The tab switches once the doors have shut, and the doors open again afterwards.
+        Assert.True(EngineHost.RunUntil(() => cut.welfare.activeSelf, 60));
+        Assert.True(EngineHost.RunUntil(() => !door.background.activeSelf, 120));
+
+        Assert.False(cut.readyRoom.activeSelf || cut.research.activeSelf || cut.battleground.activeSelf);
+        Assert.True(cut.welfare.transform.Find("MainWelfare").gameObject.activeSelf);
+        Assert.Equal(UIButton.CONTROL_STATE.DISABLED, cut.welfareButton.controlState);
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cut.readyRommButton.controlState);
+        Assert.Equal("Thank you for the gift!", cut.txtDetailsZhu.Text);
+        Assert.Equal(-906.9528f, door.leftDoor.transform.localPosition.x, 1);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ShortOfCoinsTipOpensAndClosesIntoTheGoldShop()
+    {
+        new HubScene(0, 100);
+        LoadResourceController.ShowShortOfCoins();
+        GameObject tips = GameObject.Find("TipsWin(Clone)");
+        TipsWinController controller = tips.GetComponentInChildren<TipsWinController>();
+        Assert.True(tips.transform.Find("CoinTipsText").gameObject.activeSelf);
+        Assert.False(tips.transform.Find("MaterialTipsText").gameObject.activeSelf);
+
+        // The background closes the tip once the 0.6 s opening has finished.
+        EngineHost.RunFor(0.7f);
+        controller.bgBtn.Press();
+        Assert.True(EngineHost.RunUntil(() => !tips.activeSelf, 60));
+        Assert.False(tips.transform.Find("CoinTipsText").gameObject.activeSelf);
+        Assert.True(EngineHost.RunUntil(HubScene.GoldShopOpen, 10));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
