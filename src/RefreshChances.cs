@@ -66,6 +66,7 @@ public class RefreshChances
         if (Refresh(0))
         {
             SetBoosLevelChance(extraTimes.ToString());
+            SetNormalLevelChance(ExtraMopUpTimesForVip.ToString());//两种次数共用BaseTime，新的一天一起刷新
             for (int i = 0; i < 3; i++)
             {
                 // The base date moves forward only after the counts are rewritten, so the same day
@@ -195,6 +196,7 @@ public class RefreshChances
         if (Refresh(0))
         {
             SetNormalLevelChance(extraTimes.ToString());
+            SetBoosLevelChance();//两种次数共用BaseTime，新的一天一起刷新
             for (int i = 0; i < 3; i++)
             {
                 m_BaseTime[i] = m_CheckTime[i];

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 4, daily refill (J28): RefreshChances on a new day.</summary>
+public class RefillTests
+{
+    [Fact]
+    public void NewDayRefillsBossTriesAndMopUpTimesWithOneMoreForVip()
+    {
+        Battleground.NewProfile();
+        UserProfileManager.M_bIsVip = true;
+        UserProfileManager.SetIsVip();
+        UserProfileManager.SetVipForMopUp();
+        PlayerPrefs.SetInt("2002001_Chance", 0);
+        PlayerPrefs.SetInt("2001001_MopUpTimes", 0);
+        PlayerPrefs.SetString("BaseTime", "2000;1;1");
+
+        // The boss panel reads first that day, then the preparation room.
+        Assert.Equal(3 + 1, new RefreshChances().GetBoosLevelChance(2002001));
+        Assert.Equal(3 + 1, new RefreshChances().GetMopUpTimes(2001001));
+        Assert.Equal(3 + 1, new RefreshChances().GetBoosLevelChance(2002001));
+    }
+}
