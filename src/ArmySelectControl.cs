@@ -78,6 +78,7 @@ public class ArmySelectControl : MonoBehaviour
 		lockImagePos = m_objArmySelectedButton.transform.Find ("Image").transform.localPosition;
 		unlockDescPos = m_objArmyNoShow.transform.Find ("Desc").transform.localPosition;
 		lockDescPos = m_objArmySelectedButton.transform.Find ("Desc").transform.localPosition;
+		ShowArmy(-1, m_nCurrenIndex, delay); //显示当前梅子
 	}
 
 	//软妹进军团效果时长相关
@@ -715,5 +716,6 @@ public class ArmySelectControl : MonoBehaviour
 		// them disabled.
 		RightButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 		LeftButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
+		ShowArmy(-1, m_nCurrenIndex, delay); //再次打开时显示当前梅子
 	}
 }

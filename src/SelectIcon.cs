@@ -188,6 +188,7 @@ public class SelectIcon : MonoBehaviour
 		}
 		else
 		{
+			material.mainTexture = texture; //不播动画时也填充图标，否则该槽仍显示为空
 			if (isNeedAni)
 			{
 				isAdd = true;

@@ -42,10 +42,10 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject
     public void AddValueChangedDelegate(EZValueChangedDelegate d) { changeDelegate += d; }
     public void RemoveValueChangedDelegate(EZValueChangedDelegate d) { changeDelegate -= d; }
 
-    // Host-side click: what the kit does on a tap of an enabled control.
+    // Host-side click: what the kit does on a tap of an enabled control (a hidden control cannot be tapped).
     public void Press()
     {
-        if (!controlIsEnabled) return;
+        if (!controlIsEnabled || !gameObject.activeInHierarchy) return;
         if (changeDelegate != null) changeDelegate(this);
         if (scriptWithMethodToInvoke == null || string.IsNullOrEmpty(methodToInvoke)) return;
         for (System.Type t = scriptWithMethodToInvoke.GetType(); t != null; t = t.BaseType)

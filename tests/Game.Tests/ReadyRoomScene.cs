@@ -1,0 +1,178 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The ready room's team screen (ArmySelectControl) and skill slots (SelectIcon with one
+/// SkillEquipMsg card per skill), built as the hub scene holds them, plus the host's tap.
+/// </summary>
+static class ReadyRoomScene
+{
+    public static string prefs;
+
+    /// <summary>A fresh profile at gameLevel, the tables loaded, and the hub's shared objects.</summary>
+    public static void Hub(int gameLevel)
+    {
+        prefs = Path.GetTempFileName();
+        EngineHost.Reset(prefs);
+        PlayerPrefs.SetInt("gameLevel", gameLevel);
+        UserFile.LoadAllResource();
+        new GameObject("UserProfile").AddComponent<UserProfileManager>();
+        GameObject audio = new GameObject("Audio");
+        audio.AddComponent<MusicPlayer>().Sound = audio.AddComponent<AudioSource>();
+        Node(new GameObject("AnimationController", typeof(AnimationController)), "Background");
+    }
+
+    /// <summary>A tap reaches only a shown, enabled control.</summary>
+    public static void Tap(Component button)
+    {
+        button.GetComponent<UIButton>().Press();
+        EngineHost.Frame();
+    }
+
+    /// <summary>Team ids as the profile keeps them.</summary>
+    public static string Team()
+    {
+        string ids = "";
+        foreach (System.Collections.Generic.Dictionary<string, string> slot in new UserProfileManager().getSelectedArmy())
+            ids += slot["id"] + ";";
+        return ids;
+    }
+
+    public static ArmySelectControl TeamScreen()
+    {
+        GameObject panel = new GameObject("Army");
+        panel.SetActive(false);
+        ArmySelectControl army = panel.AddComponent<ArmySelectControl>();
+        army.m_objRoot = Node(panel, "Root");
+        Put<UIButton>(army.m_objRoot, "StaticUI/num/current");
+        army.m_objArmySelectedButton = Template(panel, "ArmySelected", "Image/ArmyImage:B Image/ArmyImageShade:B Image/CVName:B Desc/name:S Desc/name/jieshao:T Desc/name/current:S Desc/name/max:S Desc/skill/skillname:S Desc/skill/jieshao:T Desc/Line2:G Desc/button:B Desc/button/GameObject:B Desc/ArmyFrame:B Desc/attack/num:S Desc/heal/num:S Desc/jieji:B");
+        army.m_objArmyNoShow = Template(panel, "NoShow", "Image/ArmyImage:B Image/ArmyImageShade:B Image/CVName:B Desc/name:B Desc/Level:S Desc/button:B");
+        army.m_ObjSelectArmyArrPrefab = new GameObject[5];
+        army.m_HideX = new UIButton[5];
+        for (int i = 0; i < 5; i++)
+        {
+            army.m_ObjSelectArmyArrPrefab[i] = Node(panel, "armyselectbutton" + i);
+            Put<MeshRenderer>(army.m_ObjSelectArmyArrPrefab[i], "back/icon");
+            army.m_HideX[i] = Put<UIButton>(panel, "del" + i);
+        }
+        army.LeftButton = Put<UIButton>(panel, "Left");
+        army.RightButton = Put<UIButton>(panel, "Right");
+        army.Delegate = Put<PreparationControl>(panel, "Preparation");
+        army.bzPrefab = new GameObject("bz", typeof(BzPeoControl), typeof(MeshRenderer));
+        army.bzPrefab.GetComponent<BzPeoControl>().bzPics = Textures(8);
+        EngineHost.RegisterPrefab("bz", army.bzPrefab);
+        army.shaderType = Shader.Find("Light");
+        army.beforeShaderType = Shader.Find("Normal");
+        army.StepTexture = Textures(5);
+        army.TeamTexture = Textures(4);
+        army.FrameTexture = Textures(2);
+        army.ArmyTexture = Textures(9);
+        army.ArmySelectTexture = Textures(9);
+        army.ArmyName = Textures(9);
+        army.PageTexture = Textures(9);
+        panel.SetActive(true);
+        EngineHost.RunFor(1.5f); // the first card slides in
+        return army;
+    }
+
+    /// <summary>
+    /// Slots for 4 skills; card i is skill ids[i], mark i. A card is laid out as its prefab is:
+    /// the equipped look, which StartEquipMsg changes for free and locked skills.
+    /// </summary>
+    public static SelectIcon SkillSlots(params string[] ids)
+    {
+        GameObject room = new GameObject("PreparationSkill");
+        room.SetActive(false);
+        SelectIcon slots = room.AddComponent<SelectIcon>();
+        slots.m_none = new Texture2D(1, 1);
+        slots.m_texture = Textures(ids.Length);
+        slots.m_skillId = ids;
+        slots.m_material = new Material[4];
+        slots.m_del = new UIButton[4];
+        for (int i = 0; i < 4; i++)
+        {
+            slots.m_material[i] = new Material(Shader.Find("Normal")) { mainTexture = slots.m_none };
+            slots.m_del[i] = Put<UIButton>(room, "del" + i);
+        }
+        slots.target1 = Node(room, "t1"); slots.target2 = Node(room, "t2");
+        slots.target3 = Node(room, "t3"); slots.target4 = Node(room, "t4");
+        slots.shaderType = Shader.Find("Light");
+        slots.beforeShaderType = Shader.Find("Normal");
+        slots.bzPrefab = new GameObject("bzSkill", typeof(BzControl), typeof(MeshRenderer));
+        slots.bzPrefab.GetComponent<BzControl>().bzPics = Textures(8);
+        EngineHost.RegisterPrefab("bzSkill", slots.bzPrefab);
+        slots.m_equip = new SkillEquipMsg[ids.Length];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            GameObject card = Node(room, "card" + i);
+            SkillEquipMsg msg = slots.m_equip[i] = card.AddComponent<SkillEquipMsg>();
+            msg.m_id = ids[i];
+            msg.m_index = i.ToString();
+            msg.m_select = slots;
+            msg.m_icon = new Material(Shader.Find("Normal"));
+            msg.m_SkillLevel = Node(card, "level");
+            msg.m_SkillParameter = Node(card, "parameter");
+            msg.m_BGBule = Node(card, "blue");
+            msg.m_BGPink = Node(card, "pink");
+            msg.m_Equipped = Node(card, "equipped");
+            msg.m_CannotEquip = Node(card, "cannot");
+            msg.m_CannotEquip.SetActive(false);
+            msg.m_EquipButton = Put<UIButton>(card, "equip");
+            msg.m_EquipButton.gameObject.SetActive(false);
+            msg.m_EquipedButton = Put<UIButton>(msg.m_Equipped, "button");
+            msg.SkillType = Put<UIButton>(card, "type");
+            msg.m_describe = Put<TextMesh>(card, "describe");
+            msg.m_name = Put<TextMesh>(card, "name");
+            msg.m_parameter = Put<SpriteText>(card, "value");
+            msg.m_lv = Put<SpriteText>(card, "lv");
+        }
+        room.SetActive(true);
+        EngineHost.Frame();
+        return slots;
+    }
+
+    /// <summary>An inactive template under parent, with each "path:kind" node (B button, S text, T text mesh, G plain).</summary>
+    static GameObject Template(GameObject parent, string name, string spec)
+    {
+        GameObject t = Node(parent, name);
+        foreach (string item in spec.Split(' '))
+        {
+            string[] p = item.Split(':');
+            if (p[1] == "B") Put<UIButton>(t, p[0]);
+            else if (p[1] == "S") Put<SpriteText>(t, p[0]);
+            else if (p[1] == "T") Put<TextMesh>(t, p[0]);
+            else Node(t, p[0]);
+        }
+        t.SetActive(false);
+        return t;
+    }
+
+    static Texture2D[] Textures(int n)
+    {
+        Texture2D[] t = new Texture2D[n];
+        for (int i = 0; i < n; i++) t[i] = new Texture2D(1, 1);
+        return t;
+    }
+
+    static T Put<T>(GameObject root, string path) where T : Component
+    {
+        GameObject g = Node(root, path);
+        return g.GetComponent<T>() ?? g.AddComponent<T>();
+    }
+
+    static GameObject Node(GameObject root, string path)
+    {
+        Transform t = root.transform;
+        foreach (string name in path.Split('/'))
+        {
+            Transform c = t.Find(name);
+            if (c == null)
+            {
+                c = new GameObject(name).transform;
+                c.parent = t;
+            }
+            t = c;
+        }
+        return t.gameObject;
+    }
+}
