@@ -22,6 +22,22 @@ static class ReadyRoomScene
         Node(new GameObject("AnimationController", typeof(AnimationController)), "Background");
     }
 
+    /// <summary>The tips window prefab with its texts hidden.</summary>
+    public static void TipsWin(params string[] texts)
+    {
+        GameObject win = new GameObject("TipsWin");
+        foreach (string text in texts) Node(win, text).SetActive(false);
+        EngineHost.RegisterPrefab("Prefabs/TipsWin", win);
+    }
+
+    /// <summary>A saved team of (id, mark) pairs at 10 water and 3 s cooldown.</summary>
+    public static void SaveTeam(params string[] idMark)
+    {
+        for (int i = 0; i < idMark.Length; i += 2)
+            foreach (string key in new[] { "id", "price", "cooldown", "mark" })
+                PlayerPrefs.SetString("slot" + i / 2 + "_" + key, key == "id" ? idMark[i] : key == "mark" ? idMark[i + 1] : key == "price" ? "10" : "3");
+    }
+
     /// <summary>A tap reaches only a shown, enabled control.</summary>
     public static void Tap(Component button)
     {
@@ -40,6 +56,7 @@ static class ReadyRoomScene
 
     public static ArmySelectControl TeamScreen()
     {
+        ArmySelectControl.m_nCurrenIndex = 0; // as a fresh start has it
         GameObject panel = new GameObject("Army");
         panel.SetActive(false);
         ArmySelectControl army = panel.AddComponent<ArmySelectControl>();
@@ -76,7 +93,7 @@ static class ReadyRoomScene
     }
 
     /// <summary>
-    /// Slots for 4 skills; card i is skill ids[i], mark i. A card is laid out as its prefab is:
+    /// Four slot icons and card i for skill ids[i] (mark i). A card is laid out as its prefab is:
     /// the equipped look, which StartEquipMsg changes for free and locked skills.
     /// </summary>
     public static SelectIcon SkillSlots(params string[] ids)

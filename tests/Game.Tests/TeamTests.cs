@@ -22,7 +22,7 @@ public class TeamTests
         EngineHost.RunFor(1f);
         Assert.Equal("1000008;;1000003;;;", Team());
 
-        // Hawthorn unlocks at level 4: her card has no add button.
+        // Hawthorn unlocks at level 4: tapping her locked card adds no one.
         Tap(army.RightButton);
         EngineHost.RunFor(1.5f);
         Tap(army.RightButton);
@@ -33,5 +33,31 @@ public class TeamTests
 
         EngineHost.Reset(prefs); // the team survives a restart
         Assert.Equal("1000008;;1000003;;;", Team());
+    }
+
+    [Fact]
+    public void AFullTeamTakesNoOneMore()
+    {
+        Hub(10); // everyone is unlocked and no one joins by herself
+        SaveTeam("1000003", "1", "1000008", "2", "1000006", "3", "1000005", "4", "1000010", "5");
+        TipsWin("HaveFullText");
+        ArmySelectControl army = TeamScreen();
+        Tap(army.m_objRoot.transform.Find("armyprefab0/Desc/button")); // Grape
+        Assert.Equal("1000003;1000008;1000006;1000005;1000010;", Team());
+        Assert.NotNull(GameObject.Find("HaveFullText"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheLastHeroineCannotLeave()
+    {
+        Hub(10);
+        SaveTeam("1000009", "0");
+        TipsWin("AtLeastNeedAMeiZiText");
+        ArmySelectControl army = TeamScreen();
+        Tap(army.m_HideX[0]);
+        Assert.Equal("1000009;;;;;", Team());
+        Assert.NotNull(GameObject.Find("AtLeastNeedAMeiZiText"));
+        Assert.Empty(EngineHost.Exceptions);
     }
 }
