@@ -1,0 +1,63 @@
+using UnityEngine;
+using Xunit;
+using static ReadyRoomScene;
+
+public class TeamTests
+{
+    [Fact]
+    public void AddTwoHeroinesRemoveOneAndTheSavedTeamHoldsTheOther()
+    {
+        Hub(3); // Grape, Lotus and Honey are unlocked; Honey joins by herself at her unlock level
+        ArmySelectControl army = TeamScreen();
+        Transform pages = army.m_objRoot.transform;
+        Assert.Equal("1000008;;;;;", Team());
+
+        Tap(pages.Find("armyprefab0/Desc/button")); // Grape, the first card
+        Tap(army.RightButton);
+        EngineHost.RunFor(1.5f);
+        Tap(pages.Find("armyprefab1/Desc/button")); // Lotus
+        Assert.Equal("1000008;1000009;1000003;;;", Team());
+
+        Tap(army.m_HideX[1]); // Grape leaves
+        EngineHost.RunFor(1f);
+        Assert.Equal("1000008;;1000003;;;", Team());
+
+        // Hawthorn unlocks at level 4: tapping her locked card adds no one.
+        Tap(army.RightButton);
+        EngineHost.RunFor(1.5f);
+        Tap(army.RightButton);
+        EngineHost.RunFor(1.5f);
+        Assert.True(pages.Find("NoShowarmyprefab3").gameObject.activeSelf);
+        Tap(pages.Find("NoShowarmyprefab3/Desc/button"));
+        Assert.Empty(EngineHost.Exceptions);
+
+        EngineHost.Reset(prefs); // the team survives a restart
+        Assert.Equal("1000008;;1000003;;;", Team());
+    }
+
+    [Fact]
+    public void AFullTeamTakesNoOneMore()
+    {
+        Hub(10); // everyone is unlocked and no one joins by herself
+        SaveTeam("1000003", "1", "1000008", "2", "1000006", "3", "1000005", "4", "1000010", "5");
+        TipsWin("HaveFullText");
+        ArmySelectControl army = TeamScreen();
+        Tap(army.m_objRoot.transform.Find("armyprefab0/Desc/button")); // Grape
+        Assert.Equal("1000003;1000008;1000006;1000005;1000010;", Team());
+        Assert.NotNull(GameObject.Find("HaveFullText"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheLastHeroineCannotLeave()
+    {
+        Hub(10);
+        SaveTeam("1000009", "0");
+        TipsWin("AtLeastNeedAMeiZiText");
+        ArmySelectControl army = TeamScreen();
+        Tap(army.m_HideX[0]);
+        Assert.Equal("1000009;;;;;", Team());
+        Assert.NotNull(GameObject.Find("AtLeastNeedAMeiZiText"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
