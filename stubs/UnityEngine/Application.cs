@@ -10,7 +10,8 @@ namespace UnityEngine
     {
         /// <summary>Set when a load happens (at the end of the frame that asked for it).</summary>
         public static string loadedLevelName { get; internal set; } = "";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        /// <summary>The host's platform: EngineHost.Platform (LinuxPlayer unless the host sets it).</summary>
+        public static RuntimePlatform platform => EngineHost.Platform;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static bool isPlaying => true;
         /// <summary>At the end of the frame: destroys the root objects not kept by DontDestroyOnLoad, then runs the scene builder

@@ -11,6 +11,8 @@ namespace UnityEngine
         public static float FrameStep = 1f / 30f;
         /// <summary>Exceptions thrown by messages, Invokes and coroutines (each is also logged and the frame goes on).</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
+        /// <summary>What Application.platform answers; only the host sets it (Reset puts back LinuxPlayer).</summary>
+        public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
 
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
@@ -23,7 +25,7 @@ namespace UnityEngine
         static int suspend;
 
         /// <summary>Destroys everything (scene, kept objects, registered prefabs and scenes), resets clocks, time scale, input,
-        /// loadedLevelName, Random and the billing answer, and points PlayerPrefs at prefsFile (or GAME_PLAYERPREFS, or ./game.prefs) and loads it.</summary>
+        /// loadedLevelName, Random, the platform and the billing answer, and points PlayerPrefs at prefsFile (or GAME_PLAYERPREFS, or ./game.prefs) and loads it.</summary>
         public static void Reset(string prefsFile = null)
         {
             foreach (var g in scene.ToArray()) MarkDestroyed(g);
@@ -39,6 +41,7 @@ namespace UnityEngine
             Screen.SetResolution(960, 640, false);
             GUI.matrix = Matrix4x4.identity;
             AndroidJavaObject.PayResultForTests = "4";
+            Platform = RuntimePlatform.LinuxPlayer;
             AndroidJavaObject.ActivityCalls.Clear();
             PlayerPrefs.Open(prefsFile);
         }

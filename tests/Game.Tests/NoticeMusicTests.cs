@@ -1,0 +1,130 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class NoticeMusicTests
+{
+    static T Add<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject g = new GameObject(name);
+        if (parent != null) g.transform.parent = parent.transform;
+        return g.AddComponent<T>();
+    }
+
+    [Fact]
+    public void NoticeAndStaffTextOpenWithTheSliderWhenLongerThanTheWindow()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        UserFile.LoadAllResource();
+        MakeItemReady notice = null;
+        EventController events = null;
+        EngineHost.RegisterScene("FD_ChooseLevel", () =>
+        {
+            GameObject board = new GameObject("Notice");
+            board.SetActive(false);
+            notice = board.AddComponent<MakeItemReady>();
+            notice.slider = Add<UISlider>(board, "Slider");
+            notice.title = Add<SpriteText>(board, "Title");
+            notice.scrollList = Add<UIScrollList>(board, "ScrollList").gameObject;
+            notice.content = Add<SpriteText>(notice.scrollList, "Content");
+            board.SetActive(true);
+
+            GameObject staff = new GameObject("StaffWindow");
+            StaffController controller = staff.AddComponent<StaffController>();
+            controller.scrollList = Add<UIScrollList>(staff, "ScrollList");
+            controller.content = Add<SpriteText>(controller.scrollList.gameObject, "Content");
+            SliderEventController slider = controller.scrollList.gameObject.AddComponent<SliderEventController>();
+            slider.scrollList = controller.scrollList;
+            slider.slider = Add<UISlider>(staff, "Slider");
+            EngineHost.RegisterPrefab("Prefabs/StaffWindow", staff);
+            events = Add<EventController>(null, "Event");
+            events.staffWindow = staff;
+            events.openBtn = Add<UIButton>(events.gameObject, "StaffWindowOpen");
+            events.closeBtn = Add<UIButton>(events.gameObject, "StaffWindowClose");
+        });
+        Application.LoadLevel("FD_ChooseLevel");
+        EngineHost.Frames(2);
+        Assert.Equal("Welcome", notice.title.text);
+        Assert.StartsWith("New levels are open.", notice.content.text);
+        Assert.True(notice.slider.gameObject.activeSelf);
+
+        events.openBtn.Press();
+        EngineHost.Frames(2);
+        GameObject window = GameObject.Find("StaffWindow(Clone)");
+        Assert.True(window.GetComponentInChildren<SliderEventController>().slider.gameObject.activeSelf);
+        events.closeBtn.Press();
+        EngineHost.Frame();
+        Assert.Null(GameObject.Find("StaffWindow(Clone)"));
+        events.openBtn.Press();
+        Assert.NotNull(GameObject.Find("StaffWindow(Clone)"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void HubPlaysTheMenuTrackBattleAFightTrackLoadingNoneAndPitchFollowsSpeed()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        UserFile.LoadAllResource();
+        EngineHost.RegisterScene("FD_init", () =>
+        {
+            Add<UserProfileManager>(null, "UserProfile");
+            Add<BackgroundMusicController>(null, "BackgroundMusic");
+        });
+        Application.LoadLevel("FD_init");
+        EngineHost.Frame();
+        Func<string, string> playing = level =>
+        {
+            Application.LoadLevel(level);
+            EngineHost.Frames(51);
+            return string.Join(",", AudioManager.Instance.GetComponentsInChildren<AudioSource>().Where(s => s.isPlaying).Select(s => s.clip.name));
+        };
+        Assert.Equal("menuBg", playing("FD_ChooseLevel"));
+        Time.timeScale = 2f;
+        EngineHost.Frame();
+        Assert.Equal(2f, AudioManager.Instance.GetComponentInChildren<AudioSource>().pitch);
+        Assert.Equal("", playing("Loading"));
+        Assert.StartsWith("fightBg", playing("Mini_Game"));
+
+        // A voice line plays the clip named by its theAudio row, at the game's speed.
+        MusicPlayer voice = Add<MusicPlayer>(null, "Audio");
+        voice.Sound = voice.gameObject.AddComponent<AudioSource>();
+        voice.Play(8);
+        Assert.Equal("voice_addteam", voice.Sound.clip.name);
+        Assert.True(voice.Sound.isPlaying);
+        Assert.Equal(2f, voice.Sound.pitch);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void EscapeExitsThroughThePhoneOnlyOnAndroid()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        Add<RunSdk>(null, "RunSdk");
+        EngineHost.KeyDown(KeyCode.Escape);
+        EngineHost.Frame();
+        Assert.DoesNotContain("doExit()", AndroidJavaObject.ActivityCalls);
+        EngineHost.Platform = RuntimePlatform.Android;
+        EngineHost.KeyDown(KeyCode.Escape);
+        EngineHost.Frame();
+        Assert.Contains("doExit()", AndroidJavaObject.ActivityCalls);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void WithNoTimeServerTheClockFallsBackToTheDeviceClock()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        InternetTime clock = Add<InternetTime>(null, "InternetTime");
+        DateTime before = DateTime.Now;
+        Stopwatch wait = Stopwatch.StartNew();
+        EngineHost.Frame();
+        Assert.True(wait.Elapsed.TotalSeconds < 5);
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.InRange(InternetTime.Now, before, DateTime.Now.AddSeconds(1));
+        // A server's answer (GMT) is read as Beijing time.
+        Assert.Equal(new DateTime(2016, 12, 15, 18, 35, 2), clock.GetInternetTime("Thu, 15 Dec 2016 10:35:02 GMT"));
+    }
+}
