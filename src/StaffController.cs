@@ -13,6 +13,8 @@ public class StaffController : MonoBehaviour
 
     void Start()
     {
+        staffDicContent = UserFile.Instance.m_hasStaffDicContent;
+        content.Text = UserFile.Instance.ReadString(ID, "Content", staffDicContent);
         // Turning the list off and then on fires its OnDisable and OnEnable handlers again. Both
         // lines are needed, in this order.
         scrollList.gameObject.SetActive(false);

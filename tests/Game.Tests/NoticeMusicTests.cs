@@ -55,6 +55,7 @@ public class NoticeMusicTests
         EngineHost.Frames(2);
         GameObject window = GameObject.Find("StaffWindow(Clone)");
         Assert.True(window.GetComponentInChildren<SliderEventController>().slider.gameObject.activeSelf);
+        Assert.StartsWith("Made by", window.GetComponent<StaffController>().content.Text);
         events.closeBtn.Press();
         EngineHost.Frame();
         Assert.Null(GameObject.Find("StaffWindow(Clone)"));
