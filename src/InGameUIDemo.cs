@@ -6,7 +6,7 @@ using UnityEngine;
 /// The battle HUD ("In Game EZGUI"). Each filled slot of the player's team gets its warrior
 /// button, which brings that heroine (warriorPrefabs[mark]) for her price in water after her
 /// cooldown. It also runs the water miner: water grows while IN_GAME and m_bAddWater, up to
-/// maxWater.
+/// maxWater. Each equipped special attack gets its spell button, holding that skill for the Hero.
 /// </summary>
 public class InGameUIDemo : MonoBehaviour
 {
@@ -38,6 +38,20 @@ public class InGameUIDemo : MonoBehaviour
             warriorButtons[i].action = new StarStrike_UnitCreatorAction(this,
                 warriorPrefabs[int.Parse(slot["mark"])], float.Parse(slot["price"]));
             warriorButtons[i].cooldownTimer.countdownTime = float.Parse(slot["cooldown"]);
+        }
+        ArrayList spells = GameObject.Find("UserProfile").GetComponent<UserProfileManager>().getSelectedSpecialAttack();
+        for (int i = 0; i < spellButtons.Length; i++)
+        {
+            Dictionary<string, string> slot = i < spells.Count ? (Dictionary<string, string>)spells[i] : null;
+            if (slot == null || slot["id"] == string.Empty)
+            {
+                spellButtons[i].gameObject.SetActive(false);
+                continue;
+            }
+            Skill.SkillBase skill = new Skill.SkillBase(slot["id"], GameObject.Find("Hero"));
+            skill.SkillLoad();
+            spellButtons[i].action = new StarStrike_SkillAction(skill);
+            spellButtons[i].cooldownTimer.countdownTime = skill.m_msg.GetCDTime();
         }
     }
 

@@ -30,8 +30,10 @@ public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
     public bool m_Is_pause;
     public bool m_Is_invincible;
     public GameObject m_objCurrentForward;
-    /// <summary>The heroine's own skill (AddDamageBehaviour and Unfreeze reach it).</summary>
+    /// <summary>The heroine's own skill (AddDamageBehaviour and Unfreeze reach it), from skillId;
+    /// she releases it while fighting, whenever it is ready.</summary>
     public Skill.SkillBase m_objSkill;
+    public string skillId;
 
     internal StarStrike_ArmyBehaviourAdapter behaviour;
 
@@ -59,6 +61,11 @@ public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
         {
             behaviour = new StarStrike_RangedPunchBehaviour(this);
         }
+        if (!string.IsNullOrEmpty(skillId))
+        {
+            m_objSkill = new Skill.SkillBase(skillId, gameObject);
+            m_objSkill.SkillLoad();
+        }
     }
 
     void Update()
@@ -68,7 +75,12 @@ public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
         {
             return;
         }
-        if (behaviour.Update() || m_bPauseWalk || Time.time < standUntil)
+        bool fighting = behaviour.Update();
+        if (fighting && m_objSkill != null && m_objSkill.IsReady())
+        {
+            m_objSkill.SkillRelease();
+        }
+        if (fighting || m_bPauseWalk || Time.time < standUntil)
         {
             return;
         }

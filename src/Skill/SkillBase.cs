@@ -61,6 +61,10 @@ namespace Skill{
 			return m_effect.GetEffectState();
 		}
 
+		public bool IsReady(){
+			return m_cdtime.IsOK(m_msg.GetCDTime()) && m_effect.GetEffectState()==EffectState.NONE;
+		}
+
 		public void AttackBreak(){
 			m_SkillBreak = true;
 		}

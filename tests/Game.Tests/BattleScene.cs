@@ -12,6 +12,8 @@ class BattleScene
 {
     public FinishDialog finish;
     public ActionButton warriorButton;
+    /// <summary>"Spell Buttons_new/0" to "/2"; those without an equipped skill go off.</summary>
+    public ActionButton[] spellButtons = new ActionButton[3];
     public StarStrike_Base jerryBase;
     public GameObject[] winObjects, loseObjects;
 
@@ -34,6 +36,13 @@ class BattleScene
         warriorButton.gameObject.AddComponent<UIButton>();
         demo.warriorButtons = new[] { warriorButton };
         demo.spawnPoint = At("HeroineSpawn", -18);
+        GameObject spells = Child(hud, "Spell Buttons_new");
+        for (int i = 0; i < spellButtons.Length; i++)
+        {
+            spellButtons[i] = Child(spells, i.ToString()).AddComponent<ActionButton>();
+            spellButtons[i].gameObject.AddComponent<UIButton>();
+        }
+        demo.spellButtons = spellButtons;
         Banner(Child(hud, "StartFight"));
 
         GameObject baseObj = new GameObject("JerryBase", typeof(CenterOffset), typeof(BoxCollider));
