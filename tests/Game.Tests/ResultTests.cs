@@ -41,8 +41,64 @@ public class ResultTests
             if (f.FieldType == typeof(GameObject)) f.SetValue(script, piece);
             else if (f.FieldType == typeof(Transform)) f.SetValue(script, piece.transform);
             else if (f.FieldType == typeof(SpriteText)) f.SetValue(script, piece.AddComponent<SpriteText>());
+            else if (f.FieldType == typeof(UIButton)) f.SetValue(script, piece.AddComponent<UIButton>());
             else if (f.FieldType == typeof(Transform[])) f.SetValue(script, new[] { piece.transform, piece.transform });
         }
+    }
+
+    /// <summary>
+    /// The hub (FD_ChooseLevel) as far as coming back from a battle needs it: the Normal mode
+    /// button's ModeChoice, the team panel it refreshes (one page template for all heroines, five
+    /// team slots), the tab bar of CutControl (its Start, the door and tabs, left out) and the
+    /// LoseTips prefab.
+    /// </summary>
+    static void Hub()
+    {
+        CutControl cut = new GameObject("CutControl").AddComponent<CutControl>();
+        cut.enabled = false;
+        Wire(cut);
+        GameObject tips = new GameObject("LoseTips");
+        Wire(tips.AddComponent<LoseTipsController>());
+        EngineHost.RegisterPrefab("Prefabs/LoseTips", tips);
+
+        GameObject normal = Child(new GameObject("ChoiceMode"), "Normal");
+        ModeChoice choice = normal.AddComponent<ModeChoice>();
+        Wire(choice);
+        choice.checktype = EnumController.BattleType.Normal;
+        Child(choice.boosMode.gameObject, "LightBG");
+        Child(choice.normalMode.gameObject, "LightBG");
+        ArmySelectControl team = choice.armyUI.gameObject.AddComponent<ArmySelectControl>();
+        team.enabled = false;
+        Wire(team);
+        foreach (string p in new[] { "Image/ArmyImage", "Image/ArmyImageShade", "Image/CVName", "Desc/name", "Desc/button", "Desc/button/GameObject", "Desc/ArmyFrame", "Desc/jieji" })
+            Path(team.m_objArmySelectedButton, p).AddComponent<UIButton>();
+        foreach (string p in new[] { "Desc/name", "Desc/name/current", "Desc/name/max", "Desc/skill/skillname", "Desc/attack/num", "Desc/heal/num", "Desc/Level" })
+            Path(team.m_objArmySelectedButton, p).AddComponent<SpriteText>();
+        Path(team.m_objArmySelectedButton, "Desc/name/jieshao").AddComponent<TextMesh>();
+        Path(team.m_objArmySelectedButton, "Desc/skill/jieshao").AddComponent<TextMesh>();
+        Path(team.m_objArmySelectedButton, "Desc/Line2");
+        team.m_objArmyNoShow = team.m_objArmySelectedButton;
+        team.m_ObjSelectArmyArrPrefab = new GameObject[5];
+        team.m_HideX = new UIButton[5];
+        for (int i = 0; i < 5; i++)
+        {
+            team.m_ObjSelectArmyArrPrefab[i] = new GameObject("Slot" + i);
+            Path(team.m_ObjSelectArmyArrPrefab[i], "back/icon");
+            team.m_HideX[i] = Child(team.m_ObjSelectArmyArrPrefab[i], "X").AddComponent<UIButton>();
+        }
+        team.ArmyTexture = team.ArmySelectTexture = team.ArmyName = team.StepTexture = new Texture2D[9];
+        team.TeamTexture = new Texture2D[4];
+        team.FrameTexture = new Texture2D[2];
+    }
+
+    static GameObject Path(GameObject root, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform t = root.transform.Find(name);
+            root = t != null ? t.gameObject : Child(root, name);
+        }
+        return root;
     }
 
     static GameObject Child(GameObject parent, string name)
@@ -78,11 +134,17 @@ public class ResultTests
     public void LosingRecordsTheLossAndGoesBackToTheHub()
     {
         BattleScene scene = Battle(10, 20);
+        PlayerPrefs.SetInt("gameLevel", 10);
+        EngineHost.RegisterScene("FD_ChooseLevel", Hub);
         Assert.True(scene.Begin());
         Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.GAME_OVER), 600));
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "FD_ChooseLevel", 300));
         Assert.Equal(1, UserProfileManager.GetLose());
         Assert.Equal(2, PlayerPrefs.GetInt("BattleType"));
+
+        EngineHost.RunFor(1.5f);
+        Assert.True(LoadResourceController.loseTips.activeSelf);
+        Assert.Equal(0, UserProfileManager.GetLose());
         Assert.Empty(EngineHost.Exceptions);
     }
 }
