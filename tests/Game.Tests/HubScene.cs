@@ -27,6 +27,7 @@ class HubScene
         // A fresh start of the game: no guide read yet and no pending tip callback.
         typeof(GuideInstance).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         LoadResourceController._evt = null;
+        typeof(LoadResourceController).GetField("_hide", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         UserFile.LoadAllResource();
         EngineHost.RegisterScene("FD_ChooseLevel", Build);
         Application.LoadLevel("FD_ChooseLevel");
