@@ -60,7 +60,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly string[] exts = { ".csv", ".txt", ".bytes", ".json", ".png", ".jpg", ".wav", ".mp3", ".ogg", ".mat" };
+        static readonly string[] exts = { ".csv", ".txt", ".xml", ".bytes", ".json", ".png", ".jpg", ".wav", ".mp3", ".ogg", ".mat" };
         static readonly Dictionary<string, Object[]> cache = new Dictionary<string, Object[]>(StringComparer.OrdinalIgnoreCase);
         internal static void Reset() => cache.Clear();
 
