@@ -638,12 +638,12 @@ public class Initial : MonoBehaviour
 			ownerCoin.Text = CommonMethods.UserGold.GetCoin ().ToString ();
 		
 			// Buying this key clears the saved data for slot 3 and raises the total special attack
-			// slot count to 3.
+			// slot count to 4.
 			if (param ["key"].ToString ().Trim () == "Forrest6_lvl") {
 				PlayerPrefs.SetString ("sp_slot" + 3 + "_mark", "");
 				PlayerPrefs.SetString ("sp_slot" + 3 + "_id", "");
 				PlayerPrefs.SetString ("sp_slot" + 3 + "_cooldown", "");
-				userProfile.setTotalSpAttackSlot (3);
+				userProfile.setTotalSpAttackSlot (4);
 			}
 		}
 		if (TrueOrFalse) {    
