@@ -257,6 +257,7 @@ public class ResearchControl : MonoBehaviour {
 			}
 			//放置剩餘金幣
 			PlayerPrefs.SetInt("coin", tempGold);
+			gold.Text = tempGold.ToString();
 			// The saved string looks like "id,level|id,level", e.g. two skills give "101,3|102,1".
 			value = string.Empty;
 			// Uses index i into levelsList, so skills must have the same children as when Awake
