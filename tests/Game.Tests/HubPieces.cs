@@ -55,7 +55,7 @@ static class HubPieces
     }
 
     /// <summary>
-    /// Every unset public SpriteText, UIButton, TextMesh, Transform or GameObject field of script
+    /// Every unset public component or GameObject field of script
     /// gets a child named after it, as the scene's own objects would.
     /// </summary>
     public static T Wire<T>(T script) where T : MonoBehaviour
@@ -65,8 +65,11 @@ static class HubPieces
             if (f.GetValue(script) != null) continue;
             if (f.FieldType == typeof(GameObject))
                 f.SetValue(script, Kid<MeshRenderer>(script.gameObject, f.Name).gameObject);
-            else if (f.FieldType == typeof(Transform) || typeof(Component).IsAssignableFrom(f.FieldType))
-                f.SetValue(script, Kid<Transform>(script.gameObject, f.Name).GetComponent(f.FieldType) ?? Kid<Transform>(script.gameObject, f.Name).gameObject.AddComponent(f.FieldType));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType))
+            {
+                Transform kid = Kid<Transform>(script.gameObject, f.Name);
+                f.SetValue(script, kid.GetComponent(f.FieldType) ?? kid.gameObject.AddComponent(f.FieldType));
+            }
         }
         return script;
     }
