@@ -4,6 +4,8 @@ using System.Net;
 
 public class InternetTime : MonoBehaviour
 {
+    public string timeServer = "http://www.beijing-time.org/time.asp";//授时服务器
+
     void Start()
     {
         DontDestroyOnLoad(this);//以后就不会被销毁了
@@ -11,7 +13,7 @@ public class InternetTime : MonoBehaviour
         WebResponse wrp = null;
         try
         {
-            wrt = WebRequest.Create("http://www.beijing-time.org/time.asp");
+            wrt = WebRequest.Create(timeServer);
             wrt.Timeout = 1000; //答应您超时时间
             wrp = wrt.GetResponse();
         }

@@ -119,6 +119,7 @@ public class NoticeMusicTests
     {
         EngineHost.Reset(Path.GetTempFileName());
         InternetTime clock = Add<InternetTime>(null, "InternetTime");
+        clock.timeServer = "http://127.0.0.1:9/time.asp"; // this machine: no time server answers
         DateTime before = DateTime.Now;
         Stopwatch wait = Stopwatch.StartNew();
         EngineHost.Frame();
