@@ -27,14 +27,14 @@ public class AssistTests
         initial.UnlockTexts = new List<GameObject>();
         for (int i = 0; i < 5; i++)
         {
-            GameObject item = HubPieces.Kid<Transform>(root, "Item" + i).gameObject;
-            foreach (string path in spriteTexts) HubPieces.Kid<SpriteText>(item, path);
-            foreach (string path in buttons) HubPieces.Kid<UIButton>(item, path);
+            GameObject item = Scene.Kid<Transform>(root, "Item" + i).gameObject;
+            foreach (string path in spriteTexts) Scene.Kid<SpriteText>(item, path);
+            foreach (string path in buttons) Scene.Kid<UIButton>(item, path);
             initial.items.Add(item);
-            initial.UnlockTexts.Add(HubPieces.Kid<MeshRenderer>(root, "UnlockText" + i).gameObject);
+            initial.UnlockTexts.Add(Scene.Kid<MeshRenderer>(root, "UnlockText" + i).gameObject);
         }
         HubPieces.Wire(initial);
-        HubPieces.Kid<UIButton>(initial.upGradeBtn.gameObject, "TxtIcon");
+        Scene.Kid<UIButton>(initial.upGradeBtn.gameObject, "TxtIcon");
         AssistAttackController.clickAssistAttackText = true;
         root.SetActive(true);
         EngineHost.Frame();

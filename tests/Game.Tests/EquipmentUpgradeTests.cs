@@ -13,17 +13,17 @@ public class EquipmentUpgradeTests
         PlayerPrefs.SetInt("coin", 1000);
         PlayerPrefs.SetInt("staffLevel", staffLevel);
         root.SetActive(false);
-        common = ResearchScene.Wire(ResearchScene.Kid(root, "controller").AddComponent<InitialCommonController>());
-        GameObject upPanel = ResearchScene.Kid(root, "UpGradePanel"), advPanel = ResearchScene.Kid(root, "AdvancedPanel");
+        common = ResearchScene.Wire(Scene.Kid(root, "controller").AddComponent<InitialCommonController>());
+        GameObject upPanel = Scene.Kid(root, "UpGradePanel"), advPanel = Scene.Kid(root, "AdvancedPanel");
         upPanel.SetActive(false);
         advPanel.SetActive(false);
         up = upPanel.AddComponent<UpGradeController>();
         adv = advPanel.AddComponent<AdvancedController>();
-        UIButton background = ResearchScene.Kid<UIButton>(root, "Background");
+        UIButton background = Scene.Kid<UIButton>(root, "Background");
         var open = new Dictionary<EquipmentType, UpGradeAndAdvancedBtnController>();
         foreach (EquipmentType type in new[] { EquipmentType.Mask, EquipmentType.Staff })
         {
-            GameObject card = ResearchScene.Kid(root, type + "StartUpGrade");
+            GameObject card = Scene.Kid(root, type + "StartUpGrade");
             InitialEquipmentController item = card.AddComponent<InitialEquipmentController>();
             item.equipmentType = type;
             item.btn = card.GetComponent<UIButton>() ?? card.AddComponent<UIButton>();
@@ -66,13 +66,13 @@ public class EquipmentUpgradeTests
         up.totalMaterialNum = new List<SpriteText>();
         for (int i = 1; i <= 3; i++)
         {
-            up.materialIcon.Add(ResearchScene.Kid<UIButton>(upPanel, "materialIcon" + i));
-            ResearchScene.Kid(up.materialIcon[i - 1].gameObject, "Icon Background");
-            up.totalMaterialNum.Add(ResearchScene.Kid<SpriteText>(upPanel, "num" + i));
+            up.materialIcon.Add(Scene.Kid<UIButton>(upPanel, "materialIcon" + i));
+            Scene.Kid(up.materialIcon[i - 1].gameObject, "Icon Background");
+            up.totalMaterialNum.Add(Scene.Kid<SpriteText>(upPanel, "num" + i));
         }
         ResearchScene.Wire(up);
         ResearchScene.Wire(adv);
-        ResearchScene.Kid(adv.materialIcon.gameObject, "Icon Background");
+        Scene.Kid(adv.materialIcon.gameObject, "Icon Background");
         root.SetActive(true);
         EngineHost.Frame();
         return open;

@@ -11,7 +11,7 @@ public class ExchangeTests
     static ExControl Exchange(params int[] held)
     {
         ResearchScene.Hub();
-        ResearchScene.Kid(GameObject.Find("AnimationController"), "Background");
+        Scene.Kid(GameObject.Find("AnimationController"), "Background");
         for (int i = 0; i < held.Length; i += 2)
             MaterialControl.instance.AddData(held[i], held[i + 1]);
         GameObject root = new GameObject("ExPanel");
@@ -23,18 +23,18 @@ public class ExchangeTests
         ex.blueArr = ex.buleRarr = new int[0];
         for (int i = 1; i <= 4; i++)
         {
-            GameObject mater = ResearchScene.Kid(root, "mater" + i);
-            ResearchScene.Kid<RecordId>(mater, "mater");
-            ResearchScene.Kid(mater, "mater/MaterBg");
-            ResearchScene.Kid<SpriteText>(mater, "mater/numBg/num");
-            typeof(ExControl).GetField("materBtn" + i).SetValue(ex, ResearchScene.Kid<UIButton>(mater, "mater/ico" + i));
+            GameObject mater = Scene.Kid(root, "mater" + i);
+            Scene.Kid<RecordId>(mater, "mater");
+            Scene.Kid(mater, "mater/MaterBg");
+            Scene.Kid<SpriteText>(mater, "mater/numBg/num");
+            typeof(ExControl).GetField("materBtn" + i).SetValue(ex, Scene.Kid<UIButton>(mater, "mater/ico" + i));
         }
         ex.leftPrefab = Tagged(root, "leftPrefab", "LeftItemMater");
         Tagged(ex.leftPrefab, "materIco", "materIco");
         Tagged(ex.leftPrefab, "MaterBg", "MaterBg");
         Tagged(ex.leftPrefab, "num", "leftMaterNum").AddComponent<SpriteText>();
         ex.rightPrefab = Tagged(root, "rightPrefab", "RightItemMater");
-        ResearchScene.Kid<SpriteText>(ex.rightPrefab, "mater/numBg/num");
+        Scene.Kid<SpriteText>(ex.rightPrefab, "mater/numBg/num");
         Tagged(ex.rightPrefab, "materIcoR", "materIcoR");
         Tagged(ex.rightPrefab, "MaterBgR", "MaterBgR");
         ex.YellowBz = Prefab("YellowBz").AddComponent<YellowBzControl>().gameObject;
@@ -42,10 +42,10 @@ public class ExchangeTests
         ex.starPrefab = Prefab("Star");
         ex.getPrefab = Prefab("Get");
         ResearchScene.Wire(ex);
-        ResearchScene.Kid<SpriteText>(ex.TiShi, "Text");
-        ResearchScene.Kid(ex.grayMat, "matBg/getMater");
+        Scene.Kid<SpriteText>(ex.TiShi, "Text");
+        Scene.Kid(ex.grayMat, "matBg/getMater");
         ex.rightAdvMater = Tagged(root, "rightAdvMater", "ItemAdvRight");
-        ResearchScene.Kid<SpriteText>(ex.rightAdvMater, "mater/numBg/num");
+        Scene.Kid<SpriteText>(ex.rightAdvMater, "mater/numBg/num");
         Tagged(ex.rightAdvMater, "advRight", "advRight");
         Tagged(ex.rightAdvMater, "MaterBgR", "MaterBgR");
         ex.rightAdvMater.SetActive(false);
@@ -56,7 +56,7 @@ public class ExchangeTests
 
     static GameObject Tagged(GameObject parent, string name, string tag)
     {
-        GameObject go = ResearchScene.Kid(parent, name);
+        GameObject go = Scene.Kid(parent, name);
         go.tag = tag;
         return go;
     }

@@ -13,17 +13,17 @@ public class HeroineUpgradeTests
         PlayerPrefs.SetInt("coin", 1000);
         GameObject root = new GameObject("Research");
         root.SetActive(false);
-        choose = ResearchScene.Wire(ResearchScene.Kid(root, "MeiZiChooseControl").AddComponent<ChooseControl>());
+        choose = ResearchScene.Wire(Scene.Kid(root, "MeiZiChooseControl").AddComponent<ChooseControl>());
         foreach (FieldInfo f in typeof(ChooseControl).GetFields())
         {
             if (f.FieldType != typeof(UIButton) || f.Name == "lurenjia") continue;
             GameObject card = ((UIButton)f.GetValue(choose)).gameObject;
             foreach (string path in new[] { "tagName/Order", "tagName/Grade", "unlockTime" })
-                ResearchScene.Kid<SpriteText>(card, path);
+                Scene.Kid<SpriteText>(card, path);
             foreach (string path in new[] { "tagName/goColour", "tagName/haveJoin", "lockMeiZiName" })
-                ResearchScene.Kid(card, path);
+                Scene.Kid(card, path);
         }
-        MeiZiUpControl up = ResearchScene.Kid(root, "MeiZiUpControl").AddComponent<MeiZiUpControl>();
+        MeiZiUpControl up = Scene.Kid(root, "MeiZiUpControl").AddComponent<MeiZiUpControl>();
         up.whiteArr = new[] { 1, 20 };
         up.greenArr = new[] { 20, 25 };
         up.whiteMatArr = new[] { 30001001, 30001002, 30001003 };
@@ -31,12 +31,12 @@ public class HeroineUpgradeTests
         ResearchScene.Wire(up);
         foreach (GameObject mat in new[] { up.mat1, up.mat2, up.mat3 })
         {
-            ResearchScene.Kid(mat, "mater/ico");
-            ResearchScene.Kid(mat, "Bg");
-            ResearchScene.Kid<SpriteText>(mat, "mater/numBg/num");
+            Scene.Kid(mat, "mater/ico");
+            Scene.Kid(mat, "Bg");
+            Scene.Kid<SpriteText>(mat, "mater/numBg/num");
         }
         for (int i = 1; i <= 4; i++)
-            ResearchScene.Kid<SpriteText>(up.showMatFromPanel, "PsTag/AllTiShiText/text" + i);
+            Scene.Kid<SpriteText>(up.showMatFromPanel, "PsTag/AllTiShiText/text" + i);
         root.SetActive(true);
         EngineHost.Frame();
         return up;

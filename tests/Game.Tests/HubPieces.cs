@@ -31,27 +31,8 @@ static class HubPieces
     {
         GameObject root = new GameObject(Path.GetFileName(path));
         foreach (string text in texts)
-            Kid<Transform>(root, text).gameObject.SetActive(false);
+            Scene.Kid<Transform>(root, text).gameObject.SetActive(false);
         EngineHost.RegisterPrefab(path, root);
-    }
-
-    /// <summary>
-    /// The child at path under parent (made when missing) with a T on it.
-    /// </summary>
-    public static T Kid<T>(GameObject parent, string path) where T : Component
-    {
-        Transform t = parent.transform;
-        foreach (string part in path.Split('/'))
-        {
-            Transform child = t.Find(part);
-            if (child == null)
-            {
-                child = new GameObject(part).transform;
-                child.parent = t;
-            }
-            t = child;
-        }
-        return t.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
     }
 
     /// <summary>
@@ -64,10 +45,10 @@ static class HubPieces
         {
             if (f.GetValue(script) != null) continue;
             if (f.FieldType == typeof(GameObject))
-                f.SetValue(script, Kid<MeshRenderer>(script.gameObject, f.Name).gameObject);
+                f.SetValue(script, Scene.Kid<MeshRenderer>(script.gameObject, f.Name).gameObject);
             else if (typeof(Component).IsAssignableFrom(f.FieldType))
             {
-                Transform kid = Kid<Transform>(script.gameObject, f.Name);
+                Transform kid = Scene.Kid<Transform>(script.gameObject, f.Name);
                 f.SetValue(script, kid.GetComponent(f.FieldType) ?? kid.gameObject.AddComponent(f.FieldType));
             }
         }

@@ -19,14 +19,14 @@ static class ReadyRoomScene
         new GameObject("UserProfile").AddComponent<UserProfileManager>();
         GameObject audio = new GameObject("Audio");
         audio.AddComponent<MusicPlayer>().Sound = audio.AddComponent<AudioSource>();
-        Node(new GameObject("AnimationController", typeof(AnimationController)), "Background");
+        Scene.Kid(new GameObject("AnimationController", typeof(AnimationController)), "Background");
     }
 
     /// <summary>The tips window prefab with its texts hidden.</summary>
     public static void TipsWin(params string[] texts)
     {
         GameObject win = new GameObject("TipsWin");
-        foreach (string text in texts) Node(win, text).SetActive(false);
+        foreach (string text in texts) Scene.Kid(win, text).SetActive(false);
         EngineHost.RegisterPrefab("Prefabs/TipsWin", win);
     }
 
@@ -60,21 +60,21 @@ static class ReadyRoomScene
         GameObject panel = new GameObject("Army");
         panel.SetActive(false);
         ArmySelectControl army = panel.AddComponent<ArmySelectControl>();
-        army.m_objRoot = Node(panel, "Root");
-        Put<UIButton>(army.m_objRoot, "StaticUI/num/current");
+        army.m_objRoot = Scene.Kid(panel, "Root");
+        Scene.Kid<UIButton>(army.m_objRoot, "StaticUI/num/current");
         army.m_objArmySelectedButton = Template(panel, "ArmySelected", "Image/ArmyImage:B Image/ArmyImageShade:B Image/CVName:B Desc/name:S Desc/name/jieshao:T Desc/name/current:S Desc/name/max:S Desc/skill/skillname:S Desc/skill/jieshao:T Desc/Line2:G Desc/button:B Desc/button/GameObject:B Desc/ArmyFrame:B Desc/attack/num:S Desc/heal/num:S Desc/jieji:B");
         army.m_objArmyNoShow = Template(panel, "NoShow", "Image/ArmyImage:B Image/ArmyImageShade:B Image/CVName:B Desc/name:B Desc/Level:S Desc/button:B");
         army.m_ObjSelectArmyArrPrefab = new GameObject[5];
         army.m_HideX = new UIButton[5];
         for (int i = 0; i < 5; i++)
         {
-            army.m_ObjSelectArmyArrPrefab[i] = Node(panel, "armyselectbutton" + i);
-            Put<MeshRenderer>(army.m_ObjSelectArmyArrPrefab[i], "back/icon");
-            army.m_HideX[i] = Put<UIButton>(panel, "del" + i);
+            army.m_ObjSelectArmyArrPrefab[i] = Scene.Kid(panel, "armyselectbutton" + i);
+            Scene.Kid<MeshRenderer>(army.m_ObjSelectArmyArrPrefab[i], "back/icon");
+            army.m_HideX[i] = Scene.Kid<UIButton>(panel, "del" + i);
         }
-        army.LeftButton = Put<UIButton>(panel, "Left");
-        army.RightButton = Put<UIButton>(panel, "Right");
-        army.Delegate = Put<PreparationControl>(panel, "Preparation");
+        army.LeftButton = Scene.Kid<UIButton>(panel, "Left");
+        army.RightButton = Scene.Kid<UIButton>(panel, "Right");
+        army.Delegate = Scene.Kid<PreparationControl>(panel, "Preparation");
         army.bzPrefab = new GameObject("bz", typeof(BzPeoControl), typeof(MeshRenderer));
         army.bzPrefab.GetComponent<BzPeoControl>().bzPics = Textures(8);
         EngineHost.RegisterPrefab("bz", army.bzPrefab);
@@ -109,10 +109,10 @@ static class ReadyRoomScene
         for (int i = 0; i < 4; i++)
         {
             slots.m_material[i] = new Material(Shader.Find("Normal")) { mainTexture = slots.m_none };
-            slots.m_del[i] = Put<UIButton>(room, "del" + i);
+            slots.m_del[i] = Scene.Kid<UIButton>(room, "del" + i);
         }
-        slots.target1 = Node(room, "t1"); slots.target2 = Node(room, "t2");
-        slots.target3 = Node(room, "t3"); slots.target4 = Node(room, "t4");
+        slots.target1 = Scene.Kid(room, "t1"); slots.target2 = Scene.Kid(room, "t2");
+        slots.target3 = Scene.Kid(room, "t3"); slots.target4 = Scene.Kid(room, "t4");
         slots.shaderType = Shader.Find("Light");
         slots.beforeShaderType = Shader.Find("Normal");
         slots.bzPrefab = new GameObject("bzSkill", typeof(BzControl), typeof(MeshRenderer));
@@ -121,27 +121,27 @@ static class ReadyRoomScene
         slots.m_equip = new SkillEquipMsg[ids.Length];
         for (int i = 0; i < ids.Length; i++)
         {
-            GameObject card = Node(room, "card" + i);
+            GameObject card = Scene.Kid(room, "card" + i);
             SkillEquipMsg msg = slots.m_equip[i] = card.AddComponent<SkillEquipMsg>();
             msg.m_id = ids[i];
             msg.m_index = i.ToString();
             msg.m_select = slots;
             msg.m_icon = new Material(Shader.Find("Normal"));
-            msg.m_SkillLevel = Node(card, "level");
-            msg.m_SkillParameter = Node(card, "parameter");
-            msg.m_BGBule = Node(card, "blue");
-            msg.m_BGPink = Node(card, "pink");
-            msg.m_Equipped = Node(card, "equipped");
-            msg.m_CannotEquip = Node(card, "cannot");
+            msg.m_SkillLevel = Scene.Kid(card, "level");
+            msg.m_SkillParameter = Scene.Kid(card, "parameter");
+            msg.m_BGBule = Scene.Kid(card, "blue");
+            msg.m_BGPink = Scene.Kid(card, "pink");
+            msg.m_Equipped = Scene.Kid(card, "equipped");
+            msg.m_CannotEquip = Scene.Kid(card, "cannot");
             msg.m_CannotEquip.SetActive(false);
-            msg.m_EquipButton = Put<UIButton>(card, "equip");
+            msg.m_EquipButton = Scene.Kid<UIButton>(card, "equip");
             msg.m_EquipButton.gameObject.SetActive(false);
-            msg.m_EquipedButton = Put<UIButton>(msg.m_Equipped, "button");
-            msg.SkillType = Put<UIButton>(card, "type");
-            msg.m_describe = Put<TextMesh>(card, "describe");
-            msg.m_name = Put<TextMesh>(card, "name");
-            msg.m_parameter = Put<SpriteText>(card, "value");
-            msg.m_lv = Put<SpriteText>(card, "lv");
+            msg.m_EquipedButton = Scene.Kid<UIButton>(msg.m_Equipped, "button");
+            msg.SkillType = Scene.Kid<UIButton>(card, "type");
+            msg.m_describe = Scene.Kid<TextMesh>(card, "describe");
+            msg.m_name = Scene.Kid<TextMesh>(card, "name");
+            msg.m_parameter = Scene.Kid<SpriteText>(card, "value");
+            msg.m_lv = Scene.Kid<SpriteText>(card, "lv");
         }
         room.SetActive(true);
         EngineHost.Frame();
@@ -151,14 +151,14 @@ static class ReadyRoomScene
     /// <summary>An inactive template under parent, with each "path:kind" node (B button, S text, T text mesh, G plain).</summary>
     static GameObject Template(GameObject parent, string name, string spec)
     {
-        GameObject t = Node(parent, name);
+        GameObject t = Scene.Kid(parent, name);
         foreach (string item in spec.Split(' '))
         {
             string[] p = item.Split(':');
-            if (p[1] == "B") Put<UIButton>(t, p[0]);
-            else if (p[1] == "S") Put<SpriteText>(t, p[0]);
-            else if (p[1] == "T") Put<TextMesh>(t, p[0]);
-            else Node(t, p[0]);
+            if (p[1] == "B") Scene.Kid<UIButton>(t, p[0]);
+            else if (p[1] == "S") Scene.Kid<SpriteText>(t, p[0]);
+            else if (p[1] == "T") Scene.Kid<TextMesh>(t, p[0]);
+            else Scene.Kid(t, p[0]);
         }
         t.SetActive(false);
         return t;
@@ -169,27 +169,5 @@ static class ReadyRoomScene
         Texture2D[] t = new Texture2D[n];
         for (int i = 0; i < n; i++) t[i] = new Texture2D(1, 1);
         return t;
-    }
-
-    static T Put<T>(GameObject root, string path) where T : Component
-    {
-        GameObject g = Node(root, path);
-        return g.GetComponent<T>() ?? g.AddComponent<T>();
-    }
-
-    static GameObject Node(GameObject root, string path)
-    {
-        Transform t = root.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform c = t.Find(name);
-            if (c == null)
-            {
-                c = new GameObject(name).transform;
-                c.parent = t;
-            }
-            t = c;
-        }
-        return t.gameObject;
     }
 }

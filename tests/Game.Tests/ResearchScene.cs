@@ -22,7 +22,7 @@ static class ResearchScene
         cut.enabled = false;
         Wire(cut);
 
-        GameObject door = Kid(root, "Door");
+        GameObject door = Scene.Kid(root, "Door");
         door.SetActive(false);
         Wire(door.AddComponent<DoorController>());
         door.SetActive(true);
@@ -30,7 +30,7 @@ static class ResearchScene
         GameObject message = new GameObject("ShowMessage");
         foreach (string name in new[] { "UpGradeSuccess", "AdvancedSuccess", "BuySuccess" })
         {
-            GameObject banner = Kid(message, name);
+            GameObject banner = Scene.Kid(message, name);
             banner.SetActive(false);
             UpgradeSuccess success = Wire(banner.AddComponent<UpgradeSuccess>());
             success.upgradeTexture = success.advancedTexture = success.buyTexture = new Texture[7];
@@ -38,7 +38,7 @@ static class ResearchScene
         EngineHost.RegisterPrefab("Prefabs/ShowMessage", message);
         GameObject tips = new GameObject("TipsWin");
         foreach (string name in new[] { "Background", "MaterialTipsText", "CoinTipsText", "OverUpperLimitText" })
-            Kid(tips, name);
+            Scene.Kid(tips, name);
         EngineHost.RegisterPrefab("Prefabs/TipsWin", tips);
         return root;
     }
@@ -53,28 +53,6 @@ static class ResearchScene
         return null;
     }
 
-    /// <summary>The child at path "a/b" (each piece made if missing, with a renderer as a sprite has).</summary>
-    public static GameObject Kid(GameObject parent, string path)
-    {
-        foreach (string part in path.Split('/'))
-        {
-            Transform t = parent.transform.Find(part);
-            if (t == null)
-            {
-                t = new GameObject(part, typeof(MeshRenderer)).transform;
-                t.parent = parent.transform;
-            }
-            parent = t.gameObject;
-        }
-        return parent;
-    }
-
-    public static T Kid<T>(GameObject parent, string path) where T : Component
-    {
-        GameObject go = Kid(parent, path);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
     /// <summary>
     /// Every public object field still empty (GameObject, Transform, engine or UI kit component,
     /// MusicPlayer) gets a child named after the field, as the scene links its pieces.
@@ -85,10 +63,10 @@ static class ResearchScene
         {
             System.Type type = f.FieldType;
             if (f.GetValue(script) != null) continue;
-            if (type == typeof(GameObject)) f.SetValue(script, Kid(script.gameObject, f.Name));
-            else if (type == typeof(Transform)) f.SetValue(script, Kid(script.gameObject, f.Name).transform);
+            if (type == typeof(GameObject)) f.SetValue(script, Scene.Kid(script.gameObject, f.Name));
+            else if (type == typeof(Transform)) f.SetValue(script, Scene.Kid(script.gameObject, f.Name).transform);
             else if (typeof(Component).IsAssignableFrom(type) && (type.Assembly != typeof(CutControl).Assembly || type == typeof(MusicPlayer)))
-                f.SetValue(script, Kid(script.gameObject, f.Name).AddComponent(type));
+                f.SetValue(script, Scene.Kid(script.gameObject, f.Name).AddComponent(type));
         }
         return script;
     }

@@ -26,22 +26,7 @@ public class ResetTests
         Assert.Equal(1, PlayerPrefs.GetInt("Forrest1_lvl"));
 
         EngineHost.Reset(prefs);
-        EngineHost.RegisterScene("FD_init", () =>
-        {
-            new GameObject("UserProfile").AddComponent<UserProfileManager>();
-            new GameObject("LvlManager").AddComponent<LoadingManager>();
-            new GameObject("RunSdk").AddComponent<RunSdk>();
-            GameObject title = new GameObject("Title");
-            title.SetActive(false);
-            FD_TitleController controller = HubPieces.Wire(title.AddComponent<FD_TitleController>());
-            controller.roleId = new int[] { 1000003 };
-            title.SetActive(true);
-        });
-        EngineHost.RegisterScene("Loading", () => HubPieces.Wire(new GameObject("Loading").AddComponent<LoadingScene>()));
-        Application.LoadLevel("FD_init");
-        EngineHost.Frame();
-        EngineHost.Click(new Vector3(480, 320, 0));
-        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Mini_Game", 600));
+        Assert.Equal("Mini_Game", TitleTests.StartFromTitle());
         Assert.Equal(0, MaterialControl.instance.m_hasMaterialTabel["30001001"]);
         Assert.Equal(1, GetMeiziData.instance.GetMeiZiGrade(1000006));
         Assert.Empty(EngineHost.Exceptions);

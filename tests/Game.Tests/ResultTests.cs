@@ -71,34 +71,24 @@ public class ResultTests
         team.enabled = false;
         Wire(team);
         foreach (string p in new[] { "Image/ArmyImage", "Image/ArmyImageShade", "Image/CVName", "Desc/name", "Desc/button", "Desc/button/GameObject", "Desc/ArmyFrame", "Desc/jieji" })
-            Path(team.m_objArmySelectedButton, p).AddComponent<UIButton>();
+            Scene.Kid(team.m_objArmySelectedButton, p).AddComponent<UIButton>();
         foreach (string p in new[] { "Desc/name", "Desc/name/current", "Desc/name/max", "Desc/skill/skillname", "Desc/attack/num", "Desc/heal/num", "Desc/Level" })
-            Path(team.m_objArmySelectedButton, p).AddComponent<SpriteText>();
-        Path(team.m_objArmySelectedButton, "Desc/name/jieshao").AddComponent<TextMesh>();
-        Path(team.m_objArmySelectedButton, "Desc/skill/jieshao").AddComponent<TextMesh>();
-        Path(team.m_objArmySelectedButton, "Desc/Line2");
+            Scene.Kid(team.m_objArmySelectedButton, p).AddComponent<SpriteText>();
+        Scene.Kid(team.m_objArmySelectedButton, "Desc/name/jieshao").AddComponent<TextMesh>();
+        Scene.Kid(team.m_objArmySelectedButton, "Desc/skill/jieshao").AddComponent<TextMesh>();
+        Scene.Kid(team.m_objArmySelectedButton, "Desc/Line2");
         team.m_objArmyNoShow = team.m_objArmySelectedButton;
         team.m_ObjSelectArmyArrPrefab = new GameObject[5];
         team.m_HideX = new UIButton[5];
         for (int i = 0; i < 5; i++)
         {
             team.m_ObjSelectArmyArrPrefab[i] = new GameObject("Slot" + i);
-            Path(team.m_ObjSelectArmyArrPrefab[i], "back/icon");
+            Scene.Kid(team.m_ObjSelectArmyArrPrefab[i], "back/icon");
             team.m_HideX[i] = Child(team.m_ObjSelectArmyArrPrefab[i], "X").AddComponent<UIButton>();
         }
         team.ArmyTexture = team.ArmySelectTexture = team.ArmyName = team.StepTexture = new Texture2D[9];
         team.TeamTexture = new Texture2D[4];
         team.FrameTexture = new Texture2D[2];
-    }
-
-    static GameObject Path(GameObject root, string path)
-    {
-        foreach (string name in path.Split('/'))
-        {
-            Transform t = root.transform.Find(name);
-            root = t != null ? t.gameObject : Child(root, name);
-        }
-        return root;
     }
 
     static GameObject Child(GameObject parent, string name)

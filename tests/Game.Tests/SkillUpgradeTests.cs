@@ -25,11 +25,11 @@ public class SkillUpgradeTests
         ResearchControl research = HubPieces.Wire(root.AddComponent<ResearchControl>());
         GameObject window = research.upgradeWindow.gameObject;
         foreach (string path in new[] { "SkillLv/Current", "SkillLv/After", "SkillATK/Current", "SkillATK/After", "SkillCD/lab", "ExpenditureBG/lab" })
-            HubPieces.Kid<SpriteText>(window, path);
-        HubPieces.Kid<MeshRenderer>(window, "SkillATK/SkillType");
-        HubPieces.Kid<MeshRenderer>(window, "SkillIcon");
+            Scene.Kid<SpriteText>(window, path);
+        Scene.Kid<MeshRenderer>(window, "SkillATK/SkillType");
+        Scene.Kid<MeshRenderer>(window, "SkillIcon");
         research.expenditure = window.transform.Find("ExpenditureBG/lab").GetComponent<SpriteText>();
-        confirm = HubPieces.Kid<UIButton>(window, "OK");
+        confirm = Scene.Kid<UIButton>(window, "OK");
         confirm.scriptWithMethodToInvoke = research;
         confirm.methodToInvoke = "UpgradePlayerSkill";
         research.gold.Text = coin.ToString();
@@ -37,16 +37,16 @@ public class SkillUpgradeTests
         GameObject[] cards = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            GameObject card = HubPieces.Kid<MeshRenderer>(research.skills.gameObject, skillIds[i].ToString()).gameObject;
-            GameObject substance = HubPieces.Kid<Transform>(card, "Substance").gameObject;
-            foreach (string path in new[] { "SkillName/Name", "Describe" }) HubPieces.Kid<TextMesh>(substance, path);
-            foreach (string path in new[] { "SkillATK/ATK", "SkillLv/Current" }) HubPieces.Kid<SpriteText>(substance, path);
-            foreach (string path in new[] { "SkillATK/SkillType", "SkillPic", "NotYetOpen" }) HubPieces.Kid<MeshRenderer>(substance, path);
+            GameObject card = Scene.Kid<MeshRenderer>(research.skills.gameObject, skillIds[i].ToString()).gameObject;
+            GameObject substance = Scene.Kid<Transform>(card, "Substance").gameObject;
+            foreach (string path in new[] { "SkillName/Name", "Describe" }) Scene.Kid<TextMesh>(substance, path);
+            foreach (string path in new[] { "SkillATK/ATK", "SkillLv/Current" }) Scene.Kid<SpriteText>(substance, path);
+            foreach (string path in new[] { "SkillATK/SkillType", "SkillPic", "NotYetOpen" }) Scene.Kid<MeshRenderer>(substance, path);
             SkillUpgrade upgrade = substance.AddComponent<SkillUpgrade>();
             upgrade.upgradeWindow = research.upgradeWindow;
             upgrade.researchControl = root;
             upgrade.dialogBG = research.dialogBG;
-            UIButton button = HubPieces.Kid<UIButton>(substance, "UpgradeButton");
+            UIButton button = Scene.Kid<UIButton>(substance, "UpgradeButton");
             button.scriptWithMethodToInvoke = upgrade;
             button.methodToInvoke = "ShowUpgradeWindow";
             research.NotYetOpens.Add(substance.transform.Find("NotYetOpen").gameObject);
@@ -113,14 +113,14 @@ public class SkillUpgradeTests
         root.SetActive(false);
         SkillEmphasisControl control = HubPieces.Wire(root.AddComponent<SkillEmphasisControl>());
         foreach (string path in new[] { "ExpenditureBG/lab", "SkillLv/Current", "SkillLv/After", "SkillATK/Current", "SkillATK/After" })
-            HubPieces.Kid<TextMesh>(control.upgradeWindow, path);
+            Scene.Kid<TextMesh>(control.upgradeWindow, path);
         control.gold_count_text.text = "250";
         UpgradeSkill first = null;
         for (int i = 1; i <= 6; i++)
         {
-            GameObject substance = HubPieces.Kid<Transform>(control.father.gameObject, "ItemBG" + i + "/Substance").gameObject;
-            foreach (string path in new[] { "SkillName/Name", "SkillATK/ATK", "SkillLv/Current", "Name" }) HubPieces.Kid<TextMesh>(substance, path);
-            HubPieces.Kid<MeshRenderer>(substance, "SkillATK/SkillType");
+            GameObject substance = Scene.Kid<Transform>(control.father.gameObject, "ItemBG" + i + "/Substance").gameObject;
+            foreach (string path in new[] { "SkillName/Name", "SkillATK/ATK", "SkillLv/Current", "Name" }) Scene.Kid<TextMesh>(substance, path);
+            Scene.Kid<MeshRenderer>(substance, "SkillATK/SkillType");
             UpgradeSkill upgrade = substance.AddComponent<UpgradeSkill>();
             upgrade.father = control.father;
             upgrade.upgradeWindow = control.upgradeWindow;

@@ -20,7 +20,7 @@ public class TitleTests
         title.SetActive(true);
     }
 
-    static string StartFromTitle()
+    internal static string StartFromTitle()
     {
         EngineHost.RegisterScene("FD_init", BuildTitle);
         EngineHost.RegisterScene("Loading", () =>
