@@ -3,18 +3,27 @@ using UnityEngine;
 /// <summary>
 /// A battle HUD button (warrior or spell) on a UIButton. A press runs its action when the button
 /// is not Disabled; then the cooldown starts again. The cooldown runs only while CanLoadCD.
+/// Disabled follows the cooldown and the action each frame, but a Disabled set from outside (the
+/// tutorial frees the button while the game is paused) holds until the next press.
 /// </summary>
 public class ActionButton : MonoBehaviour
 {
     public StarStrike_ConditionalAction action;
     public StarStrike_CountdownTimer cooldownTimer = new StarStrike_CountdownTimer(0f);
     public bool CanLoadCD = true;
-    public bool Disabled;
     public GameObject childIcon;
+    private bool disabled;
+    private bool held;
+
+    public bool Disabled
+    {
+        get { return disabled; }
+        set { disabled = value; held = true; }
+    }
 
     void Start()
     {
-        GetComponent<UIButton>().SetValueChangedDelegate(OnPress);
+        GetComponent<UIButton>().AddValueChangedDelegate(OnPress);
     }
 
     void Update()
@@ -23,12 +32,16 @@ public class ActionButton : MonoBehaviour
         {
             cooldownTimer.Update();
         }
-        Disabled = action == null || !cooldownTimer.HasElapsed() || !action.CanBeExecuted();
+        if (!held)
+        {
+            disabled = action == null || !cooldownTimer.HasElapsed() || !action.CanBeExecuted();
+        }
     }
 
     void OnPress(IUIObject obj)
     {
-        if (Disabled)
+        held = false;
+        if (disabled)
         {
             return;
         }

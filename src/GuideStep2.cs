@@ -79,6 +79,7 @@ public class GuideStep2 : MonoBehaviour {
 				{
 					SkillButton.CanLoadCD = true;
 					SkillButton.Disabled = false;
+					SkillButton.GetComponent<UIButton>().AddValueChangedDelegate(BtnClick);
 					SkillButton.childIcon.renderer.materials[1].SetFloat ("_angle", 1);
 					isResumingGame = false;
 				}

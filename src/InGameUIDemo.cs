@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The battle HUD ("In Game EZGUI"). Each filled slot of the player's team gets its warrior
 /// button, which brings that heroine (warriorPrefabs[mark]) for her price in water after her
-/// cooldown. It also runs the water miner: water grows while IN_GAME and m_bAddWater, up to
-/// maxWater. Each equipped special attack gets its spell button, holding that skill for the Hero.
+/// cooldown, with her saved blood and attack. It also runs the water miner: water grows while
+/// IN_GAME and m_bAddWater, up to maxWater, the Little Tree's maxMinerals at its saved level. Each equipped special attack gets its spell button, holding that skill for the Hero.
 /// </summary>
 public class InGameUIDemo : MonoBehaviour
 {
@@ -21,11 +21,15 @@ public class InGameUIDemo : MonoBehaviour
 
     public bool m_bAddWater = true;
     public float water;
-    public float maxWater = 100f;
+    public float maxWater;
     public float waterPerSecond = 5f;
 
     void Start()
     {
+        // As the assist screen shows it: a Little Tree not yet bought holds its first level's water.
+        StarStrike_ObjectDefinition tree = GameObject.Find("ForrestConfiguration").GetComponent<FD_ForrestConfiguration>().GetDefinition("05LittleTreePlants");
+        int treeLevel = Mathf.Max(PlayerPrefs.GetInt(tree.GetAttributeValue("key")), 1);
+        maxWater = float.Parse(((FD_ObjectLevelDefinition)tree.GetLevelArray("level")[treeLevel - 1]).GetAttributeValue("maxMinerals"));
         ArrayList army = GameObject.Find("UserProfile").GetComponent<UserProfileManager>().getSelectedArmy();
         for (int i = 0; i < warriorButtons.Length; i++)
         {
@@ -36,7 +40,7 @@ public class InGameUIDemo : MonoBehaviour
                 continue;
             }
             warriorButtons[i].action = new StarStrike_UnitCreatorAction(this,
-                warriorPrefabs[int.Parse(slot["mark"])], float.Parse(slot["price"]));
+                warriorPrefabs[int.Parse(slot["mark"])], float.Parse(slot["price"]), slot["id"]);
             warriorButtons[i].cooldownTimer.countdownTime = float.Parse(slot["cooldown"]);
         }
         ArrayList spells = GameObject.Find("UserProfile").GetComponent<UserProfileManager>().getSelectedSpecialAttack();

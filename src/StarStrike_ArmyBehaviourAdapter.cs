@@ -75,6 +75,11 @@ internal class StarStrike_ArmyBehaviourAdapter
 
     public bool HasEnemyInCombat()
     {
+        // Units that died in range leave no exit message, so they are dropped here.
+        while (!targets.IsEmpty() && !targets.Front().IsAlive())
+        {
+            targets.Dequeue();
+        }
         return !targets.IsEmpty();
     }
 
@@ -86,12 +91,7 @@ internal class StarStrike_ArmyBehaviourAdapter
     {
         if (currentAction == null)
         {
-            // Units that died in range leave no exit message, so they are dropped here.
-            while (!targets.IsEmpty() && !targets.Front().IsAlive())
-            {
-                targets.Dequeue();
-            }
-            if (!targets.IsEmpty())
+            if (HasEnemyInCombat())
             {
                 currentAction = actions[StarStrike_ArmyUnit.ATTACK_UNIT_ACTION];
             }

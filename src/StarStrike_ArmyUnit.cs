@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A unit on the battle lane: a heroine, the Hero or an enemy. While the game is IN_GAME it walks
-/// toward the other side (+x for JERRY, -x for TOM) until its behaviour has something to fight.
+/// toward the other side (+x for JERRY, -x for TOM) until its behaviour has something to fight;
+/// the Hero walks only when the player moves it (HUDManager), and has the life of its mask and
+/// the damage of its staff.
 /// Needs CenterOffset, a body collider, and a child trigger "RangeCollider2" pointing back here.
 /// </summary>
 public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
@@ -42,6 +44,11 @@ public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
 
     void Start()
     {
+        if (unitType == UnitType.HERO)
+        {
+            maxLife = UserUp.UserUpGrade.GetMaskBloodAttri();
+            m_Damage = UserUp.UserUpGrade.GetStaffAttackAttri();
+        }
         currentLife = maxLife;
         anim = GetComponentInChildren<Animation>();
         if (owner == Owner.JERRY)
@@ -80,7 +87,7 @@ public class StarStrike_ArmyUnit : MonoBehaviour, StarStrike_Targetable
         {
             m_objSkill.SkillRelease();
         }
-        if (fighting || m_bPauseWalk || Time.time < standUntil)
+        if (fighting || m_bPauseWalk || unitType == UnitType.HERO || Time.time < standUntil)
         {
             return;
         }

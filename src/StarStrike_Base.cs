@@ -1,19 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// A side's base ("JerryBase" for the player). When its life reaches 0 its side has lost:
-/// JERRY_BASE_DESTROYED or TOM_BASE_DESTROYED is posted. Needs CenterOffset and a body collider.
+/// A side's base ("JerryBase" for the player, the panda: its life is the panda's blood of the forest
+/// configuration). When its life reaches 0 its side has lost: JERRY_BASE_DESTROYED or
+/// TOM_BASE_DESTROYED is posted. Needs CenterOffset and a body collider.
 /// </summary>
 public class StarStrike_Base : MonoBehaviour, StarStrike_Targetable
 {
     public Owner owner;
-    public int currentLife = 1000;
+    public int currentLife;
 
     void Start()
     {
         // Listed with its side, so skills that pick from the side's list can reach it.
         if (owner == Owner.JERRY)
         {
+            currentLife = Initial.GetPandaBlood("ForrestConfiguration");
             CharacterList.getCharacterList().addJerrys(gameObject);
         }
         else

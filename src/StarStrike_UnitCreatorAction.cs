@@ -2,19 +2,22 @@ using UnityEngine;
 
 /// <summary>
 /// A warrior button's action: while IN_GAME and the HUD has the water, it spends the price and
-/// brings a heroine onto the lane at the HUD's spawn point.
+/// brings a heroine onto the lane at the HUD's spawn point, with the blood and attack of her saved
+/// record (GetMeiziData, "grade'order'blood'attack").
 /// </summary>
 public class StarStrike_UnitCreatorAction : StarStrike_ConditionalAction
 {
     private InGameUIDemo hud;
     private GameObject prefab;
     private float price;
+    private string heroineId;
 
-    public StarStrike_UnitCreatorAction(InGameUIDemo hud, GameObject prefab, float price)
+    public StarStrike_UnitCreatorAction(InGameUIDemo hud, GameObject prefab, float price, string heroineId)
     {
         this.hud = hud;
         this.prefab = prefab;
         this.price = price;
+        this.heroineId = heroineId;
     }
 
     public bool CanBeExecuted()
@@ -26,7 +29,10 @@ public class StarStrike_UnitCreatorAction : StarStrike_ConditionalAction
     public void Execute()
     {
         hud.water -= price;
-        SummonByPosition(prefab, hud.spawnPoint.position, 0);
+        StarStrike_ArmyUnit heroine = SummonByPosition(prefab, hud.spawnPoint.position, 0).GetComponent<StarStrike_ArmyUnit>();
+        string[] record = GetMeiziData.instance.m_hasMeiZiDateTabel[heroineId].Split('\'');
+        heroine.maxLife = int.Parse(record[2]);
+        heroine.m_Damage = int.Parse(record[3]);
     }
 
     /// <summary>

@@ -4,9 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// The battle scene (Mini_Game) as the tests need it: the dialogue's FinishDialog, the start
-/// banner under the HUD, one heroine in the team (10 water, no cooldown) with her warrior button,
-/// JerryBase at x -20, and a level of one wave of one enemy coming from x 10. Units are prefabs
-/// with a body box and a "RangeCollider2" child box.
+/// banner under the HUD, one heroine in the team (10 water, no cooldown; saved at blood 100 and
+/// the given attack) with her warrior button, the forest configuration, JerryBase at x -20, the
+/// Hero behind it at x -25, and a level of one wave of one enemy coming from x 10. Units have a
+/// body box and a "RangeCollider2" child box.
 /// </summary>
 class BattleScene
 {
@@ -15,12 +16,18 @@ class BattleScene
     /// <summary>"Spell Buttons_new/0" to "/2"; those without an equipped skill go off.</summary>
     public ActionButton[] spellButtons = new ActionButton[3];
     public StarStrike_Base jerryBase;
+    public StarStrike_ArmyUnit hero;
     public GameObject[] winObjects, loseObjects;
 
-    public BattleScene(int heroineDamage, int enemyLife, int enemyDamage, int baseLife)
+    public BattleScene(int heroineDamage, int enemyLife, int enemyDamage)
     {
         EngineHost.Reset(Path.GetTempFileName());
+        UserFile.LoadAllResource();
+        GetMeiziData.Reset();
+        GetMeiziData.instance.m_hasMeiZiDateTabel["1000003"] = "1'0'100'" + heroineDamage;
         new GameObject("UserProfile").AddComponent<UserProfileManager>();
+        new GameObject("ForrestConfiguration").AddComponent<FD_ForrestConfiguration>();
+        EngineHost.RegisterPrefab("Cube2", new GameObject("Cube2", typeof(Skill.EffectBehaviour)));
         new GameObject("AnimationController").AddComponent<AnimationController>();
         new GameObject("KillEnemiesManager").AddComponent<KillEnemiesManager>();
         foreach (string key in new[] { "id", "price", "cooldown", "mark" })
@@ -31,7 +38,7 @@ class BattleScene
         GameObject hud = new GameObject("In Game EZGUI");
         hud.SetActive(false);
         InGameUIDemo demo = hud.AddComponent<InGameUIDemo>();
-        demo.warriorPrefabs = new[] { Unit("Heroine", 100, heroineDamage) };
+        demo.warriorPrefabs = new[] { Unit("Heroine", 120, 25) };
         warriorButton = Child(hud, "0").AddComponent<ActionButton>();
         warriorButton.gameObject.AddComponent<UIButton>();
         demo.warriorButtons = new[] { warriorButton };
@@ -49,7 +56,10 @@ class BattleScene
         baseObj.transform.position = new Vector3(-20, 0, 0);
         baseObj.SetActive(false);
         jerryBase = baseObj.AddComponent<StarStrike_Base>();
-        jerryBase.currentLife = baseLife;
+        hero = Unit("Hero", 0, 0).GetComponent<StarStrike_ArmyUnit>();
+        hero.unitType = UnitType.HERO;
+        hero.transform.position = new Vector3(-25, 0, 0);
+        hero.gameObject.SetActive(false);
 
         winObjects = new[] { Off("WinBattleControl"), Off("SuccessController") };
         loseObjects = new[] { Off("CombatFailure"), Off("CombatFailureRock"), Off("LoseController") };
@@ -63,7 +73,7 @@ class BattleScene
         finish.m_ObjLevelPromt = prompt;
         finish.m_InGameUIDemo = hud;
         finish.m_ObjJerryBase = baseObj;
-        finish.m_ObjHero = Off("Hero");
+        finish.m_ObjHero = hero.gameObject;
         finish.m_ObjNvPu1 = Off("NvPu1");
         finish.m_ObjNvPu2 = Off("NvPu2");
         finish.m_ObjHuaPao = Off("HuaPao");
@@ -83,6 +93,7 @@ class BattleScene
         return StarStrike_GameStateManager.GetInstance().IsCurrentState(state);
     }
 
+    /// <summary>A unit, taken out of the scene as a prefab unless it is the Hero.</summary>
     static GameObject Unit(string name, int life, int damage)
     {
         GameObject body = new GameObject(name, typeof(CenterOffset), typeof(BoxCollider));
@@ -94,7 +105,8 @@ class BattleScene
         GameObject range = Child(body, "RangeCollider2");
         range.AddComponent<BoxCollider>().size = new Vector3(4, 1, 1);
         range.AddComponent<StarStrike_RangeCollider2>().armyUnit = unit;
-        EngineHost.RegisterPrefab(name, body);
+        if (name != "Hero")
+            EngineHost.RegisterPrefab(name, body);
         return body;
     }
 

@@ -124,7 +124,7 @@ public class GuideTests
     [Fact]
     public void BattleGuidePausesAndResumesTheGame()
     {
-        BattleScene scene = new BattleScene(50, 40, 5, 100);
+        BattleScene scene = new BattleScene(50, 40, 5);
         Restart();
         PlayerPrefs.SetInt("GuideStep", 4);
         PlayerPrefs.SetString("gameID", "2001003");
@@ -153,6 +153,48 @@ public class GuideTests
         EngineHost.RunFor(1);
         Assert.True(guide == null);
         Assert.True(demo.water > water);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// Second battle (2001002) at guide step 2, Fireball in spell slot 0: the game stops when the
+    /// Hero first meets an enemy, and after 4.2 real seconds the guide frees the spell button. The
+    /// press on it casts the skill and lets the game go on; with the enemy gone the guide stops
+    /// once more to show the progress bar, then goes away.
+    /// </summary>
+    [Fact]
+    public void SecondBattleGuideGoesOnAfterThePressOnTheFreedButton()
+    {
+        BattleScene scene = new BattleScene(50, 40, 5);
+        Restart();
+        PlayerPrefs.SetInt("GuideStep", 2);
+        PlayerPrefs.SetString("gameID", "2001002");
+        PlayerPrefs.SetString("sp_slot0_id", "90002001");
+        GameObject hud = scene.finish.m_InGameUIDemo;
+        hud.transform.parent = new GameObject("FD_MiNiGame").transform;
+        new GameObject("Progress_new");
+        // The enemy reaches the Hero after Fireball's 10 s cooldown.
+        scene.jerryBase.transform.position = new Vector3(-60, 0, 0);
+        scene.hero.transform.position = new Vector3(-30, 0, 0);
+        scene.spellButtons[0].childIcon = Scene.Kid(scene.spellButtons[0].gameObject, "Icon");
+        scene.spellButtons[0].childIcon.renderer.sharedMaterials = new Material[2];
+        GuideStep2 guide = Scene.Kid<GuideStep2>(hud, "Guide2");
+        guide.Hero = scene.hero;
+        UIButton spell = scene.spellButtons[0].GetComponent<UIButton>();
+
+        Assert.True(scene.Begin());
+        Assert.True(EngineHost.RunUntil(() => Time.timeScale == 0, 600));
+        spell.Press();
+        EngineHost.RunFor(4);
+        Assert.Equal(0, Time.timeScale);
+        EngineHost.RunFor(0.5f);
+        spell.Press();
+        Assert.Equal(1, Time.timeScale);
+        EngineHost.Frames(5);
+        Assert.Empty(CharacterList.getCharacterList().GetToms());
+
+        Assert.True(EngineHost.RunUntil(() => guide == null, 300));
+        Assert.Equal(1, Time.timeScale);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -16,8 +16,7 @@ public class PlotTests
 
     void Build(string gameId = "2001001")
     {
-        battle = new BattleScene(50, 40, 5, 100);
-        UserFile.LoadAllResource();
+        battle = new BattleScene(50, 40, 5);
         PlayerPrefs.SetString("gameID", gameId);
         GameObject cam = new GameObject("UICamera", typeof(Camera));
         cam.tag = "MainCamera";

@@ -8,10 +8,9 @@ public class ResultTests
     /// A battle whose result objects carry their scripts (each field a blank child, as the scene
     /// would wire them), with the profile tables loaded and the Loading scene to leave by.
     /// </summary>
-    static BattleScene Battle(int enemyDamage, int baseLife)
+    static BattleScene Battle(int enemyDamage)
     {
-        BattleScene scene = new BattleScene(50, 40, enemyDamage, baseLife);
-        UserFile.LoadAllResource();
+        BattleScene scene = new BattleScene(50, 40, enemyDamage);
         MaterialControl.instance.ReadData();
         new GameObject("LvlManager").AddComponent<LoadingManager>();
         EngineHost.RegisterScene("Loading", () => new GameObject("Loading").AddComponent<LoadingScene>().Black = new GameObject("Black"));
@@ -101,7 +100,7 @@ public class ResultTests
     [Fact]
     public void WinningTheFirstStagePaysItsRewardsUnlocksTheNextAndGoesToTheHub()
     {
-        BattleScene scene = Battle(5, 100);
+        BattleScene scene = Battle(5);
         Assert.True(scene.Begin());
         Assert.True(EngineHost.RunUntil(() => !scene.warriorButton.Disabled, 300));
         scene.warriorButton.GetComponent<UIButton>().Press();
@@ -123,7 +122,7 @@ public class ResultTests
     [Fact]
     public void LosingRecordsTheLossAndGoesBackToTheHub()
     {
-        BattleScene scene = Battle(10, 20);
+        BattleScene scene = Battle(100);
         PlayerPrefs.SetInt("gameLevel", 10);
         EngineHost.RegisterScene("FD_ChooseLevel", Hub);
         Assert.True(scene.Begin());

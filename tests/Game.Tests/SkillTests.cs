@@ -4,19 +4,13 @@ using Xunit;
 public class SkillTests
 {
     /// <summary>
-    /// A battle (one enemy of the given life that does no harm) with the Hero standing behind
-    /// JerryBase, skill equipped in spell slot 0, and the effect prefabs the skills load.
+    /// A battle (one enemy of the given life that does no harm) with skill equipped in spell
+    /// slot 0, and the heal's effect prefab.
     /// </summary>
     static BattleScene Battle(string skill, int enemyLife)
     {
-        BattleScene scene = new BattleScene(0, enemyLife, 0, 100);
-        UserFile.LoadAllResource();
+        BattleScene scene = new BattleScene(0, enemyLife, 0);
         PlayerPrefs.SetString("sp_slot0_id", skill);
-        GameObject hero = scene.finish.m_ObjHero;
-        hero.transform.position = new Vector3(-25, 0, 0);
-        hero.AddComponent<CenterOffset>();
-        hero.AddComponent<StarStrike_ArmyUnit>().speed = 0;
-        EngineHost.RegisterPrefab("Cube2", new GameObject("Cube2", typeof(Skill.EffectBehaviour)));
         GameObject heal = new GameObject("RecoverValue");
         heal.AddComponent<RecoverEffect>().m_textMesh = heal.AddComponent<TextMesh>();
         EngineHost.RegisterPrefab("RecoverValue", heal);
