@@ -59,7 +59,7 @@ public class UserFileControl
         LoadMusic();
         LoadPlotMsg();
 
-        // SkillLevel runs last and fills SkillList, which ComBat's skill branch indexes into.
+        // SkillLevel runs last and fills SkillList; ComBat refills it from the saved levels.
         SkillLevel();
     }
 
@@ -241,6 +241,7 @@ public class UserFileControl
         // Format is "id,level|id,level|...". Empty segments are skipped, and only the first 5
         // characters of the ID are used as the key.
         string Skill = PlayerPrefs.GetString("PlayerSkiLevel");
+        SkillList.Clear();
         string[] temp = Skill.Split('|');
         for (int i = 0; i < temp.Length; i++)
         {
@@ -272,6 +273,7 @@ public class UserFileControl
         ArmyAndSkillComBat(ref iCount);
 
         m_arrSelectedArmyArray = m_UserProfileManager.getSelectedSpecialAttack();
+        SkillLevel();
         ArmyAndSkillComBat(ref iCount);
 
         return iCount;
@@ -303,8 +305,9 @@ public class UserFileControl
                     Debug.Log(UnityEngine.PlayerPrefs.GetString("PlayerSkiLevel"));
                     Debug.Log("ID=" + iAttack);
                     iAttack = int.Parse((dic["id"]).Substring(0, 5));
-                    // Throws if the skill ID was never recorded in PlayerSkiLevel.
-                    combat+=SkillList[iAttack]*50;
+                    // A skill PlayerSkiLevel does not list is at level 1, as the ready room shows it.
+                    int level;
+                    combat+=(SkillList.TryGetValue(iAttack, out level) ? level : 1)*50;
                 }
             }
 

@@ -79,6 +79,8 @@ public class BattlegroundTests
         NewProfile();
         PlayerPrefs.SetInt("gameLevel", 3);
         PlayerPrefs.SetInt("IceCream", 4);
+        PlayerPrefs.SetString("sp_slot0_id", "90002001"); // Fireball, as the ready room equips it for a new player
+        PlayerPrefs.SetString("sp_slot0_mark", "0");
         Map m = null;
         Open(() => m = BuildMap());
         m.Stage(2001002).Press();
@@ -87,7 +89,11 @@ public class BattlegroundTests
         Assert.True(m.room.activeSelf);
         Assert.Equal("200", m.prep.enemyAbility.Text);
         Assert.Equal("5", m.prep.expend.Text);
-        Assert.Equal(UserFile.Instance.ComBat().ToString(), m.prep.playerAbility.Text);
+        Assert.Equal("250", m.prep.playerAbility.Text); // mask and staff at level 1, Fireball at level 1
+        PlayerPrefs.SetString("PlayerSkiLevel", "90002002,2"); // upgraded in research after the title start
+        m.room.SetActive(false);
+        m.room.SetActive(true);
+        Assert.Equal("300", m.prep.playerAbility.Text);
         Assert.Equal("White Stone 1", m.prep.rewardItems.transform.Find("Item1/ItemText").GetComponent<SpriteText>().Text);
         m.start.Press();
         Assert.True(LoadResourceController.iceCreamDialog.activeSelf);
