@@ -58,7 +58,7 @@ public class RefreshChances
     public void Check(int extraTimes = 1)
     {
         // Refill check: boss counts are reset from the BossLevel table once per new day. VIP
-        // players get extraTimes added on top.
+        // players get extraTimes added on top, marked as given so the same-day top-up skips it.
         RecordTime(ref m_CheckTime);
 
         // Refresh(0) compares year, then month, then day, so it is true only when today is later
@@ -109,6 +109,7 @@ public class RefreshChances
             if (UserProfileManager.M_bIsVip)
             {
                 times += int.Parse(extraTimes);
+                UserProfileManager.SetIsVip();
             }
             PlayerPrefs.SetInt(m_ID[i].ToString() + "_Chance", times);
         }//for
@@ -242,6 +243,7 @@ public class RefreshChances
             if (UserProfileManager.M_bIsVip)
             {
                 times += int.Parse(extraTimes);
+                UserProfileManager.SetVipForMopUp();
             }
             PlayerPrefs.SetInt(i.ToString() + "_MopUpTimes", times);
         }//for

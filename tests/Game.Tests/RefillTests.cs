@@ -8,9 +8,7 @@ public class RefillTests
     public void NewDayRefillsBossTriesAndMopUpTimesWithOneMoreForVip()
     {
         Battleground.NewProfile();
-        UserProfileManager.M_bIsVip = true;
-        UserProfileManager.SetIsVip();
-        UserProfileManager.SetVipForMopUp();
+        UserProfileManager.M_bIsVip = true; // bought yesterday, the same-day extra not yet given
         PlayerPrefs.SetInt("2002001_Chance", 0);
         PlayerPrefs.SetInt("2001001_MopUpTimes", 0);
         PlayerPrefs.SetString("BaseTime", "2000;1;1");
