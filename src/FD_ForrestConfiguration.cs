@@ -12,7 +12,7 @@ public class FD_ForrestConfiguration : MonoBehaviour
 
 	private XmlElement Root ()
 	{
-		// Loaded on first use, since Initial and CheckController may ask before this Awake runs.
+		// Read from Resources on the first call.
 		if (config == null) {
 			config = new XmlDocument ();
 			config.LoadXml (Resources.Load<TextAsset> ("ForrestConfiguration").text);

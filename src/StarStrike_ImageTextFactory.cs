@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Floating score text maker that sits beside StarStrike_UnitScoreListener; nothing asks it for
-/// text yet.
+/// The floating score text maker's component, on the object beside StarStrike_UnitScoreListener.
 /// </summary>
 public class StarStrike_ImageTextFactory : MonoBehaviour
 {
