@@ -481,7 +481,6 @@ public class AdvancedController : MonoBehaviour {
 				return;
 			}
 			
-			// Coin cost is only checked here; this method does not deduct it.
 			int oddGrowth = CommonMethods.UserGold.GetCoin() - int.Parse(currentMaterial[0]);
 			
 			if (oddGrowth < 0)
@@ -495,6 +494,7 @@ public class AdvancedController : MonoBehaviour {
 			// Stores the remaining count, e.g. owning 7 with 5 needed leaves 2.
 			instance.AddData(currentMaterial[1],currentMaterialNumber - needMaterialNumber);
 			instance.SaveData();
+			CommonMethods.UserGold.SaveCoin(oddGrowth);
 
 			// Stops a second click from spending materials again before the panel is rebuilt.
 			UpAdvancedBtn.controlIsEnabled = false;

@@ -113,7 +113,7 @@ public class EquipmentUpgradeTests
     }
 
     [Fact]
-    public void StaffAdvanceAtTheBandTopSpendsTheStepMaterialAndRaisesTheCap()
+    public void StaffAdvanceAtTheBandTopSpendsTheStepCoinsAndMaterialAndRaisesTheCap()
     {
         var open = Screen(out UpGradeController up, out AdvancedController adv, out InitialCommonController common, 20);
         MaterialControl.instance.AddData(31001009, 1);
@@ -125,6 +125,7 @@ public class EquipmentUpgradeTests
         adv.UpAdvancedBtn.Press();
         Assert.Equal(25, PlayerPrefs.GetInt("staffRank"));
         Assert.Contains("31001009'0", PlayerPrefs.GetString("Material"));
+        Assert.Equal(900, PlayerPrefs.GetInt("coin"));
         Assert.Equal("lv.20/25", staff.level.Text);
         Assert.Equal("1", staff.upGradeOrAdvanced.Text);
         EngineHost.RunFor(4);
