@@ -7,7 +7,7 @@ using System.Text;
 public class PlayerSkillDate : MonoBehaviour
 {
     //设置玩家技能数据的key值
-    private const string LEVEL_KEY = "PlayerSkiLevel";
+    private const string LEVEL_KEY = "PlayerSkill";
     //设置id，等级的索引
     private const int ID = 0;
     private const int LEVEL = 1;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SkillEmphasisControl : MonoBehaviour {
 	//Store PlayerSkill
-	private const string LEVEL_KEY = "PlayerSkiLevel";
+	private const string LEVEL_KEY = "PlayerSkill";
 
 	//主要父親
 	public Transform father;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class SkillEmphasisInitItem : MonoBehaviour {
 	//Store PlayerSkill
-	private const string LEVEL_KEY = "PlayerSkiLevel";
+	private const string LEVEL_KEY = "PlayerSkill";
 	
 	private const string DEF_LEVEL = "1";
 	

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class UpgradeSkill : MonoBehaviour {
-	private const string LEVEL_KEY = "PlayerSkiLevel";
+	private const string LEVEL_KEY = "PlayerSkill";
 	private const int LEVEL_MAX = 18;
 	
 	public Transform father;

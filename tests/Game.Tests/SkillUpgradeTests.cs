@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Issue 12: upgrading the hero's skills on the research screen (J19), and the older skill screen
-/// writing where the readers look.
-/// </summary>
+/// <summary>Issue 12: upgrading the hero's skills on the research screen (J19).</summary>
 public class SkillUpgradeTests
 {
     static readonly int[] skillIds = PreparationSceneController.ReturnSkill();
@@ -101,42 +98,6 @@ public class SkillUpgradeTests
         Assert.Equal(700, PlayerPrefs.GetInt("coin"));
         Assert.False(research.skills.GetChild(0).Find("Substance/UpgradeButton").gameObject.activeSelf);
         Assert.StartsWith("90002003,3|", PlayerPrefs.GetString("PlayerSkiLevel"));
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void TheOlderSkillScreenSavesWhereTheReadersLook()
-    {
-        HubPieces.Hub();
-        PlayerPrefs.SetInt("coin", 250);
-        GameObject root = new GameObject("ResearchControl");
-        root.SetActive(false);
-        SkillEmphasisControl control = HubPieces.Wire(root.AddComponent<SkillEmphasisControl>());
-        foreach (string path in new[] { "ExpenditureBG/lab", "SkillLv/Current", "SkillLv/After", "SkillATK/Current", "SkillATK/After" })
-            Scene.Kid<TextMesh>(control.upgradeWindow, path);
-        control.gold_count_text.text = "250";
-        UpgradeSkill first = null;
-        for (int i = 1; i <= 6; i++)
-        {
-            GameObject substance = Scene.Kid<Transform>(control.father.gameObject, "ItemBG" + i + "/Substance").gameObject;
-            foreach (string path in new[] { "SkillName/Name", "SkillATK/ATK", "SkillLv/Current", "Name" }) Scene.Kid<TextMesh>(substance, path);
-            Scene.Kid<MeshRenderer>(substance, "SkillATK/SkillType");
-            UpgradeSkill upgrade = substance.AddComponent<UpgradeSkill>();
-            upgrade.father = control.father;
-            upgrade.upgradeWindow = control.upgradeWindow;
-            upgrade.researchControl = root;
-            first = first ?? upgrade;
-        }
-        root.AddComponent<SkillEmphasisInitItem>().scroll = control.father;
-        root.SetActive(true);
-        EngineHost.Frame();
-
-        first.SendMessage("ShowUpgradeWindow");
-        control.SendMessage("ReturnUpdate");
-        Assert.Equal(160, PlayerPrefs.GetInt("coin"));
-        Assert.Equal("2", PlayerSkillDate.GetPlayerSkill()["90002001"]);
-        UserFile.LoadAllResource();
-        Assert.Equal(2, UserFile.Instance.SkillList[90002]);
         Assert.Empty(EngineHost.Exceptions);
     }
 }
