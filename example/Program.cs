@@ -15,7 +15,9 @@ class Program
         string next = null;
         for (int frame = 0; frame < 3000; frame++)
         {
-            if (frame == 30) EngineHost.Click(new Vector3(480, 320, 0));
+            // The click's two frames run in this loop, so a level that loads and moves on at once is still seen.
+            if (frame == 30) { EngineHost.SetMouse(new Vector3(480, 320, 0)); EngineHost.MouseDown(); }
+            if (frame == 31) EngineHost.MouseUp();
             EngineHost.Frame();
             if (Application.loadedLevelName != shown)
             {

@@ -99,6 +99,19 @@ public class ExchangeTests
     }
 
     [Fact]
+    public void TappingAGreenStoneExchangesItForABlueStone()
+    {
+        ExControl ex = Exchange(30002001, 5);
+        ex.materBtn4.Press();
+        EngineHost.RunFor(1);
+        ex.DoEx.Press();
+        Assert.Contains("30002001'0", PlayerPrefs.GetString("Material"));
+        Assert.Contains("30003001'1", PlayerPrefs.GetString("Material"));
+        EngineHost.RunFor(5);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void ExchangeIsRefusedWithFewerThanFiveSourceMaterials()
     {
         ExControl ex = Exchange(30001001, 3);
