@@ -6,7 +6,8 @@ using UnityEngine;
 /// The battle HUD ("In Game EZGUI"). Each filled slot of the player's team gets its warrior
 /// button, which brings that heroine (warriorPrefabs[mark]) for her price in water after her
 /// cooldown, with her saved blood and attack. It also runs the water miner: water grows while
-/// IN_GAME and m_bAddWater, up to maxWater, the Little Tree's maxMinerals at its saved level. Each equipped special attack gets its spell button, holding that skill for the Hero.
+/// IN_GAME and m_bAddWater, up to maxWater, the Little Tree's maxMinerals at its saved level.
+/// Each equipped special attack gets its spell button, holding that skill for the Hero.
 /// </summary>
 public class InGameUIDemo : MonoBehaviour
 {
