@@ -33,7 +33,7 @@ public class AssistTests
             initial.items.Add(item);
             initial.UnlockTexts.Add(Scene.Kid<MeshRenderer>(root, "UnlockText" + i).gameObject);
         }
-        HubPieces.Wire(initial);
+        Scene.Wire(initial);
         Scene.Kid<UIButton>(initial.upGradeBtn.gameObject, "TxtIcon");
         AssistAttackController.clickAssistAttackText = true;
         root.SetActive(true);
@@ -92,7 +92,7 @@ public class AssistTests
 
         GameObject panel = new GameObject("Selected");
         panel.SetActive(false);
-        SelectedCount count = HubPieces.Wire(panel.AddComponent<SelectedCount>());
+        SelectedCount count = Scene.Wire(panel.AddComponent<SelectedCount>());
         count.m_material = new[] { new Material(Shader.Find("a")), new Material(Shader.Find("a")), new Material(Shader.Find("a")), new Material(Shader.Find("a")) };
         count.m_skillId = new string[0];
         panel.SetActive(true);

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -39,18 +38,18 @@ class BattleScene
         hud.SetActive(false);
         InGameUIDemo demo = hud.AddComponent<InGameUIDemo>();
         demo.warriorPrefabs = new[] { Unit("Heroine", 120, 25) };
-        warriorButton = Child(hud, "0").AddComponent<ActionButton>();
+        warriorButton = Scene.Kid<ActionButton>(hud, "0");
         warriorButton.gameObject.AddComponent<UIButton>();
         demo.warriorButtons = new[] { warriorButton };
         demo.spawnPoint = At("HeroineSpawn", -18);
-        GameObject spells = Child(hud, "Spell Buttons_new");
+        GameObject spells = Scene.Kid(hud, "Spell Buttons_new");
         for (int i = 0; i < spellButtons.Length; i++)
         {
-            spellButtons[i] = Child(spells, i.ToString()).AddComponent<ActionButton>();
+            spellButtons[i] = Scene.Kid<ActionButton>(spells, i.ToString());
             spellButtons[i].gameObject.AddComponent<UIButton>();
         }
         demo.spellButtons = spellButtons;
-        Banner(Child(hud, "StartFight"));
+        Banner(Scene.Kid(hud, "StartFight"));
 
         GameObject baseObj = new GameObject("JerryBase", typeof(CenterOffset), typeof(BoxCollider));
         baseObj.transform.position = new Vector3(-20, 0, 0);
@@ -102,7 +101,7 @@ class BattleScene
         unit.m_Damage = damage;
         unit.speed = 5;
         unit.attackInterval = 0.5f;
-        GameObject range = Child(body, "RangeCollider2");
+        GameObject range = Scene.Kid(body, "RangeCollider2");
         range.AddComponent<BoxCollider>().size = new Vector3(4, 1, 1);
         range.AddComponent<StarStrike_RangeCollider2>().armyUnit = unit;
         if (name != "Hero")
@@ -116,20 +115,8 @@ class BattleScene
     /// </summary>
     static void Banner(GameObject obj)
     {
-        StartFightController banner = obj.AddComponent<StartFightController>();
-        foreach (FieldInfo f in typeof(StartFightController).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-        {
-            GameObject piece = Child(obj, f.Name);
-            f.SetValue(banner, f.FieldType == typeof(Transform) ? (object)piece.transform : piece);
-        }
-        Child(Child(banner.start, "0"), "0").AddComponent<MeshRenderer>().material.color = Color.white;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
+        StartFightController banner = Scene.Wire(obj.AddComponent<StartFightController>());
+        Scene.Kid(banner.start, "0/0");
     }
 
     static Transform At(string name, float x)

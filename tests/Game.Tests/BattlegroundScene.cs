@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +12,7 @@ static class Battleground
     public static void NewProfile()
     {
         EngineHost.Reset(Path.GetTempFileName());
-        typeof(GuideInstance).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Scene.RestartGuide();
         PlayerPrefs.SetInt("GuideStep", 8);
         UserFile.LoadAllResource();
     }
@@ -57,9 +55,7 @@ static class Battleground
 
     public static GameObject Obj(string name, GameObject parent = null, bool active = true)
     {
-        GameObject g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent.transform;
-        g.AddComponent<MeshRenderer>().material.color = Color.white;
+        GameObject g = Scene.Kid(parent, name);
         g.SetActive(active);
         return g;
     }
@@ -91,20 +87,6 @@ static class Battleground
             army.m_HideX[i] = Btn("X", army.m_ObjSelectArmyArrPrefab[i]);
         }
         return army.transform;
-    }
-
-    /// <summary>Each public scene-object field not yet set gets a child of that name; texture lists get 7 blanks.</summary>
-    public static void Fill(MonoBehaviour script)
-    {
-        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-        {
-            if (f.GetValue(script) != null) continue;
-            if (f.FieldType == typeof(GameObject)) f.SetValue(script, Obj(f.Name, script.gameObject));
-            else if (f.FieldType == typeof(Transform)) f.SetValue(script, Obj(f.Name, script.gameObject).transform);
-            else if (f.FieldType == typeof(SpriteText)) f.SetValue(script, Text(f.Name, script.gameObject));
-            else if (f.FieldType == typeof(UIButton)) f.SetValue(script, Btn(f.Name, script.gameObject));
-            else if (f.FieldType == typeof(Texture[])) f.SetValue(script, Enumerable.Repeat<Texture>(new Texture2D(1, 1), 7).ToArray());
-        }
     }
 
     public static GameObject Rewards(string name, GameObject parent, int count)
@@ -172,12 +154,12 @@ static class Battleground
         m.cutWorld.max = Text("Max", m.selectLevel, "2");
         m.cutWorld.armyUI = Team(m.selectLevel);
         m.cutWorld.worldList = new System.Collections.Generic.List<Transform> { m.world1.transform, m.world2.transform };
-        Fill(m.cutWorld);
+        Scene.Wire(m.cutWorld);
         WorldMapsController slide = m.selectLevel.AddComponent<WorldMapsController>();
         slide.world = m.world1.transform;
-        Fill(slide);
+        Scene.Wire(slide);
         m.choose = Obj("PlayerChoose").AddComponent<InitPlayerChoice>();
-        Fill(m.choose);
+        Scene.Wire(m.choose);
         for (int i = 1; i <= 5; i++)
         {
             Obj("Icon", Obj("Role" + i, m.choose.roles.gameObject));
@@ -193,18 +175,18 @@ static class Battleground
         anim.mopUpTextIconSpeed = anim.mopUpProgressBarSpeed = 0.05f;
         SuccessController result = m.result = Obj("Result", Obj("B", Obj("A", Obj("MopUpPanel"))), false).AddComponent<SuccessController>();
         anim.mopUpSuccess = result.gameObject;
-        Fill(anim);
+        Scene.Wire(anim);
         result.isMopUp = true;
         result.materials = Rewards("Materials", result.gameObject, 4).transform;
         result.path = new[] { Obj("P1", result.gameObject).transform, Obj("P2", result.gameObject).transform };
-        Fill(result);
-        Fill(m.prep);
+        Scene.Wire(result);
+        Scene.Wire(m.prep);
         LevelControl level = m.room.AddComponent<LevelControl>();
         level.selectLevel = m.selectLevel;
         level.preparationRoom = m.room;
         level.rewardItems = m.prep.rewardItems.transform;
         level.expenditureIceCream = m.prep.expend;
-        Fill(level);
+        Scene.Wire(level);
         m.start = Btn("Start", m.room);
         m.start.scriptWithMethodToInvoke = level;
         m.start.methodToInvoke = "StartGame";

@@ -29,7 +29,7 @@ public class BossTests
         panel.hardMaterial = Rewards("HardMaterial", panel.gameObject, 3);
         panel.bossLevel = sel.bossLevel;
         panel.bossLevelMaterial = sel.bossLevelMaterial;
-        Fill(panel);
+        Scene.Wire(panel);
         return panel;
     }
 

@@ -13,7 +13,7 @@ public class EquipmentUpgradeTests
         PlayerPrefs.SetInt("coin", 1000);
         PlayerPrefs.SetInt("staffLevel", staffLevel);
         root.SetActive(false);
-        common = ResearchScene.Wire(Scene.Kid(root, "controller").AddComponent<InitialCommonController>());
+        common = Scene.Wire(Scene.Kid(root, "controller").AddComponent<InitialCommonController>());
         GameObject upPanel = Scene.Kid(root, "UpGradePanel"), advPanel = Scene.Kid(root, "AdvancedPanel");
         upPanel.SetActive(false);
         advPanel.SetActive(false);
@@ -27,7 +27,7 @@ public class EquipmentUpgradeTests
             InitialEquipmentController item = card.AddComponent<InitialEquipmentController>();
             item.equipmentType = type;
             item.btn = card.GetComponent<UIButton>() ?? card.AddComponent<UIButton>();
-            ResearchScene.Wire(item);
+            Scene.Wire(item);
             UpGradeAndAdvancedBtnController btn = card.AddComponent<UpGradeAndAdvancedBtnController>();
             btn.equipment = type;
             btn.upGradePanel = upPanel;
@@ -70,8 +70,8 @@ public class EquipmentUpgradeTests
             Scene.Kid(up.materialIcon[i - 1].gameObject, "Icon Background");
             up.totalMaterialNum.Add(Scene.Kid<SpriteText>(upPanel, "num" + i));
         }
-        ResearchScene.Wire(up);
-        ResearchScene.Wire(adv);
+        Scene.Wire(up);
+        Scene.Wire(adv);
         Scene.Kid(adv.materialIcon.gameObject, "Icon Background");
         root.SetActive(true);
         EngineHost.Frame();

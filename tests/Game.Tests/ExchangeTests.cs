@@ -41,7 +41,7 @@ public class ExchangeTests
         ex.YellowBz.GetComponent<YellowBzControl>().bzPics = new Texture[7];
         ex.starPrefab = Prefab("Star");
         ex.getPrefab = Prefab("Get");
-        ResearchScene.Wire(ex);
+        Scene.Wire(ex);
         Scene.Kid<SpriteText>(ex.TiShi, "Text");
         Scene.Kid(ex.grayMat, "matBg/getMater");
         ex.rightAdvMater = Tagged(root, "rightAdvMater", "ItemAdvRight");

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,11 +7,6 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
-    static void Restart()
-    {
-        typeof(GuideInstance).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
     static Animation Clips(GameObject obj, params string[] names)
     {
         Animation anim = obj.AddComponent<Animation>();
@@ -36,7 +30,7 @@ public class GuideTests
     static GameObject BuildHub(out UIButton target, out GameObject choose, bool dialogEndsStep = false)
     {
         EngineHost.Reset(System.IO.Path.GetTempFileName());
-        Restart();
+        Scene.RestartGuide();
         PlayerPrefs.SetInt("GuideStep", 2);
         new GameObject("UserProfile").AddComponent<UserProfileManager>();
         GameObject ui = new GameObject("UserUI");
@@ -97,7 +91,7 @@ public class GuideTests
         Assert.Empty(EngineHost.Exceptions);
 
         // A restart reads the saved step back through UserProfileManager and resumes at step 3.
-        Restart();
+        Scene.RestartGuide();
         choose.SetActive(false);
         choose.SetActive(true);
         Assert.Equal(3, GuideInstance.Instance.GetGuideStep());
@@ -125,7 +119,7 @@ public class GuideTests
     public void BattleGuidePausesAndResumesTheGame()
     {
         BattleScene scene = new BattleScene(50, 40, 5);
-        Restart();
+        Scene.RestartGuide();
         PlayerPrefs.SetInt("GuideStep", 4);
         PlayerPrefs.SetString("gameID", "2001003");
         Transform hud = scene.warriorButton.transform.parent;
@@ -166,7 +160,7 @@ public class GuideTests
     public void SecondBattleGuideGoesOnAfterThePressOnTheFreedButton()
     {
         BattleScene scene = new BattleScene(50, 40, 5);
-        Restart();
+        Scene.RestartGuide();
         PlayerPrefs.SetInt("GuideStep", 2);
         PlayerPrefs.SetString("gameID", "2001002");
         PlayerPrefs.SetString("sp_slot0_id", "90002001");

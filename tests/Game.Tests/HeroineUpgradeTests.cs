@@ -13,7 +13,7 @@ public class HeroineUpgradeTests
         PlayerPrefs.SetInt("coin", 1000);
         GameObject root = new GameObject("Research");
         root.SetActive(false);
-        choose = ResearchScene.Wire(Scene.Kid(root, "MeiZiChooseControl").AddComponent<ChooseControl>());
+        choose = Scene.Wire(Scene.Kid(root, "MeiZiChooseControl").AddComponent<ChooseControl>());
         foreach (FieldInfo f in typeof(ChooseControl).GetFields())
         {
             if (f.FieldType != typeof(UIButton) || f.Name == "lurenjia") continue;
@@ -28,7 +28,7 @@ public class HeroineUpgradeTests
         up.greenArr = new[] { 20, 25 };
         up.whiteMatArr = new[] { 30001001, 30001002, 30001003 };
         up.greenMatArr = new[] { 30002001, 30002002, 30002003 };
-        ResearchScene.Wire(up);
+        Scene.Wire(up);
         foreach (GameObject mat in new[] { up.mat1, up.mat2, up.mat3 })
         {
             Scene.Kid(mat, "mater/ico");

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -23,36 +22,8 @@ static class HubPieces
         new GameObject("Audio").AddComponent<MusicPlayer>();
         new GameObject("ForrestConfiguration").AddComponent<FD_ForrestConfiguration>();
         new GameObject("LanguageManager").AddComponent<LanguageManager>();
-        Prefab("Prefabs/TipsWin", "CoinTipsText", "MeiZiUnLockText", "SkillAlreadyText", "SecondaryAttackText", "Magic2Text", "Magic3Text");
-        Prefab("Prefabs/ShowMessage", "UpGradeSuccess", "BuySuccess");
-    }
-
-    static void Prefab(string path, params string[] texts)
-    {
-        GameObject root = new GameObject(Path.GetFileName(path));
-        foreach (string text in texts)
-            Scene.Kid<Transform>(root, text).gameObject.SetActive(false);
-        EngineHost.RegisterPrefab(path, root);
-    }
-
-    /// <summary>
-    /// Every unset public component or GameObject field of script
-    /// gets a child named after it, as the scene's own objects would.
-    /// </summary>
-    public static T Wire<T>(T script) where T : MonoBehaviour
-    {
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-        {
-            if (f.GetValue(script) != null) continue;
-            if (f.FieldType == typeof(GameObject))
-                f.SetValue(script, Scene.Kid<MeshRenderer>(script.gameObject, f.Name).gameObject);
-            else if (typeof(Component).IsAssignableFrom(f.FieldType))
-            {
-                Transform kid = Scene.Kid<Transform>(script.gameObject, f.Name);
-                f.SetValue(script, kid.GetComponent(f.FieldType) ?? kid.gameObject.AddComponent(f.FieldType));
-            }
-        }
-        return script;
+        Scene.Prefab("Prefabs/TipsWin", "CoinTipsText", "MeiZiUnLockText", "SkillAlreadyText", "SecondaryAttackText", "Magic2Text", "Magic3Text");
+        Scene.Prefab("Prefabs/ShowMessage", "UpGradeSuccess", "BuySuccess");
     }
 
     /// <summary>

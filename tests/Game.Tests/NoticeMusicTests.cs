@@ -7,13 +7,6 @@ using Xunit;
 
 public class NoticeMusicTests
 {
-    static T Add<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent.transform;
-        return g.AddComponent<T>();
-    }
-
     [Fact]
     public void NoticeAndStaffTextOpenWithTheSliderWhenLongerThanTheWindow()
     {
@@ -26,24 +19,24 @@ public class NoticeMusicTests
             GameObject board = new GameObject("Notice");
             board.SetActive(false);
             notice = board.AddComponent<MakeItemReady>();
-            notice.slider = Add<UISlider>(board, "Slider");
-            notice.title = Add<SpriteText>(board, "Title");
-            notice.scrollList = Add<UIScrollList>(board, "ScrollList").gameObject;
-            notice.content = Add<SpriteText>(notice.scrollList, "Content");
+            notice.slider = Scene.Kid<UISlider>(board, "Slider");
+            notice.title = Scene.Kid<SpriteText>(board, "Title");
+            notice.scrollList = Scene.Kid<UIScrollList>(board, "ScrollList").gameObject;
+            notice.content = Scene.Kid<SpriteText>(notice.scrollList, "Content");
             board.SetActive(true);
 
             GameObject staff = new GameObject("StaffWindow");
             StaffController controller = staff.AddComponent<StaffController>();
-            controller.scrollList = Add<UIScrollList>(staff, "ScrollList");
-            controller.content = Add<SpriteText>(controller.scrollList.gameObject, "Content");
+            controller.scrollList = Scene.Kid<UIScrollList>(staff, "ScrollList");
+            controller.content = Scene.Kid<SpriteText>(controller.scrollList.gameObject, "Content");
             SliderEventController slider = controller.scrollList.gameObject.AddComponent<SliderEventController>();
             slider.scrollList = controller.scrollList;
-            slider.slider = Add<UISlider>(staff, "Slider");
+            slider.slider = Scene.Kid<UISlider>(staff, "Slider");
             EngineHost.RegisterPrefab("Prefabs/StaffWindow", staff);
-            events = Add<EventController>(null, "Event");
+            events = Scene.Kid<EventController>(null, "Event");
             events.staffWindow = staff;
-            events.openBtn = Add<UIButton>(events.gameObject, "StaffWindowOpen");
-            events.closeBtn = Add<UIButton>(events.gameObject, "StaffWindowClose");
+            events.openBtn = Scene.Kid<UIButton>(events.gameObject, "StaffWindowOpen");
+            events.closeBtn = Scene.Kid<UIButton>(events.gameObject, "StaffWindowClose");
         });
         Application.LoadLevel("FD_ChooseLevel");
         EngineHost.Frames(2);
@@ -71,8 +64,8 @@ public class NoticeMusicTests
         UserFile.LoadAllResource();
         EngineHost.RegisterScene("FD_init", () =>
         {
-            Add<UserProfileManager>(null, "UserProfile");
-            Add<BackgroundMusicController>(null, "BackgroundMusic");
+            Scene.Kid<UserProfileManager>(null, "UserProfile");
+            Scene.Kid<BackgroundMusicController>(null, "BackgroundMusic");
         });
         Application.LoadLevel("FD_init");
         EngineHost.Frame();
@@ -90,7 +83,7 @@ public class NoticeMusicTests
         Assert.StartsWith("fightBg", playing("Mini_Game"));
 
         // A voice line plays the clip named by its theAudio row, at the game's speed.
-        MusicPlayer voice = Add<MusicPlayer>(null, "Audio");
+        MusicPlayer voice = Scene.Kid<MusicPlayer>(null, "Audio");
         voice.Sound = voice.gameObject.AddComponent<AudioSource>();
         voice.Play(8);
         Assert.Equal("voice_addteam", voice.Sound.clip.name);
@@ -103,7 +96,7 @@ public class NoticeMusicTests
     public void EscapeExitsThroughThePhoneOnlyOnAndroid()
     {
         EngineHost.Reset(Path.GetTempFileName());
-        Add<RunSdk>(null, "RunSdk");
+        Scene.Kid<RunSdk>(null, "RunSdk");
         EngineHost.KeyDown(KeyCode.Escape);
         EngineHost.Frame();
         Assert.DoesNotContain("doExit()", AndroidJavaObject.ActivityCalls);
@@ -118,7 +111,7 @@ public class NoticeMusicTests
     public void WithNoTimeServerTheClockFallsBackToTheDeviceClock()
     {
         EngineHost.Reset(Path.GetTempFileName());
-        InternetTime clock = Add<InternetTime>(null, "InternetTime");
+        InternetTime clock = Scene.Kid<InternetTime>(null, "InternetTime");
         clock.timeServer = "http://127.0.0.1:9/time.asp"; // this machine: no time server answers
         DateTime before = DateTime.Now;
         Stopwatch wait = Stopwatch.StartNew();

@@ -22,14 +22,6 @@ static class ReadyRoomScene
         Scene.Kid(new GameObject("AnimationController", typeof(AnimationController)), "Background");
     }
 
-    /// <summary>The tips window prefab with its texts hidden.</summary>
-    public static void TipsWin(params string[] texts)
-    {
-        GameObject win = new GameObject("TipsWin");
-        foreach (string text in texts) Scene.Kid(win, text).SetActive(false);
-        EngineHost.RegisterPrefab("Prefabs/TipsWin", win);
-    }
-
     /// <summary>A saved team of (id, mark) pairs at 10 water and 3 s cooldown.</summary>
     public static void SaveTeam(params string[] idMark)
     {

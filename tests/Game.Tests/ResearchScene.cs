@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -20,11 +19,11 @@ static class ResearchScene
         GameObject root = new GameObject("Hub");
         CutControl cut = root.AddComponent<CutControl>();
         cut.enabled = false;
-        Wire(cut);
+        Scene.Wire(cut);
 
         GameObject door = Scene.Kid(root, "Door");
         door.SetActive(false);
-        Wire(door.AddComponent<DoorController>());
+        Scene.Wire(door.AddComponent<DoorController>());
         door.SetActive(true);
 
         GameObject message = new GameObject("ShowMessage");
@@ -32,7 +31,7 @@ static class ResearchScene
         {
             GameObject banner = Scene.Kid(message, name);
             banner.SetActive(false);
-            UpgradeSuccess success = Wire(banner.AddComponent<UpgradeSuccess>());
+            UpgradeSuccess success = Scene.Wire(banner.AddComponent<UpgradeSuccess>());
             success.upgradeTexture = success.advancedTexture = success.buyTexture = new Texture[7];
         }
         EngineHost.RegisterPrefab("Prefabs/ShowMessage", message);
@@ -51,23 +50,5 @@ static class ResearchScene
         foreach (Transform t in win.transform)
             if (t.gameObject.activeSelf && t.name != "Background") return t.name;
         return null;
-    }
-
-    /// <summary>
-    /// Every public object field still empty (GameObject, Transform, engine or UI kit component,
-    /// MusicPlayer) gets a child named after the field, as the scene links its pieces.
-    /// </summary>
-    public static T Wire<T>(T script) where T : Component
-    {
-        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            System.Type type = f.FieldType;
-            if (f.GetValue(script) != null) continue;
-            if (type == typeof(GameObject)) f.SetValue(script, Scene.Kid(script.gameObject, f.Name));
-            else if (type == typeof(Transform)) f.SetValue(script, Scene.Kid(script.gameObject, f.Name).transform);
-            else if (typeof(Component).IsAssignableFrom(type) && (type.Assembly != typeof(CutControl).Assembly || type == typeof(MusicPlayer)))
-                f.SetValue(script, Scene.Kid(script.gameObject, f.Name).AddComponent(type));
-        }
-        return script;
     }
 }

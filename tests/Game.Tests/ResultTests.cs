@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,35 +13,22 @@ public class ResultTests
         MaterialControl.instance.ReadData();
         new GameObject("LvlManager").AddComponent<LoadingManager>();
         EngineHost.RegisterScene("Loading", () => new GameObject("Loading").AddComponent<LoadingScene>().Black = new GameObject("Black"));
-        Wire(scene.winObjects[0].AddComponent<WinBattleControl>());
+        Scene.Wire(scene.winObjects[0].AddComponent<WinBattleControl>());
         SuccessController success = scene.winObjects[1].AddComponent<SuccessController>();
-        Wire(success);
+        Scene.Wire(success);
         success.pandaIcon = new Texture[2];
         for (int i = 0; i < 4; i++)
         {
-            GameObject goods = Child(success.materials.gameObject, "Goods" + i);
+            GameObject goods = Scene.Kid(success.materials.gameObject, "Goods" + i);
             goods.AddComponent<UIButton>();
-            Child(goods, "Icon Background");
-            Child(goods, "Num").AddComponent<SpriteText>();
-            Child(goods, "Text").AddComponent<SpriteText>();
+            Scene.Kid(goods, "Icon Background");
+            Scene.Kid<SpriteText>(goods, "Num");
+            Scene.Kid<SpriteText>(goods, "Text");
         }
-        Wire(scene.loseObjects[0].AddComponent<CombatFailure>());
+        Scene.Wire(scene.loseObjects[0].AddComponent<CombatFailure>());
         scene.loseObjects[1].AddComponent<CombatFailureRock>();
         scene.loseObjects[2].AddComponent<LoseController>();
         return scene;
-    }
-
-    static void Wire(MonoBehaviour script)
-    {
-        foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            GameObject piece = Child(script.gameObject, f.Name);
-            if (f.FieldType == typeof(GameObject)) f.SetValue(script, piece);
-            else if (f.FieldType == typeof(Transform)) f.SetValue(script, piece.transform);
-            else if (f.FieldType == typeof(SpriteText)) f.SetValue(script, piece.AddComponent<SpriteText>());
-            else if (f.FieldType == typeof(UIButton)) f.SetValue(script, piece.AddComponent<UIButton>());
-            else if (f.FieldType == typeof(Transform[])) f.SetValue(script, new[] { piece.transform, piece.transform });
-        }
     }
 
     /// <summary>
@@ -55,20 +41,20 @@ public class ResultTests
     {
         CutControl cut = new GameObject("CutControl").AddComponent<CutControl>();
         cut.enabled = false;
-        Wire(cut);
+        Scene.Wire(cut);
         GameObject tips = new GameObject("LoseTips");
-        Wire(tips.AddComponent<LoseTipsController>());
+        Scene.Wire(tips.AddComponent<LoseTipsController>());
         EngineHost.RegisterPrefab("Prefabs/LoseTips", tips);
 
-        GameObject normal = Child(new GameObject("ChoiceMode"), "Normal");
+        GameObject normal = Scene.Kid(new GameObject("ChoiceMode"), "Normal");
         ModeChoice choice = normal.AddComponent<ModeChoice>();
-        Wire(choice);
+        Scene.Wire(choice);
         choice.checktype = EnumController.BattleType.Normal;
-        Child(choice.boosMode.gameObject, "LightBG");
-        Child(choice.normalMode.gameObject, "LightBG");
+        Scene.Kid(choice.boosMode.gameObject, "LightBG");
+        Scene.Kid(choice.normalMode.gameObject, "LightBG");
         ArmySelectControl team = choice.armyUI.gameObject.AddComponent<ArmySelectControl>();
         team.enabled = false;
-        Wire(team);
+        Scene.Wire(team);
         foreach (string p in new[] { "Image/ArmyImage", "Image/ArmyImageShade", "Image/CVName", "Desc/name", "Desc/button", "Desc/button/GameObject", "Desc/ArmyFrame", "Desc/jieji" })
             Scene.Kid(team.m_objArmySelectedButton, p).AddComponent<UIButton>();
         foreach (string p in new[] { "Desc/name", "Desc/name/current", "Desc/name/max", "Desc/skill/skillname", "Desc/attack/num", "Desc/heal/num", "Desc/Level" })
@@ -83,18 +69,11 @@ public class ResultTests
         {
             team.m_ObjSelectArmyArrPrefab[i] = new GameObject("Slot" + i);
             Scene.Kid(team.m_ObjSelectArmyArrPrefab[i], "back/icon");
-            team.m_HideX[i] = Child(team.m_ObjSelectArmyArrPrefab[i], "X").AddComponent<UIButton>();
+            team.m_HideX[i] = Scene.Kid<UIButton>(team.m_ObjSelectArmyArrPrefab[i], "X");
         }
         team.ArmyTexture = team.ArmySelectTexture = team.ArmyName = team.StepTexture = new Texture2D[9];
         team.TeamTexture = new Texture2D[4];
         team.FrameTexture = new Texture2D[2];
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name, typeof(MeshRenderer));
-        child.transform.parent = parent.transform;
-        return child;
     }
 
     [Fact]

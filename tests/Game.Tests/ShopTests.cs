@@ -7,13 +7,6 @@ public class ShopTests
     static SpriteText coinLabel;
     static GoldWindowController header;
 
-    static T Add<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject g = new GameObject(name);
-        g.transform.parent = parent.transform;
-        return g.AddComponent<T>();
-    }
-
     // A gold dialog prefab (Prefabs/GoldWindowDialog, or GoldWindowDialog2 for VIPs): backdrop, scroll list with its slider,
     // and the list's pack template (a button invoking BuyButton.Buy, with Gold/lab and RMB labels).
     static void Dialog(string path)
@@ -21,11 +14,11 @@ public class ShopTests
         GameObject dialog = new GameObject(path);
         GoldDialogControl control = dialog.AddComponent<GoldDialogControl>();
         control.goldDialog = dialog;
-        control.vipText = Add<SpriteText>(dialog, "VipText").gameObject;
-        control.dialogBG = Add<MeshRenderer>(dialog, "BG").gameObject;
-        UIScrollList list = Add<UIScrollList>(dialog, "ScrollList");
+        control.vipText = Scene.Kid<SpriteText>(dialog, "VipText").gameObject;
+        control.dialogBG = Scene.Kid<MeshRenderer>(dialog, "BG").gameObject;
+        UIScrollList list = Scene.Kid<UIScrollList>(dialog, "ScrollList");
         control.scrollList = list.gameObject;
-        list.slider = Add<UISlider>(dialog, "Slider");
+        list.slider = Scene.Kid<UISlider>(dialog, "Slider");
         InitItem init = list.gameObject.AddComponent<InitItem>();
         init.scroll = list;
         init.slider = list.slider;
@@ -33,8 +26,8 @@ public class ShopTests
         UIButton buy = item.AddComponent<UIButton>();
         buy.scriptWithMethodToInvoke = item.AddComponent<BuyButton>();
         buy.methodToInvoke = "Buy";
-        init.gold_text = Add<SpriteText>(Add<Transform>(item, "Gold").gameObject, "lab");
-        init.rmb_text = Add<SpriteText>(item, "RMB");
+        init.gold_text = Scene.Kid<SpriteText>(Scene.Kid<Transform>(item, "Gold").gameObject, "lab");
+        init.rmb_text = Scene.Kid<SpriteText>(item, "RMB");
         init.item = item;
         EngineHost.RegisterPrefab("Prefabs/Item", item);
         EngineHost.RegisterPrefab(path, dialog);
@@ -47,15 +40,15 @@ public class ShopTests
         new GameObject("RunSdk").AddComponent<RunSdk>();
         new GameObject("AnimationController").AddComponent<AnimationController>();
         GameObject ui = new GameObject("UserUI");
-        CutControl cut = Add<CutControl>(ui, "CutControl");
+        CutControl cut = Scene.Kid<CutControl>(ui, "CutControl");
         cut.enabled = false;
         cut.userUI = ui;
-        cut.currentCoin = coinLabel = Add<SpriteText>(ui, "Coin");
+        cut.currentCoin = coinLabel = Scene.Kid<SpriteText>(ui, "Coin");
         coinLabel.text = PlayerPrefs.GetInt("coin").ToString();
-        header = Add<GoldWindowController>(ui, "GoldWindow");
-        header.glod = Add<UIButton>(ui, "Glod");
-        header.VIP = Add<UIButton>(ui, "VIP");
-        header.iceCream = Add<UIButton>(ui, "IceCream");
+        header = Scene.Kid<GoldWindowController>(ui, "GoldWindow");
+        header.glod = Scene.Kid<UIButton>(ui, "Glod");
+        header.VIP = Scene.Kid<UIButton>(ui, "VIP");
+        header.iceCream = Scene.Kid<UIButton>(ui, "IceCream");
         Dialog("Prefabs/GoldWindowDialog");
         Dialog("Prefabs/GoldWindowDialog2");
     }

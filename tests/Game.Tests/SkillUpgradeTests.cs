@@ -19,7 +19,7 @@ public class SkillUpgradeTests
         PlayerPrefs.SetInt("coin", coin);
         GameObject root = new GameObject("PlayerSkillUp");
         root.SetActive(false);
-        ResearchControl research = HubPieces.Wire(root.AddComponent<ResearchControl>());
+        ResearchControl research = Scene.Wire(root.AddComponent<ResearchControl>());
         GameObject window = research.upgradeWindow.gameObject;
         foreach (string path in new[] { "SkillLv/Current", "SkillLv/After", "SkillATK/Current", "SkillATK/After", "SkillCD/lab", "ExpenditureBG/lab" })
             Scene.Kid<SpriteText>(window, path);

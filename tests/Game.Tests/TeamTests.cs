@@ -40,7 +40,7 @@ public class TeamTests
     {
         Hub(10); // everyone is unlocked and no one joins by herself
         SaveTeam("1000003", "1", "1000008", "2", "1000006", "3", "1000005", "4", "1000010", "5");
-        TipsWin("HaveFullText");
+        Scene.Prefab("Prefabs/TipsWin", "HaveFullText");
         ArmySelectControl army = TeamScreen();
         Tap(army.m_objRoot.transform.Find("armyprefab0/Desc/button")); // Grape
         Assert.Equal("1000003;1000008;1000006;1000005;1000010;", Team());
@@ -53,7 +53,7 @@ public class TeamTests
     {
         Hub(10);
         SaveTeam("1000009", "0");
-        TipsWin("AtLeastNeedAMeiZiText");
+        Scene.Prefab("Prefabs/TipsWin", "AtLeastNeedAMeiZiText");
         ArmySelectControl army = TeamScreen();
         Tap(army.m_HideX[0]);
         Assert.Equal("1000009;;;;;", Team());
