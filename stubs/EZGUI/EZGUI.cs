@@ -14,7 +14,6 @@ public interface IEZDragDrop
 
 public interface IUIObject : IEZDragDrop
 {
-    void Press();
 }
 
 [RequireComponent(typeof(MeshRenderer))]

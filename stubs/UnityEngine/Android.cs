@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine: the Android Java bridge with a stand-in phone activity that answers billing as unpaid, no rendering.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     /// <summary>UnityPlayer.currentActivity is a stand-in activity: it records every call and answers doBilling as a phone does,
     /// by sending "Handle_PayResult" with the result code to the GameObject named "RunSdk" on the next frame.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         const string Player = "com.unity3d.player.UnityPlayer", Activity = "currentActivity";
 
@@ -36,8 +35,6 @@ namespace UnityEngine
                 EngineHost.NextFrame(() => GameObject.Find("RunSdk")?.SendMessage("Handle_PayResult", result));
             }
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Animation with named clips the host adds (state time advances per frame), no rendering.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,14 +12,13 @@ namespace UnityEngine
         /// <summary>Seconds; settable here so the host can describe the clip.</summary>
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
-        public float frameRate { get; set; } = 60f;
     }
 
     public class AnimationState
     {
         public string name;
         public AnimationClip clip;
-        public float time, speed = 1f, weight = 1f;
+        public float time, speed = 1f;
         public WrapMode wrapMode;
         public bool enabled;
         public float length => clip != null ? clip.length : 0f;
@@ -30,10 +28,9 @@ namespace UnityEngine
 
     /// <summary>Play starts a clip that runs on scaled time and stops after its length unless it loops;
     /// CrossFadeQueued starts its clip when the playing ones end.</summary>
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         readonly List<string> queued = new List<string>();
@@ -43,16 +40,8 @@ namespace UnityEngine
             states[newName] = new AnimationState { name = newName, clip = clip, wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : wrapMode };
             if (this.clip == null) this.clip = clip;
         }
-        public void RemoveClip(string clipName) => states.Remove(clipName);
-        public AnimationClip GetClip(string name) => this[name]?.clip;
-        public int GetClipCount() => states.Count;
         public AnimationState this[string name] => name != null && states.TryGetValue(name, out var s) ? s : null;
 
-        public bool Play(PlayMode mode = PlayMode.StopSameLayer)
-        {
-            foreach (var s in states.Values) if (s.clip == clip) return Play(s.name, mode);
-            return false;
-        }
         public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
         {
             var s = this[animation];
@@ -71,14 +60,9 @@ namespace UnityEngine
             else if (this[animation] != null) queued.Add(animation);
             return this[animation];
         }
-        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) =>
-            CrossFadeQueued(animation, 0f, queue, mode);
         public void Stop() { foreach (var s in states.Values) { s.enabled = false; s.time = 0f; } queued.Clear(); }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
-        public bool IsPlaying(string name) => this[name]?.enabled == true;
         public bool isPlaying { get { foreach (var s in states.Values) if (s.enabled) return true; return false; } }
         public void Sample() { }
-        public IEnumerator GetEnumerator() => new List<AnimationState>(states.Values).GetEnumerator();
 
         /// <summary>Advances playing states; returns false once nothing plays or waits.</summary>
         internal bool Tick(float dt)

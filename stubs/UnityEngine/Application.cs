@@ -13,12 +13,10 @@ namespace UnityEngine
         /// <summary>The host's platform: EngineHost.Platform (LinuxPlayer unless the host sets it).</summary>
         public static RuntimePlatform platform => EngineHost.Platform;
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static bool isPlaying => true;
         /// <summary>At the end of the frame: destroys the root objects not kept by DontDestroyOnLoad, then runs the scene builder
         /// the host registered for the name (if any).</summary>
         public static void LoadLevel(string name) => EngineHost.RequestLoad(name);
         public static AsyncOperation LoadLevelAsync(string name) => EngineHost.RequestLoad(name);
-        public static void Quit() { }
     }
 
     /// <summary>Clocks advanced by EngineHost.Frame: real time by EngineHost.FrameStep, scaled time by FrameStep * timeScale.</summary>
@@ -28,7 +26,6 @@ namespace UnityEngine
         public static float time => (float)_time;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime => (float)_real;
         public static float realtimeSinceStartup => (float)_real;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
@@ -46,11 +43,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(Text(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + Text(message));
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
         static string Text(object m) => m == null ? "Null" : m.ToString();
     }
@@ -63,8 +57,6 @@ namespace UnityEngine
     {
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static GUISkin skin { get; set; } = new GUISkin();
-        public static Color color { get; set; } = Color.white;
-        public static void Label(Rect position, string text) { }
     }
     public sealed class GUILayoutOption { }
     public static class GUILayout

@@ -16,7 +16,7 @@ namespace UnityEngine
         public float volume = 1f, pitch = 1f, time;
         public bool loop;
         public bool isPlaying { get; private set; }
-        /// <summary>Every clip started by Play or PlayOneShot, in order.</summary>
+        /// <summary>Every clip started by Play, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
 
         public void Play()
@@ -27,10 +27,7 @@ namespace UnityEngine
             time = 0f;
             EngineHost.Track(this);
         }
-        public void Play(ulong delay) => Play();
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip != null) played.Add(clip); }
         public void Stop() { isPlaying = false; time = 0f; }
-        public void Pause() => isPlaying = false;
 
         internal bool Tick(float realDt)
         {

@@ -31,7 +31,6 @@ namespace UnityEngine
         public Transform transform => _transform;
         public GameObject gameObject => this;
         public string tag { get => _tag; set => _tag = value ?? "Untagged"; }
-        public bool CompareTag(string tag) => _tag == tag;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && (_transform?._parent == null || _transform._parent.go.activeInHierarchy);
 
@@ -60,15 +59,8 @@ namespace UnityEngine
         public Collider collider => GetComponent<Collider>();
         public Animation animation => GetComponent<Animation>();
         public Camera camera => GetComponent<Camera>();
-        public AudioSource audio => GetComponent<AudioSource>();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(string className)
-        {
-            var t = EngineHost.FindType(className);
-            if (t == null) { Debug.LogError("AddComponent: class '" + className + "' not found"); return null; }
-            return AddComponent(t);
-        }
         public Component AddComponent(Type componentType)
         {
             if (componentType == typeof(Transform)) return _transform;
@@ -93,7 +85,6 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
             return null;
         }
-        public Component[] GetComponents(Type type) => Collect(type, false, false).ToArray();
         public T[] GetComponents<T>() => Collect(typeof(T), false, false).ConvertAll(c => (T)(object)c).ToArray();
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
@@ -101,7 +92,6 @@ namespace UnityEngine
             return l.Count > 0 ? l[0] : null;
         }
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Collect(type, true, includeInactive).ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect(typeof(T), true, includeInactive).ConvertAll(c => (T)(object)c).ToArray();
 
         List<Component> Collect(Type type, bool children, bool includeInactive)
@@ -125,27 +115,6 @@ namespace UnityEngine
             if (!EngineHost.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy) return;
-            if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        static bool Broadcast(GameObject g, string m, object p)
-        {
-            bool any = EngineHost.Send(g, m, p);
-            foreach (var ch in g._transform.children.ToArray()) if (ch.go.activeInHierarchy) any |= Broadcast(ch.go, m, p);
-            return any;
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy) return;
-            bool any = false;
-            for (var t = _transform; t != null; t = t._parent) any |= EngineHost.Send(t.go, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
 
         // Lookups over the scene (active objects only; registered prefabs are not in the scene)
         public static GameObject Find(string name)
@@ -163,7 +132,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var g in EngineHost.scene) if (!g.destroyed && g._tag == tag && g.activeInHierarchy) return g;

@@ -3,20 +3,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Set by EngineHost.SetMouse/MouseDown/MouseUp/KeyDown/KeyUp; the Down/Up edges last one frame.</summary>
+    /// <summary>Set by EngineHost.SetMouse/MouseDown/MouseUp/KeyDown; the Down/Up edges last one frame.</summary>
     public static class Input
     {
         internal static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
-        public static bool GetMouseButton(int button) => button >= 0 && button < 3 && held[button];
         public static bool GetMouseButtonDown(int button) => button >= 0 && button < 3 && down[button];
         public static bool GetMouseButtonUp(int button) => button >= 0 && button < 3 && up[button];
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
-        public static bool anyKey => keys.Count > 0 || held[0] || held[1] || held[2];
-        public static bool anyKeyDown => keysDown.Count > 0 || down[0] || down[1] || down[2];
 
         internal static void EndFrame()
         {

@@ -14,7 +14,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4, AllLayers = -1, IgnoreRaycastLayer = 4;
+        public const int DefaultRaycastLayers = ~4;
 
         /// <summary>Nearest enabled collider on an active object whose world box the ray crosses (boxes behind the origin are missed).</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

@@ -33,12 +33,7 @@ namespace UnityEngine
             props = new Dictionary<string, object>(source.props);
         }
         public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; else props[propertyName] = value; }
-        public Color GetColor(string propertyName) => propertyName == "_Color" ? color : props.TryGetValue(propertyName, out var v) && v is Color c ? c : default;
         public void SetFloat(string propertyName, float value) => props[propertyName] = value;
-        public float GetFloat(string propertyName) => props.TryGetValue(propertyName, out var v) && v is float f ? f : 0f;
-        public void SetTexture(string propertyName, Texture value) { if (propertyName == "_MainTex") mainTexture = value; else props[propertyName] = value; }
-        public Texture GetTexture(string propertyName) => propertyName == "_MainTex" ? mainTexture : props.TryGetValue(propertyName, out var v) ? v as Texture : null;
-        public bool HasProperty(string propertyName) => true;
     }
 
     public class Texture : Object

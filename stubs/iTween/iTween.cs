@@ -39,50 +39,19 @@ public class iTween : MonoBehaviour
     }
 
     public static void MoveTo(GameObject t, Hashtable a) { Launch(t, a, "move", "to"); }
-    public static void MoveTo(GameObject t, Vector3 v, float time) { MoveTo(t, Hash("position", v, "time", time)); }
     public static void MoveFrom(GameObject t, Hashtable a) { Launch(t, a, "move", "from"); }
-    public static void MoveFrom(GameObject t, Vector3 v, float time) { MoveFrom(t, Hash("position", v, "time", time)); }
-    public static void MoveBy(GameObject t, Hashtable a) { Launch(t, a, "move", "by"); }
-    public static void MoveBy(GameObject t, Vector3 v, float time) { MoveBy(t, Hash("amount", v, "time", time)); }
     public static void ScaleTo(GameObject t, Hashtable a) { Launch(t, a, "scale", "to"); }
     public static void ScaleTo(GameObject t, Vector3 v, float time) { ScaleTo(t, Hash("scale", v, "time", time)); }
     public static void ScaleFrom(GameObject t, Hashtable a) { Launch(t, a, "scale", "from"); }
-    public static void ScaleFrom(GameObject t, Vector3 v, float time) { ScaleFrom(t, Hash("scale", v, "time", time)); }
-    public static void ScaleBy(GameObject t, Hashtable a) { Launch(t, a, "scale", "by"); }
-    public static void ScaleBy(GameObject t, Vector3 v, float time) { ScaleBy(t, Hash("amount", v, "time", time)); }
     public static void RotateTo(GameObject t, Hashtable a) { Launch(t, a, "rotate", "to"); }
-    public static void RotateTo(GameObject t, Vector3 v, float time) { RotateTo(t, Hash("rotation", v, "time", time)); }
-    public static void RotateBy(GameObject t, Hashtable a) { Launch(t, a, "rotate", "by"); }
-    public static void RotateBy(GameObject t, Vector3 v, float time) { RotateBy(t, Hash("amount", v, "time", time)); }
     public static void PunchScale(GameObject t, Hashtable a) { Launch(t, a, "punch", "scale"); }
     public static void PunchScale(GameObject t, Vector3 v, float time) { PunchScale(t, Hash("amount", v, "time", time)); }
     public static void PunchPosition(GameObject t, Hashtable a) { Launch(t, a, "punch", "position"); }
     public static void PunchPosition(GameObject t, Vector3 v, float time) { PunchPosition(t, Hash("amount", v, "time", time)); }
     public static void PunchRotation(GameObject t, Hashtable a) { Launch(t, a, "punch", "rotation"); }
-    public static void PunchRotation(GameObject t, Vector3 v, float time) { PunchRotation(t, Hash("amount", v, "time", time)); }
-    public static void ColorTo(GameObject t, Hashtable a) { Launch(t, a, "color", "to"); }
-    public static void ColorTo(GameObject t, Color c, float time) { ColorTo(t, Hash("color", c, "time", time)); }
     public static void FadeTo(GameObject t, Hashtable a) { Launch(t, a, "color", "to"); }
-    public static void FadeTo(GameObject t, float alpha, float time) { FadeTo(t, Hash("alpha", alpha, "time", time)); }
-    public static void FadeFrom(GameObject t, Hashtable a) { Launch(t, a, "color", "from"); }
-    public static void FadeFrom(GameObject t, float alpha, float time) { FadeFrom(t, Hash("alpha", alpha, "time", time)); }
-    // "from"/"to" are floats or Vector3s; each frame "onupdate" receives the current value.
-    public static void ValueTo(GameObject t, Hashtable a) { Launch(t, a, "value", "to"); }
 
     public static void Stop(GameObject t) { foreach (iTween i in t.GetComponents<iTween>()) i.Dispose(); }
-    public static void Stop(GameObject t, bool includechildren)
-    {
-        Stop(t);
-        if (includechildren) foreach (Transform c in t.transform) Stop(c.gameObject, true);
-    }
-    public static void Stop() { StopWhere(null); }
-    public static void StopByName(string name) { StopWhere(name); }
-
-    static void StopWhere(string name)
-    {
-        foreach (Hashtable h in tweens.ToArray())
-            if (name == null || name == h["name"] as string) ((iTween)h["tween"]).Dispose();
-    }
 
     // Keys are read in any case, as the game writes both "easetype" and "easeType"; unknown keys are ignored.
     static void Launch(GameObject target, Hashtable a, string type, string method)

@@ -70,7 +70,6 @@ namespace UnityEngine
         public static void MouseDown(int button = 0) { Input.held[button] = true; Input.down[button] = true; }
         public static void MouseUp(int button = 0) { Input.held[button] = false; Input.up[button] = true; }
         public static void KeyDown(KeyCode key) { Input.keys.Add(key); Input.keysDown.Add(key); }
-        public static void KeyUp(KeyCode key) { Input.keys.Remove(key); Input.keysUp.Add(key); }
         /// <summary>SetMouse, MouseDown, Frame, MouseUp, Frame.</summary>
         public static void Click(Vector3 screenPos) { SetMouse(screenPos); MouseDown(); Frame(); MouseUp(); Frame(); }
 
@@ -165,24 +164,6 @@ namespace UnityEngine
         }
 
         internal static void AddToScene(GameObject g) { g.inScene = true; scene.Add(g); }
-
-        static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
-        internal static Type FindType(string name)
-        {
-            if (typesByName.TryGetValue(name, out var t)) return t;
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                try
-                {
-                    foreach (var x in asm.GetTypes())
-                        if ((x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x)) t = x;
-                }
-                catch (System.Reflection.ReflectionTypeLoadException) { }
-                if (t != null) break;
-            }
-            if (t != null) typesByName[name] = t;
-            return t;
-        }
 
         internal static object Create(Type t)
         {

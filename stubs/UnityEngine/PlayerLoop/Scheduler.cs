@@ -18,8 +18,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
-        public int priority;
     }
     public sealed class Coroutine : YieldInstruction
     {
@@ -70,11 +68,6 @@ namespace UnityEngine
             if (!TryInvoke(mb, name, arg, out var result)) return false;
             if (result is IEnumerator it) StartCoroutine(mb, it, name);
             return true;
-        }
-        internal static object CallForResult(MonoBehaviour mb, string name, object arg)
-        {
-            if (!TryInvoke(mb, name, arg, out var result)) Debug.LogError("Coroutine '" + name + "' couldn't be started!");
-            return result;
         }
 
         /// <summary>The message to every behaviour on g (disabled ones too, as Unity's SendMessage); true if any had the method.</summary>
@@ -190,8 +183,6 @@ namespace UnityEngine
         {
             foreach (var e in invokes) if (ReferenceEquals(e.mb, mb) && (name == null || e.name == name)) e.dead = true;
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string name) =>
-            invokes.Exists(e => !e.dead && ReferenceEquals(e.mb, mb) && (name == null || e.name == name));
         static void RunInvokes()
         {
             foreach (var e in invokes.ToArray())
