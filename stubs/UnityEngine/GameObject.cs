@@ -65,8 +65,7 @@ namespace UnityEngine
         {
             if (componentType == typeof(Transform)) return _transform;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (r != null && GetComponent(r) == null) AddComponent(r);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             var c = (Component)EngineHost.Create(componentType);
             c.go = this;
             components.Add(c);

@@ -7,7 +7,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) => button >= 0 && button < 3 && down[button];
         public static bool GetMouseButtonUp(int button) => button >= 0 && button < 3 && up[button];
@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear();
         }
         internal static void Clear()
         {

@@ -227,8 +227,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(0);
-        static int _seed;
-        public static void InitState(int seed) { _seed = seed; rng = new System.Random(seed); }
+        public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Integer range: min inclusive, max exclusive (min when max &lt;= min).</summary>
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
     }

@@ -25,7 +25,7 @@ public class iTween : MonoBehaviour
     EaseType ease;
     LoopType loop;
     float time, delay, wait, run, lastReal;
-    bool local, realTime, reverse, generated, restarting, dead, floatValue;
+    bool local, realTime, reverse, generated, restarting, dead;
     Vector3 from, to;
     Vector3[] path;
     Renderer[] rends;
@@ -140,11 +140,6 @@ public class iTween : MonoBehaviour
                         : new Color(F("r", c.r), F("g", c.g), F("b", c.b), F("alpha", F("amount", F("a", c.a))));
                 }
                 break;
-            case "value":
-                floatValue = !(args["from"] is Vector3);
-                from = floatValue ? new Vector3(F("from", 0f), 0, 0) : (Vector3)args["from"];
-                to = floatValue ? new Vector3(F("to", 0f), 0, 0) : (Vector3)args["to"];
-                break;
         }
         if (args["speed"] == null || type == "punch") return;
         if (path != null) { dist = 0; for (int i = 1; i < path.Length; i++) dist += Vector3.Distance(path[i - 1], path[i]); }
@@ -192,10 +187,6 @@ public class iTween : MonoBehaviour
                     rends[i].material.color = new Color(a.r + (b.r - a.r) * p, a.g + (b.g - a.g) * p, a.b + (b.b - a.b) * p, a.a + (b.a - a.a) * p);
                 }
                 break;
-            case "value":
-                Vector3 val = Lerp(from, to, p);
-                CallBack("onupdate", floatValue ? (object)val.x : val);
-                break;
         }
     }
 
@@ -214,7 +205,7 @@ public class iTween : MonoBehaviour
         run += dt;
         float t = time > 0 ? Math.Min(1f, run / time) : 1f;
         Apply(reverse ? 1f - t : t);
-        if (type != "value") CallBack("onupdate", args["onupdateparams"]);
+        CallBack("onupdate", args["onupdateparams"]);
         if (t < 1f) return;
         isRunning = false;
         if (loop == LoopType.none) Dispose();
@@ -233,9 +224,8 @@ public class iTween : MonoBehaviour
         if (!restarting)
         {
             // A new tween replaces a running one of the same kind on this object.
-            if (type != "value")
-                foreach (iTween i in GetComponents<iTween>())
-                    if (i != this && i.isRunning && i.type == type) i.Dispose();
+            foreach (iTween i in GetComponents<iTween>())
+                if (i != this && i.isRunning && i.type == type) i.Dispose();
             if (!generated) Generate();
             generated = true;
         }
