@@ -111,6 +111,20 @@ public class GuideTests
     }
 
     /// <summary>
+    /// A battle of stage gameId at guide step, its HUD under "FD_MiNiGame" where the guides look
+    /// for it.
+    /// </summary>
+    static BattleScene TutorialBattle(int step, string gameId)
+    {
+        BattleScene scene = new BattleScene(50, 40, 5);
+        Scene.RestartGuide();
+        PlayerPrefs.SetInt("GuideStep", step);
+        PlayerPrefs.SetString("gameID", gameId);
+        scene.finish.m_InGameUIDemo.transform.parent = new GameObject("FD_MiNiGame").transform;
+        return scene;
+    }
+
+    /// <summary>
     /// Third battle (2001003) at guide step 4: once the start banner is over the game stops, the
     /// guide brings the water counter and warrior button 0 into view, and after 10 real seconds
     /// the game goes on and the guide object goes away.
@@ -118,12 +132,8 @@ public class GuideTests
     [Fact]
     public void BattleGuidePausesAndResumesTheGame()
     {
-        BattleScene scene = new BattleScene(50, 40, 5);
-        Scene.RestartGuide();
-        PlayerPrefs.SetInt("GuideStep", 4);
-        PlayerPrefs.SetString("gameID", "2001003");
-        Transform hud = scene.warriorButton.transform.parent;
-        hud.parent = new GameObject("FD_MiNiGame").transform;
+        BattleScene scene = TutorialBattle(4, "2001003");
+        Transform hud = scene.finish.m_InGameUIDemo.transform;
         GameObject buttons = new GameObject("Warrior Buttons");
         buttons.transform.parent = hud;
         scene.warriorButton.transform.parent = buttons.transform;
@@ -159,13 +169,9 @@ public class GuideTests
     [Fact]
     public void SecondBattleGuideGoesOnAfterThePressOnTheFreedButton()
     {
-        BattleScene scene = new BattleScene(50, 40, 5);
-        Scene.RestartGuide();
-        PlayerPrefs.SetInt("GuideStep", 2);
-        PlayerPrefs.SetString("gameID", "2001002");
+        BattleScene scene = TutorialBattle(2, "2001002");
         PlayerPrefs.SetString("sp_slot0_id", "90002001");
         GameObject hud = scene.finish.m_InGameUIDemo;
-        hud.transform.parent = new GameObject("FD_MiNiGame").transform;
         new GameObject("Progress_new");
         // The enemy reaches the Hero after Fireball's 10 s cooldown.
         scene.jerryBase.transform.position = new Vector3(-60, 0, 0);
