@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 // The start: plays the host's part for the title screen. It builds the title scene's objects as the scene
-// would, registers the Loading scene, clicks the title and prints each level as it loads.
-class Program
+// would, registers the Loading scene, clicks the title and prints each level as it loads. The tests build
+// both scenes with the same builders.
+public class Program
 {
     static int Main()
     {
@@ -31,7 +32,7 @@ class Program
         return 1;
     }
 
-    static void BuildTitle()
+    public static void BuildTitle()
     {
         new GameObject("UserProfile").AddComponent<UserProfileManager>();
         new GameObject("LvlManager").AddComponent<LoadingManager>();
@@ -49,7 +50,7 @@ class Program
         title.SetActive(true);
     }
 
-    static void BuildLoading()
+    public static void BuildLoading()
     {
         GameObject loading = new GameObject("Loading");
         loading.SetActive(false);
