@@ -65,24 +65,22 @@ public class BattleTests
     }
 
     /// <summary>
-    /// The Hero stands where it is put; once the tutorial lets the player move it, it walks while a
+    /// A returning player (guide step 8, past the tutorial): in a new run the Hero walks while a
     /// move button is held and stands when it is let go.
     /// </summary>
     [Fact]
     public void AHeldMoveButtonWalksTheHero()
     {
         BattleScene scene = new BattleScene(50, 40, 5);
+        Scene.RestartGuide();
+        PlayerPrefs.SetInt("GuideStep", 8);
+        HUDManager._CanMove = false; // as a new run of the game has it
         HUDManager hud = new GameObject("HUDManager").AddComponent<HUDManager>();
         hud.backButton = new GameObject("Back").AddComponent<UIButton>();
         hud.forwardButton = new GameObject("Forward").AddComponent<UIButton>();
         hud.hero = scene.hero;
-        HUDManager._CanMove = false;
         Assert.True(scene.Begin());
         hud.forwardButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
-        EngineHost.RunFor(1);
-        Assert.Equal(-25, scene.hero.transform.position.x);
-
-        HUDManager._CanMove = true;
         EngineHost.RunFor(1);
         Assert.True(scene.hero._HeroMoving);
         Assert.Equal(-20, scene.hero.transform.position.x, 3);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -122,6 +123,66 @@ public class GuideTests
         PlayerPrefs.SetString("gameID", gameId);
         scene.finish.m_InGameUIDemo.transform.parent = new GameObject("FD_MiNiGame").transform;
         return scene;
+    }
+
+    /// <summary>
+    /// A guide mask "name" whose StepControl plays its step clip at each of the given waits; its
+    /// first child holds the clips GuideStep1 plays on it and a TextMesh.
+    /// </summary>
+    static StepControl Mask(string name, params float[] waits)
+    {
+        StepControl steps = new GameObject(name).AddComponent<StepControl>();
+        steps.m_MainObj = Scene.Kid(steps.gameObject, "Anim");
+        Clips(steps.m_MainObj, "step", "maskanim", "maskanim2", "tankuanganim", "hidetankuang");
+        Scene.Kid<TextMesh>(steps.m_MainObj, "Text");
+        steps.m_arrWaitTime = waits;
+        steps.m_arrObjPos = new Vector3[waits.Length];
+        steps.m_arrAnimName = Enumerable.Repeat("step", waits.Length).ToArray();
+        steps.m_bPlayAnim = Enumerable.Repeat(true, waits.Length).ToArray();
+        steps.m_arrText = new string[5];
+        return steps;
+    }
+
+    /// <summary>
+    /// First battle (2001001) at guide step 1: after the start banner the guide holds the enemy
+    /// where it is, and the move buttons stay dead until its mask has run four steps. The Hero,
+    /// walked up beside the enemy (no meeting while he moves) and let go, meets it, and the guide
+    /// stops the game there.
+    /// </summary>
+    [Fact]
+    public void FirstBattleGuideStopsWhenTheWalkedUpHeroMeetsTheEnemy()
+    {
+        BattleScene scene = TutorialBattle(1, "2001001");
+        GameObject hud = scene.finish.m_InGameUIDemo;
+        HUDManager move = Scene.Kid<HUDManager>(hud, "HUDManager");
+        move.backButton = Scene.Kid<UIButton>(hud, "Back");
+        move.forwardButton = Scene.Kid<UIButton>(hud, "Forward");
+        move.hero = scene.hero;
+        scene.hero.transform.position = Vector3.zero;
+        new GameObject("Finger");
+        GuideStep1 guide = Scene.Kid<GuideStep1>(hud, "Guide1");
+        guide.gameObject.SetActive(false);
+        StarStrike_StartLevelPrompt.instance.Guide = guide.gameObject;
+        guide.Hero = scene.hero;
+        guide.Mask1 = Mask("Mask1", 1, 0.1f, 0.1f, 0.1f).gameObject;
+        StepControl tankuang = Mask("Tankuang");
+        tankuang.enabled = false;
+        guide.Tankuang = tankuang.gameObject;
+        Scene.Wire(guide);
+
+        Assert.True(scene.Begin());
+        move.forwardButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+        EngineHost.RunFor(1);
+        Assert.Equal(0, scene.hero.transform.position.x);
+        Transform enemy = CharacterList.getCharacterList().GetToms()[0].transform;
+        Assert.True(EngineHost.RunUntil(() => scene.hero.transform.position.x > enemy.position.x - 2.4f, 300));
+        EngineHost.Frames(2);
+        Assert.Equal(1, Time.timeScale);
+
+        move.forwardButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
+        EngineHost.Frames(2);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     /// <summary>
