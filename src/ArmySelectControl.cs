@@ -230,11 +230,13 @@ public class ArmySelectControl : MonoBehaviour
 			//大于等于解锁等级 解锁
 			if(m_gameLevel >= UnLockLevel)
 			{
-				// Pages are created once and then reused. Later calls only refresh the buttons,
-				// the lock flags and the auto-join.
-				if(m_ObjArmy[i] == null)
+				// Pages are created once and then reused; a locked page is replaced once its
+				// character unlocks. Later calls only refresh the buttons, the lock flags and the
+				// auto-join.
+				Lock[i] = true;
+				if(m_ObjArmy[i] == null || m_ObjArmy[i].name.Contains("NoShow"))
 				{//如果名称为null 载入Prefab
-					Lock[i] = true;
+					if(m_ObjArmy[i] != null) Destroy(m_ObjArmy[i]);
 					//clone便签
 					GameObject tempArmySelectedButton = Instantiate(m_objArmySelectedButton) as GameObject;
 					tempArmySelectedButton.transform.parent = m_objRoot.transform;
@@ -290,7 +292,8 @@ public class ArmySelectControl : MonoBehaviour
 							if(temp["id"] == string.Empty)
 							{
 								string bzMark = "Army"+m_ArmyIDArr[i];
-								if(!PlayerPrefs.HasKey(bzMark)){
+								// A character already in the team is not added again.
+								if(!PlayerPrefs.HasKey(bzMark) && !CheckArmyInList(new Dictionary<string, string>{{"id", m_ArmyIDArr[i]}})){
 									string price = UserFile.Instance.ReadString(m_ArmyIDArr[i].ToString(), "Price", UserFile.Instance.m_hasRoleDicContent);
 									Dictionary<string, string> temp1 = new Dictionary<string, string>();
 									temp1.Add("id", m_ArmyIDArr[i].ToString());
@@ -448,11 +451,10 @@ public class ArmySelectControl : MonoBehaviour
 					//修改的过场动画效果
 					isAdd=true; //判定软妹加入完毕
 					// The join animation is skipped for automatic joins and when "BattleType" is
-					// set. The icon texture is set only on this path; slots filled otherwise keep
-					// the texture already on the icon.
+					// set; the icon texture is set either way.
+					icon.renderer.material.mainTexture = ArmyTexture[int.Parse(mark)];
 					if(!isNewMeiZi && !PlayerPrefs.HasKey("BattleType"))
 					{
-						icon.renderer.material.mainTexture = ArmyTexture[int.Parse(mark)];
 						mat = icon.renderer.material;
 						icon.renderer.material.shader = shaderType;
 						MakePrefab(icon);

@@ -60,4 +60,35 @@ public class TeamTests
         Assert.NotNull(GameObject.Find("AtLeastNeedAMeiZiText"));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AHeroineWhoJoinsByHerselfShowsHerIconAndIsNotAddedTwice()
+    {
+        Hub(7); // Cilantro joins by herself at her unlock level
+        ArmySelectControl army = TeamScreen();
+        Assert.Equal("1000004;;;;;", Team());
+        Assert.Same(army.ArmyTexture[6], army.m_ObjSelectArmyArrPrefab[0].transform.Find("back/icon").renderer.material.mainTexture);
+
+        Hub(7); // she is in the team already: the next start adds her no more, and Grape joins with her animation
+        SaveTeam("1000004", "6");
+        army = TeamScreen();
+        Tap(army.m_objRoot.transform.Find("armyprefab0/Desc/button"));
+        Assert.Equal("1000004;1000009;;;;", Team());
+        Assert.Same(army.shaderType, army.m_ObjSelectArmyArrPrefab[1].transform.Find("back/icon").renderer.material.shader);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AHeroineUnlockedSinceTheLastBuildGetsHerOwnPage()
+    {
+        Hub(3);
+        ArmySelectControl army = TeamScreen();
+        Assert.False(ArmySelectControl.Lock[3]); // Hawthorn comes at level 4
+        PlayerPrefs.SetInt("gameLevel", 4);
+        PlayerPrefs.SetInt("BattleType", 0); // back from a won stage
+        army.ShowPreviousArmySelection();
+        Assert.True(ArmySelectControl.Lock[3]);
+        Assert.NotNull(army.m_objRoot.transform.Find("armyprefab3"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
