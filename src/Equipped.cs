@@ -29,6 +29,8 @@ public class Equipped : MonoBehaviour {
 		{
 			m_lvBG.SetActive(true);
 			int lv = 1;
+			// A skill with no saved level is at level 1.
+			m_lv.Text = "LV.1";
 			//角色技能等级读取
 			string playerSkillLvString = PlayerPrefs.GetString("PlayerSkiLevel");
 			if(!playerSkillLvString.Equals(string.Empty))
@@ -47,8 +49,7 @@ public class Equipped : MonoBehaviour {
 			}
 			else
 			{
-				// With saved levels present but no match, the label keeps its old text while lv
-				// stays 1.
+				// No saved levels at all: level 1.
 				m_lv.Text = "LV.1";
 			}
 			

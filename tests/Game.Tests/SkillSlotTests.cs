@@ -47,6 +47,25 @@ public class SkillSlotTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void ASlotTakingASkillNeverUpgradedShowsLevelOne()
+    {
+        Hub(4);
+        PlayerPrefs.SetString("PlayerSkiLevel", "90002002,2"); // Fireball upgraded once
+        PlayerPrefs.SetString("sp_slot0_id", "90002001");
+        GameObject slot = new GameObject("slot0");
+        slot.SetActive(false);
+        Equipped shown = Scene.Wire(slot.AddComponent<Equipped>());
+        slot.SetActive(true);
+        Assert.Equal("LV.2", shown.m_lv.Text);
+
+        PlayerPrefs.SetString("sp_slot0_id", "90003001"); // Heal takes the slot
+        slot.SetActive(false);
+        slot.SetActive(true);
+        Assert.Equal("LV.1", shown.m_lv.Text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     static string Equipped()
     {
         string ids = "";
