@@ -77,8 +77,9 @@ public class SkillEmphasisInitItem : MonoBehaviour {
 		for (int j=0; j<m_skill.Length; j++) {
 			string skillName = UserFile.Instance.ReadString(m_skill[j].ToString(), "SkillName", UserFile.Instance.m_hasSkillDicContent);
 			string skillImg = UserFile.Instance.ReadString(m_skill[j].ToString(), "Image", UserFile.Instance.m_hasSkillDicContent);
-			// Insert(10) throws if the description is shorter than 10 characters.
-			string skillDes = UserFile.Instance.ReadString(m_skill[j].ToString(), "Description", UserFile.Instance.m_hasSkillDicContent).Insert(10, "\n");
+			// A description of 10 characters or more breaks after its 10th; a shorter one stays whole.
+			string skillDes = UserFile.Instance.ReadString(m_skill[j].ToString(), "Description", UserFile.Instance.m_hasSkillDicContent);
+			if (skillDes.Length >= 10) skillDes = skillDes.Insert(10, "\n");
 			string skillType = UserFile.Instance.ReadString(m_skill[j].ToString(), "SkillType", UserFile.Instance.m_hasSkillDicContent);
 			nameList[j].text = skillName;
 			desList[j].text = skillDes;

@@ -100,4 +100,26 @@ public class SkillUpgradeTests
         Assert.StartsWith("90002003,3|", PlayerPrefs.GetString("PlayerSkiLevel"));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void TheOlderSkillScreenFillsEveryCardWhenADescriptionIsShort()
+    {
+        HubPieces.Hub();
+        UserFile.Instance.m_hasSkillDicContent["Description"]["90002001"] = "Burns.";
+        GameObject root = new GameObject("ResearchControl");
+        root.SetActive(false);
+        SkillEmphasisInitItem items = root.AddComponent<SkillEmphasisInitItem>();
+        items.scroll = Scene.Kid(root, "Scroll").transform;
+        for (int i = 1; i <= 6; i++)
+        {
+            GameObject substance = Scene.Kid(items.scroll.gameObject, "ItemBG" + i + "/Substance");
+            foreach (string path in new[] { "SkillName/Name", "SkillATK/ATK", "SkillLv/Current", "Name" }) Scene.Kid<TextMesh>(substance, path);
+            Scene.Kid<MeshRenderer>(substance, "SkillATK/SkillType");
+        }
+        root.SetActive(true);
+        EngineHost.Frame();
+        Assert.Equal("Burns.", items.scroll.Find("ItemBG1/Substance/Name").GetComponent<TextMesh>().text);
+        Assert.Equal("Makes all \nfriends invincible.", items.scroll.Find("ItemBG6/Substance/Name").GetComponent<TextMesh>().text);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
