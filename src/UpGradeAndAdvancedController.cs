@@ -264,8 +264,8 @@ public class UpGradeController : MonoBehaviour {
 		currentBloodVal.Text = UserUpGrade.GetEquipmentBloodAttri(level, bloodBase, bloodCorrect).ToString();
 		afterUpGradeBloodVal.Text = UserUpGrade.GetEquipmentBloodAttri(level + 1, bloodBase, bloodCorrect).ToString();
 		
-		// The material family depends on the level band: 1–19, 20–39, and 40–60. Level 0 leaves
-		// the id at 0.
+		// The material family depends on the level band: 1–19, 20–39, and 40–60, with the white,
+		// green and blue amounts. Level 0 leaves the id at 0.
 		int materialID = 0;
 		if(level > 0 && level < 20) {
 			materialID = 30001001;	
@@ -281,7 +281,7 @@ public class UpGradeController : MonoBehaviour {
 			}
 		}
 		
-		SetMaterialAtti(materialID, whiteUpUseMatBaseList, materialIcon, totalMaterialNum, instance);
+		SetMaterialAtti(materialID, level < 20 ? whiteUpUseMatBaseList : level < 40 ? greenUpUseMatBase : blueUpUseMatBase, materialIcon, totalMaterialNum, instance);
 		needGoldNum.Text = UserUpGrade.GetTotalGoldForUpGrade(level, upgradeUseMoneyBase, upgradeUseMoneyCorrect).ToString();
 		materialDic = instance.m_hasMaterialTabel;
 		equipTexture = Resources.Load("RoleUpGrade/" + 
@@ -306,7 +306,7 @@ public class UpGradeController : MonoBehaviour {
 				materialIcon[location].gameObject.SetActive(true);
 				materialId = materialID + location;
 				int totalmatNum = UserUpGrade.GetTotalMaterialsForUpGrade(level, int.Parse(materialCorrect), 
-					int.Parse(whiteUpUseMatCorrectList[location]));
+					int.Parse((level < 20 ? whiteUpUseMatCorrectList : level < 40 ? greenUpUseMatCorrect : blueUpUseMatCorrect)[location]));
 				needMaterialNum.Add(totalmatNum);
 				materialIDList.Add(materialId);
 				if(location == 0){
@@ -335,8 +335,8 @@ public class UpGradeController : MonoBehaviour {
 						btnList[location].transform.Find("Icon Background").renderer.material.mainTexture = 
 							Resources.Load("MatTexture/matBlue") as Texture;	
 					}
-					// This indexer throws if the player has no entry for the material.
-					curMatNum = instance.m_hasMaterialTabel[materialId.ToString()];
+					// A material the player has never owned has no entry and counts as 0.
+					instance.m_hasMaterialTabel.TryGetValue(materialId.ToString(), out curMatNum);
 					if(curMatNum < totalmatNum){
 						textList[location].Color = Color.red;
 						textList[location].Text = totalmatNum.ToString();

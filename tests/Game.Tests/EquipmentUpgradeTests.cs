@@ -131,4 +131,21 @@ public class EquipmentUpgradeTests
         EngineHost.RunFor(4);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AStaffPastItsFirstAdvanceNeedsTheGreenAmountsOfMaterialsNotYetOwned()
+    {
+        var open = Screen(out UpGradeController up, out AdvancedController adv, out InitialCommonController common, 20);
+        PlayerPrefs.SetInt("staffRank", 25); // advanced once: level 20 of 25
+        open[EquipmentType.Staff].GetComponent<InitialEquipmentController>().ItemInitial(EquipmentType.Staff);
+        UserFile.Instance.m_hasRoleDicContent["GreenUpUseMatBase"]["1000002"] = "3;2;2";
+        UserFile.Instance.m_hasRoleDicContent["GreenUpUseMatCorrect"]["1000002"] = "2;2;2";
+
+        Open(open[EquipmentType.Staff]);
+        Assert.Equal(new[] { "41", "40", "40" }, new[] { up.totalMaterialNum[0].Text, up.totalMaterialNum[1].Text, up.totalMaterialNum[2].Text });
+        Assert.Equal(Color.red, up.totalMaterialNum[0].Color);
+        up.upGradeBtn.Press();
+        Assert.Equal("MaterialTipsText", ResearchScene.Tip());
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
