@@ -34,12 +34,13 @@ public class BzControl : MonoBehaviour {
                     {
                         SelectIcon.ins.ChangeShaderTypeDel();
                     }
-                    this.gameObject.SetActive(false);
-                    DestroyImmediate(this.gameObject);
                 }
                 catch
                 {
                 }
+                // Outside the try, so the object is removed even when the icon change throws.
+                this.gameObject.SetActive(false);
+                DestroyImmediate(this.gameObject);
             }
             else
             {
