@@ -821,9 +821,8 @@ public class MeiZiUpControl : MonoBehaviour
     public void CloseAdv()
     {
         CutControl.instance.globalMask.SetActive(true);
-        // After a rank-up, HideDoMeiZiR_OnComplete is passed, so the rank-up panel itself stays
-        // active.
-        SlideBack(doMeiZiAdvTrans, 0.3f, new AnimationController.DelgateM(HideDoMeiZiR_OnComplete), 0.9f);
+        // After a rank-up the rank-up panel and its buttons are hidden, as HideAdv does.
+        SlideBack(doMeiZiAdvTrans, 0.3f, new AnimationController.DelgateM(HideAdv_OnComplete), 0.9f);
         UpgradeSuccess.HideUpgrade();
     }
 
