@@ -227,11 +227,12 @@ public class ExControl : MonoBehaviour
             if (tagNum > 0)
             {
                 // idAdv blocks a second trade until SetAdvFalse runs 1.5 s later; the overlay
-                // zheZhao stays up 0.1 s longer so the screen stays blocked until then.
+                // zheZhao stays up 0.1 s longer so the screen stays blocked until then. It is raised
+                // after DoRExchange returns, so a trade that throws does not block later ones.
                 if (!idAdv)
                 {
-                    idAdv = true;
                     DoRExchange();
+                    idAdv = true;
                     WenHao.SetActive(false);
                     zheZhao.SetActive(true);
                     Invoke("SetAdvFalse", 1.5f);
@@ -484,6 +485,7 @@ public class ExControl : MonoBehaviour
             }
             catch
             {
+                breakIt = true;
                 TiShi.SetActive(true);
                 TiShi.GetComponentInChildren<SpriteText>().Text = "暂时没有更高级的素材可以兑换……";
                 HideTiShi();
@@ -787,9 +789,9 @@ public class ExControl : MonoBehaviour
 
         tName = obj.gameObject.GetComponent<UIButton>().renderer.material.mainTexture.name;
 
-        // Ids listed in blueArr or buleRarr turn off the left-side icon refresh. isMake is never
-        // set back to true here, so once one is picked the refresh stays off for the rest of the
-        // screen's life.
+        // Ids listed in blueArr or buleRarr turn off the left-side icon refresh for this pick only;
+        // any other pick turns it back on.
+        isMake = true;
         for (int i = 0; i < blueArr.Length; i++)
         {
             if (blueArr[i] == jMatId)
@@ -1346,11 +1348,11 @@ public class ExControl : MonoBehaviour
                 goArray[i].SetActive(false);
             }
             GameObject[] goArray2 = GameObject.FindGameObjectsWithTag("haveMake");
-            if (goArray2.Length == 0)
+            if (goArray2.Length == 0 && index > 1)
             {
                 // No slot on this page was filled, so step back and redraw the previous page;
                 // Index is lowered to match and biaoshi is forced so the later slot animation is
-                // skipped.
+                // skipped. Page 1 has no page before it, so an empty first page stays empty.
                 JudgeIndex(index - 1);
                 Index--;
                 biaoshi = 3;

@@ -149,4 +149,67 @@ public class ExchangeTests
         EngineHost.RunFor(5);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AdvancedExchangeIntoAFullStoreKeepsTheSourceMaterials()
+    {
+        ExControl ex = Exchange(31001000, 5, 31002000, MaterialControl.upperLimitNumber);
+        ex.AdvButton.Press();
+        Pick(ex);
+        ex.DoEx.Press();
+        Assert.Equal("OverUpperLimitText", ResearchScene.Tip());
+        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTabel["31001000"]);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ATradeThatThrowsTakesNothingAndDoesNotBlockTheNextTrade()
+    {
+        ExControl ex = Exchange(30001001, 12);
+        UserFile.Instance.m_hasExchangeDicContent["AfterMaterCount"]["1"] = "0"; // a zero yield ratio
+        Pick(ex);
+        Assert.Throws<System.DivideByZeroException>(() => ex.DoEx.Press());
+        UserFile.Instance.m_hasExchangeDicContent["AfterMaterCount"]["1"] = "1";
+        EngineHost.RunFor(2);
+        ex.DoEx.Press();
+        Assert.Contains("30001001'7", PlayerPrefs.GetString("Material"));
+        Assert.Contains("30002001'1", PlayerPrefs.GetString("Material"));
+    }
+
+    [Fact]
+    public void AFailedAdvancedTradeLeavesTheShownCount()
+    {
+        ExControl ex = Exchange(31001000, 5);
+        UserFile.Instance.m_hasExchangeDicContent["Exchange"]["7"] = "31009999"; // a result the goods table lacks
+        ex.AdvButton.Press();
+        Pick(ex);
+        ex.DoEx.Press();
+        Assert.Equal("暂时没有更高级的素材可以兑换……", ex.TiShi.GetComponentInChildren<SpriteText>().Text);
+        Assert.Equal("5", Count(ex));
+        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTabel["31001000"]);
+    }
+
+    [Fact]
+    public void PickingAMaterialAfterOneInTheBlueListSetsTheAmountAgain()
+    {
+        ExControl ex = Exchange(30001001, 12, 30002001, 5);
+        ex.blueArr = new[] { 30002001 };
+        ex.materBtn4.Press();
+        EngineHost.RunFor(1);
+        SpriteText amount = Pick(ex);
+        Assert.Equal("5", amount.Text);
+        ex.AddBtn.Press();
+        Assert.Equal("10", amount.Text);
+    }
+
+    [Fact]
+    public void AnEmptyListShowsNoSlots()
+    {
+        ExControl ex = Exchange();
+        ex.advArray = new int[0];
+        ex.AdvButton.Press();
+        Assert.False(ex.mater1.activeSelf);
+        Assert.False(ex.mater4.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
