@@ -66,7 +66,12 @@ public class InitPreparation : MonoBehaviour
         rewardItemsArray = UserFile.Instance.ReadString(clickedButton.transform.name, "material", UserFile.Instance.m_hasNormalDicContent);
         // Materials are separated by ';' and each entry's ID is the part before the first
         // apostrophe. Entry i fills child "Item(i+1)", so there must be at least as many Item
-        // children as entries.
+        // children as entries. Every slot is hidden first, so a slot the last stage filled and
+        // this one does not stays hidden.
+        foreach (Transform slot in rewardItems.transform)
+        {
+            slot.gameObject.SetActive(false);
+        }
         string[] items = rewardItemsArray.Split(';');
         for (int i = 0;i < items.Length;i++)
         {
