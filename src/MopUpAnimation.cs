@@ -26,7 +26,7 @@ public class MopUpAnimation : MonoBehaviour {
 	
 	/// <summary>
 	/// All counters reset here so the banner replays from frame 0 each time the object is
-	/// re-enabled.
+	/// re-enabled; the success marker the last hide phase showed is hidden again.
 	/// </summary>
 	void OnEnable()
 	{
@@ -39,6 +39,7 @@ public class MopUpAnimation : MonoBehaviour {
         mopUpProgressBar.SetActive(true);
         mopUpTextIcon.SetActive(true);
         background.SetActive(true);
+        mopUpSuccess.SetActive(false);
 
         mopUpTextIcon.renderer.material.mainTexture = mopUpTextIconTexture[0];
         mopUpProgressBar.renderer.material.mainTexture = mopUpProgressBarTexture[0];
