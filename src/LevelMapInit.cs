@@ -9,9 +9,11 @@ public class LevelMapInit : MonoBehaviour {
 
     void Start()
     {
-        // Overwrites the saved state on every Start, so World1 always begins as "0,0,1,2,2,2,2"
-        // here.
-        PlayerPrefs.SetString("World1_state", "0,0,1,2,2,2,2");
+        // Seeds World1 as "0,0,1,2,2,2,2" only when no state is saved, so saved progress is kept.
+        if (!PlayerPrefs.HasKey("World1_state"))
+        {
+            PlayerPrefs.SetString("World1_state", "0,0,1,2,2,2,2");
+        }
         return;
     }
 
@@ -28,7 +30,7 @@ public class LevelMapInit : MonoBehaviour {
     private void InitMap()
     {
         List<Transform> levelsList = new List<Transform>();
-        string[] bigWorld = new string[transform.childCount];
+        string[] bigWorld = new string[transform.FindChild("Levels").childCount];
         foreach (Transform item in transform.FindChild("Levels"))
         {
             levelsList.Add(item);
