@@ -160,4 +160,65 @@ public class BattlegroundTests
         Assert.Equal(15, PlayerPrefs.GetInt("IceCream"));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AStageWithFewerDropsHidesTheSlotTheLastStageFilled()
+    {
+        NewProfile();
+        PlayerPrefs.SetInt("gameLevel", 3);
+        Map m = null;
+        Open(() => m = BuildMap());
+        UserFile.Instance.m_hasNormalDicContent["material"]["2001001"] = "30001001'60'1'2;30001002'40'1'1";
+        m.Stage(2001002).Press();
+        Door();
+        Assert.True(m.prep.rewardItems.transform.Find("Item3").gameObject.activeSelf);
+        m.room.SetActive(false); // another tab, as CutControl leaves the room
+        m.selectLevel.SetActive(true);
+        m.Stage(2001001).Press();
+        Door();
+        Assert.False(m.prep.rewardItems.transform.Find("Item3").gameObject.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ASecondMopUpHidesTheLastResultUntilItsBannerEndsAndPaysAgain()
+    {
+        NewProfile();
+        PlayerPrefs.SetInt("gameLevel", 3);
+        PlayerPrefs.SetInt("IceCream", 20);
+        PlayerPrefs.SetInt("coin", 1000);
+        Map m = null;
+        Open(() => m = BuildMap());
+        m.Stage(2001001).Press();
+        Door();
+        m.prep.costButton.Press();
+        Assert.True(EngineHost.RunUntil(() => !m.prep.mopUpAnimation.activeSelf));
+        Assert.Equal(1090, PlayerPrefs.GetInt("coin"));
+
+        m.prep.costButton.Press();
+        Assert.False(m.result.gameObject.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => m.result.gameObject.activeSelf));
+        Assert.Equal(1170, PlayerPrefs.GetInt("coin"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void WorldMapKeepsTheSavedStageStates()
+    {
+        NewProfile();
+        PlayerPrefs.SetString("World1_state", "0,0,0,1,2,2,2");
+        GameObject world = Obj("World1");
+        for (int i = 1; i <= 7; i++)
+        {
+            GameObject stage = Obj("Stage" + i, Obj("Levels", world));
+            stage.AddComponent<UIButton>();
+            Obj("Victory", stage, false);
+        }
+        world.AddComponent<LevelMapInit>();
+        LevelMapInit.OpenInitBool();
+        EngineHost.Frame();
+        Assert.True(world.transform.Find("Levels/Stage3/Victory").gameObject.activeSelf);
+        Assert.False(world.transform.Find("Levels/Stage4/Victory").gameObject.activeSelf);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
