@@ -174,9 +174,9 @@ public class BossLevelMaterialsController : MonoBehaviour
 
             if (!string.IsNullOrEmpty(mat))
             {
-                // Entries may be split by either the ASCII or the full-width semicolon; a trailing
-                // separator yields an empty entry.
-                string[] rewardMat = mat.Split(new char[] { ';', '；', });
+                // Entries may be split by either the ASCII or the full-width semicolon; the empty
+                // entries a trailing or doubled separator yields are dropped.
+                string[] rewardMat = mat.Split(new char[] { ';', '；', }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < rewardMat.Length; i++)
                 {
                     // Only the part before the first apostrophe is the material id; e.g. "301'2"
