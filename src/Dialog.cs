@@ -202,7 +202,7 @@ public class Dialog : MonoBehaviour {
 			iTween.MoveTo(m_ObjLeftTalker,iTween.Hash("position",new Vector3(m_ObjLeftTalker.transform.localPosition.x-45,5.1f,1707),"time",0.25f));
 		}
 		
-		iTween.MoveTo(background.gameObject,iTween.Hash("position",new Vector3(-262.3f,-500.0f,0),"time",0.05f,"easyType",iTween.EaseType.easeInBounce,"oncomplete","BgFadeOutFinish","oncompletetarget",this.gameObject));
+		iTween.MoveTo(background.gameObject,iTween.Hash("position",new Vector3(-262.3f,-500.0f,0),"time",0.05f,"easetype",iTween.EaseType.easeInBounce,"oncomplete","BgFadeOutFinish","oncompletetarget",this.gameObject));
 	}
 
 	void NextTalk()
@@ -281,7 +281,8 @@ public class Dialog : MonoBehaviour {
 	
 		Lock();
 		AfterLoadingBg();
-		
+		// With no entries AfterLoadingBg has ended the plot, so there is no speaker to place.
+		if(plotdata_length == 0) return;
 		
 		// leftfirstnum and rightfirstnum mark whether that side has shown a portrait yet. The
 		// first speaker on a side slides in, and the other side is dimmed with hidColor.
@@ -313,7 +314,10 @@ public class Dialog : MonoBehaviour {
 		{
 			if (CharacterPicPos == 1)
 			{
-				m_ObjLeftTalker.GetComponent<UIButton>().SetColor(hidColor);
+				if( m_ObjLeftTalker != null)
+				{
+					m_ObjLeftTalker.GetComponent<UIButton>().SetColor(hidColor);
+				}
 				Label.SetTexture(LabelTexture[1]);
 				// A different character takes the right side. It starts from the same position and
 				// rotation used for new right-side portraits, and the old one slides out over 1s
@@ -334,13 +338,16 @@ public class Dialog : MonoBehaviour {
 			
 			if(CharacterPicPos == 0)
 			{
-				m_ObjRightTalker.GetComponent<UIButton>().SetColor(hidColor);
+				if( m_ObjRightTalker != null)
+				{
+					m_ObjRightTalker.GetComponent<UIButton>().SetColor(hidColor);
+				}
 				Label.SetTexture(LabelTexture[0]);
 
 				if(m_ObjCurrentTalker != m_ObjLeftTalker)
 				{
 					m_ObjCurrentTalker.transform.localPosition = new Vector3(-733.7452f,-119.8951f,18.00262f);
-					m_ObjCurrentTalker.transform.localRotation =  new Quaternion(0,0,0,0);
+					m_ObjCurrentTalker.transform.localRotation = Quaternion.identity;
 
 					iTween.MoveTo(m_ObjLeftTalker,iTween.Hash("position",new Vector3(m_ObjLeftTalker.transform.localPosition.x-45,5.1f,1707),"time",1f));
 					iTween.MoveTo(m_ObjCurrentTalker,iTween.Hash("position",LeftPosition(),"time",0.25f,"oncomplete","AddTypeEffect","oncompletetarget",this.gameObject));
@@ -438,7 +445,7 @@ public class Dialog : MonoBehaviour {
 			Debug.LogError("角色名空");
 		}
 		
-		if(item[1] != string.Empty)
+		if(!string.IsNullOrEmpty(item[1]))
 		{
 			// Characters 3 and 4 of the portrait id give a 1-based index into PlayerPic: "10007"
 			// gives 7, which is PlayerPic[6].
@@ -449,7 +456,7 @@ public class Dialog : MonoBehaviour {
 			m_sCharaterId = 0;
 		}
 		
-		if(item[2] != string.Empty)
+		if(!string.IsNullOrEmpty(item[2]))
 		{
 			CharacterPicPos = int.Parse(item[2]);
 		}
@@ -458,7 +465,7 @@ public class Dialog : MonoBehaviour {
 			CharacterPicPos = 0;
 		}
 		
-		if(item[3] != string.Empty)
+		if(!string.IsNullOrEmpty(item[3]))
 		{
 			CharacterTalk = item[3];
 		}
@@ -486,7 +493,9 @@ public class Dialog : MonoBehaviour {
 			{
 				newPlayer.transform.localScale = new Vector3(0.034f,0.03f,1);
 			}
-			newPlayer.GetComponent<UIButton>().SetTexture(PlayerPic[m_sCharaterId-1]);
+			// With no portrait id (0) the portrait keeps the prefab's own picture.
+			if(m_sCharaterId > 0)
+				newPlayer.GetComponent<UIButton>().SetTexture(PlayerPic[m_sCharaterId-1]);
 			m_ObjCurrentTalker = newPlayer;
 			m_HasPlayer.Add(item[0],newPlayer);
 
@@ -507,8 +516,9 @@ public class Dialog : MonoBehaviour {
 		
 		CharacterTalk = CharacterTalk.Replace("/n","\n");
 		// "/n" becomes a line break and "/p" separates pages, with empty pages dropped: "Hi/pA/nB"
-		// gives ["Hi", "A\nB"].
+		// gives ["Hi", "A\nB"]. A talk with no text keeps one empty page.
 		word = CharacterTalk.Split(new string[]{"/p"},System.StringSplitOptions.RemoveEmptyEntries);
+		if(word.Length == 0) word = new string[]{string.Empty};
 		currentpage = 0;
 		playerdialog = word[0];
 		

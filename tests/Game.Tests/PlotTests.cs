@@ -14,9 +14,13 @@ public class PlotTests
     Dialog dialog;
     TextMesh text;
 
-    void Build(string gameId = "2001001")
+    /// <summary>The battle scene and its dialogue; plot, if given, holds plot 1's entries as
+    /// name, portrait id'side, talk triples (portraits are tagged "Portrait").</summary>
+    void Build(string gameId = "2001001", params string[] plot)
     {
         battle = new BattleScene(50, 40, 5);
+        for (int i = 0; i < plot.Length; i++)
+            UserFile.Instance.m_hasPlotdialogueDicContent[new[] { "CharacterName", "CharacterPicIDAndPos", "CharacterTalk" }[i % 3] + (i / 3 + 1)]["1"] = plot[i];
         PlayerPrefs.SetString("gameID", gameId);
         GameObject cam = new GameObject("UICamera", typeof(Camera));
         cam.tag = "MainCamera";
@@ -35,6 +39,8 @@ public class PlotTests
         dialog.PlayerPic = dialog.LabelTexture;
         dialog.Prefab = new GameObject("Portrait");
         dialog.Prefab.AddComponent<UIButton>();
+        dialog.Prefab.tag = "Portrait";
+        EngineHost.RegisterPrefab("Portrait", dialog.Prefab);
         dialog.DialogText = new GameObject("DialogText");
         text = dialog.DialogText.AddComponent<TextMesh>();
         dialog._FinishDialog = battle.finish;
@@ -86,6 +92,44 @@ public class PlotTests
         EngineHost.Click(Skip);
         Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
         Assert.True(dialog == null);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// Panda, then Lily, on one side before anyone speaks on the other: Lily takes Panda's place,
+    /// turned the way Panda was, and the plot goes on to the fight.
+    /// </summary>
+    [Theory]
+    [InlineData("0")]
+    [InlineData("1")]
+    public void TwoSpeakersOnOneSideTakeTurns(string side)
+    {
+        Build("2001001", "Panda", "10001'" + side, "Hi.", "Lily", "10002'" + side, "Hello.");
+        EngineHost.Click(Background);   // next speaker
+        EngineHost.Frames(45);
+        Assert.Equal("Lily", dialog.m_sCharaterName.name);
+        Assert.Contains("Hello.", text.text);
+        GameObject[] portraits = GameObject.FindGameObjectsWithTag("Portrait");
+        Assert.Equal(portraits[0].transform.localRotation, portraits[1].transform.localRotation);
+
+        EngineHost.Click(Background);
+        Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// An entry with no portrait id and no talk shows the prefab's portrait over an empty page,
+    /// and a tap goes on to the next speaker.
+    /// </summary>
+    [Fact]
+    public void EntryWithoutPortraitOrTalkIsAnEmptyPage()
+    {
+        Build("2001001", "Panda", "", "", "Lily", "10002'1", "Go!");
+        EngineHost.Click(Background);
+        EngineHost.Frames(30);
+        Assert.Equal("Go!", text.text);
+        EngineHost.Click(Background);
+        Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
         Assert.Empty(EngineHost.Exceptions);
     }
 
