@@ -32,12 +32,14 @@ public class StartFightController : MonoBehaviour
     private bool startMove;
 
     /// <summary>
-    /// OnEnable only raises a flag, so the animation runs once per enable. On the first enable it
-    /// runs after Start has chosen which banner is visible.
+    /// OnEnable raises a flag, so the animation runs once per enable, and shows "fight" with "start"
+    /// hidden: Start runs only once, and a run ends with both hidden.
     /// </summary>
     void OnEnable()
     {
         startMove = true;
+        fight.SetActive(true);
+        start.SetActive(false);
     }
     void Start()
     {
