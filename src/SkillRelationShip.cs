@@ -1,6 +1,6 @@
 /// <summary>
-/// SkillBase passes HOSTILE as the scope (ring width) of far skills. 5 matches the fixed shift of
-/// 5 that SkillFindTarget.Far returns for the rings next to the main one.
+/// SkillBase passes HOSTILE as the scope (ring width) of far skills; SkillFindTarget.Far puts the
+/// rings next to the main one a scope away.
 /// </summary>
 public static class SkillRelationShip
 {

@@ -232,8 +232,8 @@ namespace Skill
 		}
 		
 		/// <summary>
-		/// Picks which ring to aim at: 0 for the main ring, +5 for one further out, -5 for one
-		/// nearer, -1 when none holds a live unit ahead. A main-ring hit stops the scan; a
+		/// Picks which ring to aim at: 0 for the main ring, +scope for one further out, -scope for
+		/// one nearer, -1 when none holds a live unit ahead. A main-ring hit stops the scan; a
 		/// further-ring hit always beats a nearer one.
 		/// </summary>
 		private int Far(int distance,int scope,Owner target)
@@ -273,10 +273,9 @@ namespace Skill
 			switch(tier)
 			{
 				case Priority.FIRST : return 0;
-				// The returned shift is a fixed 5 while the rings tested above sit a whole scope
-				// away, so Single and Group search at distance±5, not distance±scope.
-				case Priority.SECOND : return 5;
-				case Priority.THIRDLY : return -5;	
+				// The shift is the ring's own offset, so Single and Group search the ring found here.
+				case Priority.SECOND : return scope;
+				case Priority.THIRDLY : return -scope;	
 			}
 			
 			return -1;

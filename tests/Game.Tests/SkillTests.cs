@@ -34,6 +34,28 @@ public class SkillTests
         EngineHost.Frames(5);
     }
 
+    /// <summary>
+    /// A far skill aimed 30 ahead with rings 20 wide finds the one enemy, 50 ahead, in the ring
+    /// beyond the main one, for a single target and for a group.
+    /// </summary>
+    [Fact]
+    public void AFarSkillFindsAUnitInTheNextRingOut()
+    {
+        EngineHost.Reset(System.IO.Path.GetTempFileName());
+        GameObject releaser = new GameObject("Releaser", typeof(CenterOffset), typeof(StarStrike_ArmyUnit));
+        GameObject enemy = new GameObject("Enemy", typeof(CenterOffset));
+        enemy.transform.position = new Vector3(50, 0, 0);
+        enemy.AddComponent<StarStrike_ArmyUnit>().owner = Owner.TOM;
+        EngineHost.Frame();
+        Skill.SkillFindTarget find = new Skill.SkillFindTarget(releaser);
+
+        Assert.NotNull(find.Find(30, 20, 1, 1, true));
+        Assert.Same(enemy, find.GetTarget(0));
+        Assert.NotNull(find.Find(30, 20, 1, 2, true));
+        Assert.Same(enemy, find.GetTarget(0));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void FireballHitsTheEnemyForTheTableDamageThenCoolsDown()
     {
