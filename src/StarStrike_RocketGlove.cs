@@ -23,7 +23,7 @@ internal class StarStrike_RocketGlove : MonoBehaviour
 
     private void Update()
     {
-        thisTransform.Translate(thisTransform.forward * (velocity * Time.deltaTime));
+        thisTransform.Translate(thisTransform.forward * (velocity * Time.deltaTime), Space.World);
 		// The rocket is removed once x reaches 20, within the comparison's tolerance.
 		if(StarStrike_Comparison.TolerantGreaterThanOrEquals(thisTransform.position.x, X_POS_DESTROY))
 		{

@@ -65,6 +65,39 @@ public class BattleTests
     }
 
     /// <summary>
+    /// The round-start banner turned off and on again runs once more: "fight" shows, gives way to
+    /// "start", and that fades away.
+    /// </summary>
+    [Fact]
+    public void TheStartBannerRunsAgainWhenReEnabled()
+    {
+        BattleScene scene = new BattleScene(50, 40, 5);
+        Assert.True(scene.Begin());
+        EngineHost.RunFor(1);
+        StartFightController banner = scene.finish.m_InGameUIDemo.GetComponentInChildren<StartFightController>();
+        banner.enabled = false;
+        banner.enabled = true;
+        Assert.True(banner.fight.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => banner.start.activeSelf, 150));
+        Assert.True(EngineHost.RunUntil(() => !banner.start.activeSelf, 150));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// A rocket glove turned to face +x flies along x and is gone once it passes x 20.
+    /// </summary>
+    [Fact]
+    public void ARocketGloveFliesTheWayItFacesAndIsGoneAtTheEdge()
+    {
+        EngineHost.Reset(System.IO.Path.GetTempFileName());
+        GameObject rocket = new GameObject("Rocket");
+        rocket.transform.rotation = Quaternion.Euler(0, 90, 0);
+        rocket.AddComponent<StarStrike_RocketGlove>().velocity = 30;
+        Assert.True(EngineHost.RunUntil(() => rocket == null, 60));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
     /// A returning player (guide step 8, past the tutorial): in a new run the Hero walks while a
     /// move button is held and stands when it is let go.
     /// </summary>
