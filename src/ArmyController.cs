@@ -16,7 +16,7 @@ public class ArmyController : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		originalPos = transform.localPosition;
+		originalPos = army.localPosition;
 	}
 	
 	// Update is called once per frame

@@ -35,6 +35,29 @@ public class TeamTests
         Assert.Equal("1000008;;1000003;;;", Team());
     }
 
+    /// <summary>
+    /// The team list slides up from 200 below each time its panel opens, and comes to rest where
+    /// the scene put it, not where the panel sits.
+    /// </summary>
+    [Fact]
+    public void TheTeamListSlidesBackToItsOwnPlace()
+    {
+        Hub(3);
+        GameObject panel = new GameObject("TeamPanel");
+        panel.transform.localPosition = new Vector3(50, 0, 0);
+        ArmyController slide = panel.AddComponent<ArmyController>();
+        slide.army = Scene.Kid(panel, "List").transform;
+        slide.army.localPosition = new Vector3(0, 100, 0);
+        for (int i = 0; i < 2; i++)
+        {
+            panel.SetActive(false);
+            panel.SetActive(true);
+            EngineHost.RunFor(1);
+            Assert.Equal(new Vector3(0, 100, 0), slide.army.localPosition);
+        }
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     [Fact]
     public void AFullTeamTakesNoOneMore()
     {
