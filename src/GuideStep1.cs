@@ -31,7 +31,7 @@ public class GuideStep1 : MonoBehaviour {
 		}
 		else
 		{
-			Destroy(gameObject);
+			DestroyImmediate(gameObject);
 		}
 	}
 	

@@ -17,7 +17,7 @@ public class GuideStep4 : MonoBehaviour {
 		}
 		else
 		{
-			Destroy(gameObject);
+			DestroyImmediate(gameObject);
 		}
 	}
 	

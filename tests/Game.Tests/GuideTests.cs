@@ -186,6 +186,19 @@ public class GuideTests
     }
 
     /// <summary>
+    /// Past the first battle (guide step 2), the first battle's guide goes away without running.
+    /// </summary>
+    [Fact]
+    public void FirstBattleGuideLeavesAtLaterSteps()
+    {
+        TutorialBattle(2, "2001002");
+        GameObject guide = new GameObject("Guide1", typeof(GuideStep1));
+        EngineHost.Frame();
+        Assert.True(guide == null);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
     /// Third battle (2001003) at guide step 4: once the start banner is over the game stops, the
     /// guide brings the water counter and warrior button 0 into view, and after 10 real seconds
     /// the game goes on and the guide object goes away.
