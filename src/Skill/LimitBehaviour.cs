@@ -28,7 +28,7 @@ namespace Skill{
 
 		private Vector3 m_limitPosition;
 
-		private void Updata(){
+		private void Update(){
 			transform.position = m_limitPosition;
 		}
 		
