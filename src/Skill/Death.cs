@@ -24,7 +24,7 @@ namespace Skill
             }
             var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
             // BOSS 機率判斷
-            if (hp != null && hp.m_IsBoss && Random.Range(1, 100) > m_probability)
+            if (hp != null && hp.m_IsBoss && Random.Range(1, 101) > m_probability)
             {
                 return;
             }
