@@ -87,6 +87,8 @@ public class BackgroundMusicController : MonoBehaviour
                 break;
             case "Mini_Game":
 			    //战斗
+                    // The track playing is stopped first, as the 50-frame check can miss the short loading scene.
+                    StopBackgroundMusic();
                     int index = UnityEngine.Random.Range(1, 3);
                     // Random.Range with ints excludes the maximum, so index is 1 or 2, an even
                     // pick between the two fight tracks.
@@ -96,7 +98,8 @@ public class BackgroundMusicController : MonoBehaviour
                         fightMusic2Source = this.audioManager.Play(this.fightMusic2, true,  Vector3.zero, 0.1f, Time.timeScale);
 				break;
 			default:
-				// 默认背景音乐
+				// 默认背景音乐; a fight track left playing (loading scene missed) is stopped first.
+                StopBackgroundMusic();
                 menuMusicSource = this.audioManager.Play(this.menuMusic, true, Vector3.zero, 0.1f, Time.timeScale);
 				break;
 		}

@@ -81,6 +81,10 @@ public class NoticeMusicTests
         Assert.Equal(2f, AudioManager.Instance.GetComponentInChildren<AudioSource>().pitch);
         Assert.Equal("", playing("Loading"));
         Assert.StartsWith("fightBg", playing("Mini_Game"));
+        // A loading scene shorter than the 50-frame check still leaves only the menu track after the fight.
+        Application.LoadLevel("Loading");
+        EngineHost.Frame();
+        Assert.Equal("menuBg", playing("FD_ChooseLevel"));
 
         // A voice line plays the clip named by its theAudio row, at the game's speed.
         MusicPlayer voice = Scene.Kid<MusicPlayer>(null, "Audio");
