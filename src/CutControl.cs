@@ -89,6 +89,10 @@ public class CutControl : MonoBehaviour
         battleground.SetActive(false);
         welfare.SetActive(false);
         readyRoom.SetActive(true);
+        // The current tab's button is disabled so clicking it again cannot restart the same
+        // transition; ShowBattleground below frees it again when the battle tab opens instead.
+        readyRommButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
+        readyRoomTitle.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 
         // A saved battle type or an active guide opens straight on the battle tab instead of the
         // ready room.
@@ -107,10 +111,6 @@ public class CutControl : MonoBehaviour
         researchButton.SetValueChangedDelegate(OnButtonClick);
         welfareButton.SetValueChangedDelegate(OnButtonClick);
 
-        // The current tab's button is disabled so clicking it again cannot restart the same
-        // transition.
-        readyRommButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
-        readyRoomTitle.SetControlState(UIButton.CONTROL_STATE.DISABLED);
         #endregion
 
         // Opens the door transition once the initial tab is set up, so the layout is ready before

@@ -74,8 +74,8 @@ public class ModeChoice : MonoBehaviour
                 bossLevel.SetActive(true);
                 CutControl.instance.SetActive(EnumController.BtnType.Battleground);
             }
-            // Runs after either branch, so ReadyRoom follows Battleground.
-            CutControl.instance.SetActive(EnumController.BtnType.ReadyRoom);
+            // Runs for both mode instances, matching or not; the battle tab is the one shown.
+            CutControl.instance.SetActive(EnumController.BtnType.Battleground);
             armySelect.ShowPreviousArmySelection();
             // Delayed a second so that both mode instances read BattleType in Start before the key
             // is deleted.

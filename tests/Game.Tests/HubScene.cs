@@ -44,6 +44,16 @@ class HubScene
         cut.userUI = ui;
         Scene.Wire(cut, true);
         Scene.Kid(cut.welfare, "MainWelfare");
+        // The mode buttons as the battle tab holds them: in the choice layer, each with its light and the team slots.
+        Transform team = Battleground.Team(cut.chioceMode);
+        foreach (ModeChoice mode in new[] { cut.normalButton, cut.boosButton })
+        {
+            mode.transform.parent = cut.chioceMode.transform;
+            Scene.Kid(mode.gameObject, "LightBG");
+            mode.armyUI = team;
+        }
+        cut.normalButton.checktype = EnumController.BattleType.Normal;
+        cut.boosButton.checktype = EnumController.BattleType.Boss;
         Tag("Preparation", cut.readyRommButton, cut.readyRoomTitle);
         Tag("Battleground", cut.battlegroundButton, cut.battlegroundTitle);
         Tag("Research", cut.researchButton, cut.researchTitle);

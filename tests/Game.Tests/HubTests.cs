@@ -44,4 +44,23 @@ public class HubTests
         Assert.True(EngineHost.RunUntil(HubScene.GoldShopOpen, 10));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AGuideStepOpensTheBattleTabWithOnlyItsButtonMarked()
+    {
+        HubScene hub = new HubScene(0, 100);
+        // The guide's step 5 at game level 6 sends the player back to the battle tab.
+        PlayerPrefs.SetInt("GuideStep", 5);
+        PlayerPrefs.SetInt("gameLevel", 6);
+        Scene.RestartGuide();
+        Application.LoadLevel("FD_ChooseLevel");
+        EngineHost.Frames(2);
+        CutControl cut = hub.cut;
+        Assert.True(cut.battleground.activeSelf);
+        Assert.False(cut.readyRoom.activeSelf);
+        Assert.Equal(UIButton.CONTROL_STATE.HOVER, cut.battlegroundButton.controlState);
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cut.readyRommButton.controlState);
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cut.readyRoomTitle.controlState);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
