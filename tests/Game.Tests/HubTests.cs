@@ -63,4 +63,22 @@ public class HubTests
         Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cut.readyRoomTitle.controlState);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AWindowGrowsToItsFullSizeAndShrinksBeforeItHides()
+    {
+        HubScene hub = new HubScene(0, 100);
+        Transform window = Scene.Kid(null, "Window").transform;
+        hub.cut.StartCoroutine(EffectController.OpenWin(window, Vector3.zero, Vector3.one, 5));
+        EngineHost.RunFor(5f);
+        Assert.Equal(Vector3.one, window.localScale);
+        hub.cut.StartCoroutine(EffectController.CloseWin(window, Vector3.one, Vector3.zero, 5));
+        EngineHost.Frame();
+        Assert.True(window.gameObject.activeSelf);
+        Assert.InRange(window.localScale.x, 0.1f, 0.99f);
+        EngineHost.RunFor(5f);
+        Assert.False(window.gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, window.localScale);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
