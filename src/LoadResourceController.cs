@@ -54,8 +54,8 @@ public class LoadResourceController : MonoBehaviour
             TipsWin.SetActive(true);
             currentObj = TipsWin.transform.FindChild("CoinTipsText").gameObject;
             currentObj.SetActive(true);
-            // With no evt, the pending callback becomes a default handler. It raises the global
-            // mask and opens the gold window through a coroutine.
+            // The given evt becomes the pending callback; with no evt, a default handler does. It
+            // raises the global mask and opens the gold window through a coroutine.
             if (evt == null)
             {
                 _evt = (IUIObject p) =>
@@ -63,6 +63,10 @@ public class LoadResourceController : MonoBehaviour
                     CutControl.instance.globalMask.SetActive(true);
                     CutControl.instance.StartCoroutine(ShowGoldWindow());
                 };
+            }
+            else
+            {
+                _evt = evt;
             }
         }
     }
@@ -285,17 +289,19 @@ public class LoadResourceController : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the pending callback once with its argument and then clears both, so a repeated
-    /// CallBack does not run it again. After that, the shown text is hidden unless the last message
-    /// set hide to false.
+    /// Clears the pending callback and its argument and then runs it once, so a repeated CallBack
+    /// does not run it again and a callback the callback itself stores stays pending. After that,
+    /// the shown text is hidden unless the last message set hide to false.
     /// </summary>
     public static void CallBack()
     {
         if (_evt != null)
         {
-            _evt(_param);
+            BtnClickEvent evt = _evt;
+            IUIObject param = _param;
             _evt = null;
             _param = null;
+            evt(param);
         }
         if (currentObj != null && _hide)
         {

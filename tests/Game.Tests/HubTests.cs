@@ -81,4 +81,20 @@ public class HubTests
         Assert.Equal(Vector3.zero, window.localScale);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void ATipRunsTheCallbackItIsGivenAndTheOneThatCallbackLeaves()
+    {
+        new HubScene(0, 100);
+        string ran = "";
+        LoadResourceController.ShowShortOfCoins(p =>
+        {
+            ran += "coins;";
+            LoadResourceController.ShowSkillAlreadyText(q => ran += "skill;");
+        });
+        LoadResourceController.CallBack();
+        LoadResourceController.CallBack();
+        Assert.Equal("coins;skill;", ran);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
