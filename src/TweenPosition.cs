@@ -5,14 +5,16 @@ public class TweenPosition : MonoBehaviour {
 	public float duration;
 	public Vector3 from;
 	public Vector3 to;
+	// The share of the way from 'from' to 'to' covered so far; Lerp holds at 'to' past 1.
+	private float factor;
 	// Use this for initialization
 	void Start () {
 	}
 	
 	// Update is called once per frame
 	void Update () {										
-		// t is duration*deltaTime each frame and is not accumulated. Duration 5 at 60 fps gives t
-		// ≈ 0.083 on every frame.
-		gameObject.transform.localPosition = Vector3.Lerp(from,to,duration*Time.deltaTime);
+		// factor grows by duration*deltaTime each frame, so duration 5 reaches 'to' in 0.2 s.
+		factor += duration*Time.deltaTime;
+		gameObject.transform.localPosition = Vector3.Lerp(from,to,factor);
 	}
 }

@@ -99,4 +99,18 @@ public class PlotTests
         Assert.True(EngineHost.RunUntil(() => BattleScene.Is(StarStrike_GameState.IN_GAME), 300));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void ATweenedPositionMovesFromItsStartToItsEnd()
+    {
+        EngineHost.Reset(System.IO.Path.GetTempFileName());
+        TweenPosition tween = new GameObject("Talker").AddComponent<TweenPosition>();
+        tween.from = Vector3.zero;
+        tween.to = new Vector3(10, 0, 0);
+        tween.duration = 5;
+        EngineHost.Frame();
+        Assert.InRange(tween.transform.localPosition.x, 0.1f, 9.9f);
+        EngineHost.RunFor(1f);
+        Assert.Equal(tween.to, tween.transform.localPosition);
+    }
 }
