@@ -11,9 +11,10 @@ public class GameSoundPlayer{
     AudioSource gameSound;
 
     GameSoundPlayer(){
-        // The AudioSource lives on a new scene object; it is not made persistent here, so a scene
-        // load can destroy it and leave gameSound broken.
+        // The AudioSource lives on a new scene object, kept across scene loads as the static
+        // singleton that holds it is.
         GameObject soundPlayer = new GameObject();
+        Object.DontDestroyOnLoad(soundPlayer);
         soundPlayer.AddComponent<AudioSource>();
         gameSound = soundPlayer.GetComponent<AudioSource>();
     }

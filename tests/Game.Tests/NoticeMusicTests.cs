@@ -97,6 +97,20 @@ public class NoticeMusicTests
     }
 
     [Fact]
+    public void TheSoundPlayerStillPlaysAfterASceneChange()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        GameSoundPlayer.GetSoundPlayer().PlayWithName("sound_pub_2");
+        Application.LoadLevel("FD_ChooseLevel");
+        EngineHost.Frame();
+        GameSoundPlayer.GetSoundPlayer().PlayWithName("sound_pub_4");
+        GameObject player = GameObject.Find("New Game Object");
+        Assert.NotNull(player);
+        Assert.Equal("sound_pub_4", player.GetComponent<AudioSource>().clip.name);
+        Assert.True(GameSoundPlayer.GetSoundPlayer().SoundIsPlay());
+    }
+
+    [Fact]
     public void EscapeExitsThroughThePhoneOnlyOnAndroid()
     {
         EngineHost.Reset(Path.GetTempFileName());
