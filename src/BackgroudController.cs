@@ -13,7 +13,7 @@ public class BackgroudController : MonoBehaviour {
 		bgBtn.SetValueChangedDelegate(OnBtnClick);
 		}
 	public void OnBtnClick(IUIObject obj){
-		// Destroys only the panel component, not its GameObject.
-		Destroy(showWin);
+		// Destroys the window's GameObject, and with it the panel and its visuals.
+		Destroy(showWin.gameObject);
 	}
 }

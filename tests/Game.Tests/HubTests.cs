@@ -97,4 +97,19 @@ public class HubTests
         Assert.Equal("coins;skill;", ran);
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void TheBackgroundButtonClosesItsWindow()
+    {
+        EngineHost.Reset(System.IO.Path.GetTempFileName());
+        GameObject window = Scene.Kid(null, "Window");
+        BackgroudController close = Scene.Kid<BackgroudController>(window, "Background");
+        close.bgBtn = close.gameObject.AddComponent<UIButton>();
+        close.showWin = window.AddComponent<UIPanel>();
+        EngineHost.Frame();
+        close.bgBtn.Press();
+        EngineHost.Frame();
+        Assert.Null(GameObject.Find("Window"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
