@@ -19,7 +19,9 @@ public class InternetTime : MonoBehaviour
         }
         catch { }
         // A failed or timed-out request leaves wrp null, so the clock falls back to device time.
-        startDt = GetInternetTime(wrp == null ? null : wrp.Headers["Date"]);
+        // The time since launch is taken off, as Now adds it back.
+        startDt = GetInternetTime(wrp == null ? null : wrp.Headers["Date"]).AddSeconds(-Time.realtimeSinceStartup);
+        if (wrp != null) wrp.Close();
     }
     //例如 Thu, 15 Dec 2016 10:35:02 GMT
     void FixedUpdate()
