@@ -44,4 +44,72 @@ public class HubTests
         Assert.True(EngineHost.RunUntil(HubScene.GoldShopOpen, 10));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void AGuideStepOpensTheBattleTabWithOnlyItsButtonMarked()
+    {
+        HubScene hub = new HubScene(0, 100);
+        // The guide's step 5 at game level 6 sends the player back to the battle tab.
+        PlayerPrefs.SetInt("GuideStep", 5);
+        PlayerPrefs.SetInt("gameLevel", 6);
+        Scene.RestartGuide();
+        Application.LoadLevel("FD_ChooseLevel");
+        EngineHost.Frames(2);
+        CutControl cut = hub.cut;
+        Assert.True(cut.battleground.activeSelf);
+        Assert.False(cut.readyRoom.activeSelf);
+        Assert.Equal(UIButton.CONTROL_STATE.HOVER, cut.battlegroundButton.controlState);
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cut.readyRommButton.controlState);
+        Assert.Equal(UIButton.CONTROL_STATE.NORMAL, cut.readyRoomTitle.controlState);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AWindowGrowsToItsFullSizeAndShrinksBeforeItHides()
+    {
+        HubScene hub = new HubScene(0, 100);
+        Transform window = Scene.Kid(null, "Window").transform;
+        hub.cut.StartCoroutine(EffectController.OpenWin(window, Vector3.zero, Vector3.one, 5));
+        EngineHost.RunFor(5f);
+        Assert.Equal(Vector3.one, window.localScale);
+        hub.cut.StartCoroutine(EffectController.CloseWin(window, Vector3.one, Vector3.zero, 5));
+        EngineHost.Frame();
+        Assert.True(window.gameObject.activeSelf);
+        Assert.InRange(window.localScale.x, 0.1f, 0.99f);
+        EngineHost.RunFor(5f);
+        Assert.False(window.gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, window.localScale);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ATipRunsTheCallbackItIsGivenAndTheOneThatCallbackLeaves()
+    {
+        new HubScene(0, 100);
+        string ran = "";
+        LoadResourceController.ShowShortOfCoins(p =>
+        {
+            ran += "coins;";
+            LoadResourceController.ShowSkillAlreadyText(q => ran += "skill;");
+        });
+        LoadResourceController.CallBack();
+        LoadResourceController.CallBack();
+        Assert.Equal("coins;skill;", ran);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheBackgroundButtonClosesItsWindow()
+    {
+        EngineHost.Reset(System.IO.Path.GetTempFileName());
+        GameObject window = Scene.Kid(null, "Window");
+        BackgroudController close = Scene.Kid<BackgroudController>(window, "Background");
+        close.bgBtn = close.gameObject.AddComponent<UIButton>();
+        close.showWin = window.AddComponent<UIPanel>();
+        EngineHost.Frame();
+        close.bgBtn.Press();
+        EngineHost.Frame();
+        Assert.Null(GameObject.Find("Window"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }

@@ -81,6 +81,10 @@ public class NoticeMusicTests
         Assert.Equal(2f, AudioManager.Instance.GetComponentInChildren<AudioSource>().pitch);
         Assert.Equal("", playing("Loading"));
         Assert.StartsWith("fightBg", playing("Mini_Game"));
+        // A loading scene shorter than the 50-frame check still leaves only the menu track after the fight.
+        Application.LoadLevel("Loading");
+        EngineHost.Frame();
+        Assert.Equal("menuBg", playing("FD_ChooseLevel"));
 
         // A voice line plays the clip named by its theAudio row, at the game's speed.
         MusicPlayer voice = Scene.Kid<MusicPlayer>(null, "Audio");
@@ -90,6 +94,20 @@ public class NoticeMusicTests
         Assert.True(voice.Sound.isPlaying);
         Assert.Equal(2f, voice.Sound.pitch);
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheSoundPlayerStillPlaysAfterASceneChange()
+    {
+        EngineHost.Reset(Path.GetTempFileName());
+        GameSoundPlayer.GetSoundPlayer().PlayWithName("sound_pub_2");
+        Application.LoadLevel("FD_ChooseLevel");
+        EngineHost.Frame();
+        GameSoundPlayer.GetSoundPlayer().PlayWithName("sound_pub_4");
+        GameObject player = GameObject.Find("New Game Object");
+        Assert.NotNull(player);
+        Assert.Equal("sound_pub_4", player.GetComponent<AudioSource>().clip.name);
+        Assert.True(GameSoundPlayer.GetSoundPlayer().SoundIsPlay());
     }
 
     [Fact]
