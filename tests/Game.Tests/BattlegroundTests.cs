@@ -154,10 +154,17 @@ public class BattlegroundTests
         Assert.Equal(1090, PlayerPrefs.GetInt("coin"));
         Assert.Equal("100", m.result.aquiredCoin.Text);
 
+        // A second mop-up hides the last result until its own banner ends, then pays again.
+        Assert.True(EngineHost.RunUntil(() => !m.prep.mopUpAnimation.activeSelf));
+        m.prep.costButton.Press();
+        Assert.False(m.result.gameObject.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => m.result.gameObject.activeSelf));
+        Assert.Equal(1170, PlayerPrefs.GetInt("coin"));
+
         PlayerPrefs.SetInt("2001001_MopUpTimes", 0);
         m.prep.costButton.Press();
-        Assert.Equal(1090, PlayerPrefs.GetInt("coin"));
-        Assert.Equal(15, PlayerPrefs.GetInt("IceCream"));
+        Assert.Equal(1170, PlayerPrefs.GetInt("coin"));
+        Assert.Equal(10, PlayerPrefs.GetInt("IceCream"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -177,28 +184,6 @@ public class BattlegroundTests
         m.Stage(2001001).Press();
         Door();
         Assert.False(m.prep.rewardItems.transform.Find("Item3").gameObject.activeSelf);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void ASecondMopUpHidesTheLastResultUntilItsBannerEndsAndPaysAgain()
-    {
-        NewProfile();
-        PlayerPrefs.SetInt("gameLevel", 3);
-        PlayerPrefs.SetInt("IceCream", 20);
-        PlayerPrefs.SetInt("coin", 1000);
-        Map m = null;
-        Open(() => m = BuildMap());
-        m.Stage(2001001).Press();
-        Door();
-        m.prep.costButton.Press();
-        Assert.True(EngineHost.RunUntil(() => !m.prep.mopUpAnimation.activeSelf));
-        Assert.Equal(1090, PlayerPrefs.GetInt("coin"));
-
-        m.prep.costButton.Press();
-        Assert.False(m.result.gameObject.activeSelf);
-        Assert.True(EngineHost.RunUntil(() => m.result.gameObject.activeSelf));
-        Assert.Equal(1170, PlayerPrefs.GetInt("coin"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
