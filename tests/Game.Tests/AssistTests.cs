@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 13: the assist units list (Initial, J20) and the unlock pop-ups (CheckController, J22).
+/// The assist units list (Initial) and the unlock pop-ups (CheckController).
 /// </summary>
 public class AssistTests
 {

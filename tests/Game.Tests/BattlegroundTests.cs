@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Battleground;
 
-/// <summary>Issue 6: choose mode (J5), world map (J6), preparation and start (J7), mop-up (J8) in FD_ChooseLevel.</summary>
+/// <summary>Choosing the mode, the world map, preparation and start, and mop-up in FD_ChooseLevel.</summary>
 public class BattlegroundTests
 {
     [Fact]

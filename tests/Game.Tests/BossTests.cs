@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Battleground;
 
-/// <summary>Issue 7: the boss lists and a boss challenge (J9).</summary>
+/// <summary>The boss lists and a boss challenge.</summary>
 public class BossTests
 {
     /// <summary>The easy and hard lists (one entry per boss: "ID" text and "BG" button) and the boss panel.</summary>

@@ -3,7 +3,7 @@ using EnumController;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J18: the hero's mask and staff cards, the upgrade panel and the advance panel.</summary>
+/// <summary>The hero's mask and staff cards, the upgrade panel and the advance panel.</summary>
 public class EquipmentUpgradeTests
 {
     /// <summary>The two cards, each with its open button, over the shared upgrade and advance panels.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J21: the welfare tab's material exchange (ExControl).</summary>
+/// <summary>The welfare tab's material exchange (ExControl).</summary>
 public class ExchangeTests
 {
     /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J25: the new-player guide. GuideInstance is a process-wide singleton, so each test (and each
+/// The new-player guide. GuideInstance is a process-wide singleton, so each test (and each
 /// "restart") drops it, as a new run of the game would.
 /// </summary>
 public class GuideTests

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17: the research tab's heroine list (ChooseControl) and her upgrade view (MeiZiUpControl).</summary>
+/// <summary>The research tab's heroine list (ChooseControl) and her upgrade view (MeiZiUpControl).</summary>
 public class HeroineUpgradeTests
 {
     /// <summary>Lianou (1000003) unlocked at game level 3, 1000 coins; the screen as the scene wires it.</summary>

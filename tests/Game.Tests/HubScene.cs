@@ -95,7 +95,7 @@ class HubScene
         Scene.Wire(iceCreamController);
         EngineHost.RegisterPrefab("Prefabs/IceCreamDialog", iceCreamDialog);
 
-        // The gold shops (J23) only need to open here.
+        // The gold shops only need to open here.
         EngineHost.RegisterPrefab("Prefabs/GoldWindowDialog", gold = new GameObject("GoldWindowDialog"));
         EngineHost.RegisterPrefab("Prefabs/GoldWindowDialog2", new GameObject("GoldWindowDialog2"));
     }

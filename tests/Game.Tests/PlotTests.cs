@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J10: the plot before the battle of stage 2001001 (Plotdialogue 1: Panda on the left with two
+/// The plot before the battle of stage 2001001 (Plotdialogue 1: Panda on the left with two
 /// pages, then Lily on the right), on the battle scene of BattleScene. The tap camera looks along
 /// +z at the "DialogBK" background (screen centre) and the "SkipBt" button (top right).
 /// </summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4, daily refill (J28): RefreshChances on a new day.</summary>
+/// <summary>The daily refill: RefreshChances on a new day.</summary>
 public class RefillTests
 {
     [Fact]

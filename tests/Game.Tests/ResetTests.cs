@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4, job J29: ResetControl.Reset, reached by its message name, leaves a new player's
+/// ResetControl.Reset, reached by its message name, leaves a new player's
 /// profile that the next run's title start takes into the first battle.
 /// </summary>
 public class ResetTests

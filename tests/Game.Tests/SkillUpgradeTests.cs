@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 12: upgrading the hero's skills on the research screen (J19).</summary>
+/// <summary>Upgrading the hero's skills on the research screen.</summary>
 public class SkillUpgradeTests
 {
     static readonly int[] skillIds = PreparationSceneController.ReturnSkill();
