@@ -101,7 +101,7 @@ public class UIScrollList : MonoBehaviour
     // Adds a copy of the prefab as a new item under the list.
     public GameObject CreateItem(GameObject prefab)
     {
-        GameObject item = (GameObject)Object.Instantiate(prefab);
+        GameObject item = Object.Instantiate(prefab);
         item.transform.parent = transform;
         return item;
     }
