@@ -115,8 +115,8 @@ namespace UnityEngine
             r.name = root.name + "(Clone)";
             var rt = r.transform;
             rt._parent = null;
-            rt.lp = pos ?? root.transform.position;
-            rt.lr = rot ?? root.transform.rotation;
+            rt._localPosition = pos ?? root.transform.position;
+            rt._localRotation = rot ?? root.transform.rotation;
             foreach (var o in originals) EngineHost.AddToScene((GameObject)map[o]);
             EngineHost.Wake(r);
             return r;

@@ -8,41 +8,41 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        internal Vector3 lp, ls = Vector3.one;
-        internal Quaternion lr = Quaternion.identity;
+        internal Vector3 _localPosition, _localScale = Vector3.one;
+        internal Quaternion _localRotation = Quaternion.identity;
         internal Transform _parent;
         internal List<Transform> children = new List<Transform>();
 
         internal Transform() { }
 
-        public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
-        public Vector3 localScale { get => ls; set => ls = value; }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+        public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
+        public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
+        public Vector3 localScale { get => _localScale; set => _localScale = value; }
+        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
-            get => _parent == null ? lp : _parent.TransformPoint(lp);
-            set => lp = _parent == null ? value : _parent.InverseTransformPoint(value);
+            get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);
+            set => _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
-            get => _parent == null ? lr : _parent.rotation * lr;
-            set => lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+            get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
+            set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
+        public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            var v = lp + lr * Vector3.Scale(ls, p);
+            var v = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
             return _parent == null ? v : _parent.TransformPoint(v);
         }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (_parent != null) p = _parent.InverseTransformPoint(p);
-            return Div(Quaternion.Inverse(lr) * (p - lp), ls);
+            return Div(Quaternion.Inverse(_localRotation) * (p - _localPosition), _localScale);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
@@ -53,7 +53,7 @@ namespace UnityEngine
         public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
+            if (relativeTo == Space.Self) _localRotation = _localRotation * q; else rotation = q * rotation;
         }
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
 
@@ -72,7 +72,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = wp; rotation = wr;
-                ls = p == null ? wsc : Div(wsc, p.lossyScale);
+                _localScale = p == null ? wsc : Div(wsc, p.lossyScale);
             }
             if (was != go.activeInHierarchy) EngineHost.ActiveChanged(go, !was);
         }

@@ -62,12 +62,12 @@ public class iTween : MonoBehaviour
         h["type"] = type; h["method"] = method; h["target"] = target; h["tween"] = t;
         tweens.Add(h);
         t.args = h; t.type = type; t.method = method;
-        t.time = t.F("time", 1f);
-        t.delay = t.F("delay", 0f);
+        t.time = t.FloatArg("time", 1f);
+        t.delay = t.FloatArg("delay", 0f);
         t.ease = t.Pick("easetype", EaseType.easeOutExpo);
         t.loop = t.Pick("looptype", LoopType.none);
-        t.local = t.B("islocal", false);
-        t.realTime = t.B("ignoretimescale", false);
+        t.local = t.BoolArg("islocal", false);
+        t.realTime = t.BoolArg("ignoretimescale", false);
         t.lastReal = Time.realtimeSinceStartup;
         if (method != "from") return;
         // A "from" tween puts the object at the given values now and runs back to where it was.
@@ -78,9 +78,9 @@ public class iTween : MonoBehaviour
         t.generated = true;
     }
 
-    float F(string k, float d) { return args[k] != null ? Convert.ToSingle(args[k]) : d; }
-    bool B(string k, bool d) { return args[k] != null ? Convert.ToBoolean(args[k]) : d; }
-    Vector3 XYZ(Vector3 v) { return new Vector3(F("x", v.x), F("y", v.y), F("z", v.z)); }
+    float FloatArg(string k, float d) { return args[k] != null ? Convert.ToSingle(args[k]) : d; }
+    bool BoolArg(string k, bool d) { return args[k] != null ? Convert.ToBoolean(args[k]) : d; }
+    Vector3 XYZ(Vector3 v) { return new Vector3(FloatArg("x", v.x), FloatArg("y", v.y), FloatArg("z", v.z)); }
     T Pick<T>(string k, T d) where T : struct
     {
         object o = args[k];
@@ -130,14 +130,14 @@ public class iTween : MonoBehaviour
                 to = Vec("amount", XYZ(Vector3.zero), null);
                 break;
             case "color":
-                rends = B("includechildren", true) ? GetComponentsInChildren<Renderer>() : GetComponents<Renderer>();
+                rends = BoolArg("includechildren", true) ? GetComponentsInChildren<Renderer>() : GetComponents<Renderer>();
                 colFrom = new Color[rends.Length];
                 colTo = new Color[rends.Length];
                 for (int i = 0; i < rends.Length; i++)
                 {
                     Color c = colFrom[i] = rends[i].material.color;
                     colTo[i] = args["color"] is Color ? (Color)args["color"]
-                        : new Color(F("r", c.r), F("g", c.g), F("b", c.b), F("alpha", F("amount", F("a", c.a))));
+                        : new Color(FloatArg("r", c.r), FloatArg("g", c.g), FloatArg("b", c.b), FloatArg("alpha", FloatArg("amount", FloatArg("a", c.a))));
                 }
                 break;
         }
@@ -145,7 +145,7 @@ public class iTween : MonoBehaviour
         if (path != null) { dist = 0; for (int i = 1; i < path.Length; i++) dist += Vector3.Distance(path[i - 1], path[i]); }
         else if (type == "color") dist = rends.Length == 0 ? 0 : Math.Abs(colTo[0].a - colFrom[0].a) + Math.Abs(colTo[0].r - colFrom[0].r) + Math.Abs(colTo[0].g - colFrom[0].g) + Math.Abs(colTo[0].b - colFrom[0].b);
         else dist = Vector3.Distance(from, to);
-        time = dist / F("speed", 1f);
+        time = dist / FloatArg("speed", 1f);
     }
 
     // Shortest way round, as iTween turns.
