@@ -55,10 +55,10 @@ internal class StarStrike_ArmyBehaviourAdapter
             }
             return;
         }
-        StarStrike_Base b = StarStrike_Utils.FindComponentThroughParent<StarStrike_Base>(body.transform);
-        if (b != null && b.owner != ownerUnit.owner)
+        StarStrike_Base otherBase = StarStrike_Utils.FindComponentThroughParent<StarStrike_Base>(body.transform);
+        if (otherBase != null && otherBase.owner != ownerUnit.owner)
         {
-            enemyBase = b;
+            enemyBase = otherBase;
         }
     }
 

@@ -105,9 +105,9 @@ public class StarStrike_LevelManager : MonoBehaviour, StarStrike_EventListener<S
         ended = true;
         bool won = type == StarStrike_EventType.TOM_BASE_DESTROYED;
         StarStrike_GameStateManager.GetInstance().Push(won ? StarStrike_GameState.LEVEL_COMPLETE : StarStrike_GameState.GAME_OVER);
-        foreach (GameObject obj in won ? winObjects : loseObjects)
+        foreach (GameObject endObject in won ? winObjects : loseObjects)
         {
-            obj.SetActive(true);
+            endObject.SetActive(true);
         }
     }
 }
