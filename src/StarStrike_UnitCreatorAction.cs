@@ -36,11 +36,10 @@ public class StarStrike_UnitCreatorAction : StarStrike_ConditionalAction
     }
 
     /// <summary>
-    /// A new unit from prefab at position. The skill CallBuddy passes 10 as level; its meaning is
-    /// not known, and it is not used.
+    /// A new unit from prefab at position. level is not used (the skill CallBuddy passes 10).
     /// </summary>
     public static GameObject SummonByPosition(GameObject prefab, Vector3 position, int level)
     {
-        return (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
+        return Object.Instantiate(prefab, position, Quaternion.identity);
     }
 }

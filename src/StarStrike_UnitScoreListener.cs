@@ -10,14 +10,14 @@ class StarStrike_UnitScoreListener:MonoBehaviour,StarStrike_EventListener<StarSt
 	
 	public void ProcessEvent(StarStrike_Event<StarStrike_EventType, StarStrike_AttachmentKey> gameEvent) {
 		if(gameEvent.GetEventType() == StarStrike_EventType.UNIT_DESTROYED) {
-			StarStrike_ArmyUnit destroyedUnit = (StarStrike_ArmyUnit)gameEvent.GetAttachment<StarStrike_ArmyUnit>(StarStrike_AttachmentKey.ARMY_UNIT);
+			StarStrike_ArmyUnit destroyedUnit = gameEvent.GetAttachment<StarStrike_ArmyUnit>(StarStrike_AttachmentKey.ARMY_UNIT);
 			// Only units owned by Owner.TOM go on; any other owner's destroyed unit is ignored.
 			if(destroyedUnit.GetOwner() != Owner.TOM) {
 				return;
 			}
-			Vector3 spwanPosition = destroyedUnit.transform.position;
+			Vector3 scorePosition = destroyedUnit.transform.position;
 			// Two units above where the unit was destroyed.
-			spwanPosition.y += 2;
+			scorePosition.y += 2;
 			
 		}
 	}
