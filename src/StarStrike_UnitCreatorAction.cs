@@ -40,6 +40,6 @@ public class StarStrike_UnitCreatorAction : StarStrike_ConditionalAction
     /// </summary>
     public static GameObject SummonByPosition(GameObject prefab, Vector3 position, int level)
     {
-        return Object.Instantiate(prefab, position, Quaternion.identity);
+        return (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
     }
 }
