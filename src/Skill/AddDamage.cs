@@ -24,15 +24,15 @@ namespace Skill
         {
             if (gobj == null)
                 return;
-            var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
+            var unit = gobj.GetComponent<StarStrike_ArmyUnit>();
             // Dead or non-army targets get no bonus and no effect.
-            if (hp == null || hp.currentLife <= 0)
+            if (unit == null || unit.currentLife <= 0)
                 return;
             // Each cast adds its own component and timer, so casts on the same unit stack.
-            AddDamageBehaviour a = gobj.AddComponent<AddDamageBehaviour>();
-            a.SetAdd(m_addDamage);
-            a.SetTime(m_time);
-            a.Add();
+            AddDamageBehaviour bonus = gobj.AddComponent<AddDamageBehaviour>();
+            bonus.SetAdd(m_addDamage);
+            bonus.SetTime(m_time);
+            bonus.Add();
 
             var effect = Resources.Load(m_effect) as GameObject;
             if (effect != null)

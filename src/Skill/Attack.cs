@@ -42,39 +42,39 @@ namespace Skill
             // unit.
             if (gobj.name.Equals("JerryBase"))
             {
-                var hb = gobj.GetComponent<StarStrike_Base>();
-                if (hb == null || hb.currentLife <= 0)
+                var baseUnit = gobj.GetComponent<StarStrike_Base>();
+                if (baseUnit == null || baseUnit.currentLife <= 0)
                     return;
-                int currentLife = hb.currentLife;
+                int currentLife = baseUnit.currentLife;
                 // Damage is capped at current life, so life never drops below zero.
                 if (m_Damage > currentLife)
                 {
-                    hb.ReceiveDamage(currentLife);
+                    baseUnit.ReceiveDamage(currentLife);
                 }
                 else
                 {
-                    hb.ReceiveDamage(m_Damage);
+                    baseUnit.ReceiveDamage(m_Damage);
                 }
             }
             else
             {
-                var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
-                if (hp == null || hp.currentLife <= 0)
+                var unit = gobj.GetComponent<StarStrike_ArmyUnit>();
+                if (unit == null || unit.currentLife <= 0)
                     return;
-                int currentLife = hp.returnCurrentLife();
+                int currentLife = unit.returnCurrentLife();
                 if (m_Damage > currentLife)
                 {
-                    hp.ReceiveDamage(currentLife);
+                    unit.ReceiveDamage(currentLife);
                 }
                 else
                 {
-                    hp.ReceiveDamage(m_Damage);
+                    unit.ReceiveDamage(m_Damage);
                 }
             }
-            GameObject g = Resources.Load(m_effect) as GameObject;
-            if (g != null)
+            GameObject effect = Resources.Load(m_effect) as GameObject;
+            if (effect != null)
             {
-                SkillEffect.PlayHitEffectByGameObject(g, gobj);
+                SkillEffect.PlayHitEffectByGameObject(effect, gobj);
             }
             else
                 Debug.LogError("No have " + m_effect);

@@ -23,14 +23,14 @@ namespace Skill
             // Random.Range(1,100) with ints returns 1 to 99, so 99 or more always passes.
             if (UnityEngine.Random.Range(1, 100) <= m_probability && !Empty())
             {
-                InGameUIDemo g = GameObject.Find("In Game EZGUI").GetComponent<InGameUIDemo>();
-                int x = UnityEngine.Random.Range(0, 5);
-                string s = PlayerPrefs.GetString("slot" + x + "_mark");
+                InGameUIDemo hud = GameObject.Find("In Game EZGUI").GetComponent<InGameUIDemo>();
+                int slot = UnityEngine.Random.Range(0, 5);
+                string mark = PlayerPrefs.GetString("slot" + slot + "_mark");
                 // Empty() has confirmed at least one filled slot, so this loop ends.
-                while (s.Equals(string.Empty))
+                while (mark.Equals(string.Empty))
                 {
-                    x = UnityEngine.Random.Range(0, 5);
-                    s = PlayerPrefs.GetString("slot" + x + "_mark");
+                    slot = UnityEngine.Random.Range(0, 5);
+                    mark = PlayerPrefs.GetString("slot" + slot + "_mark");
                 }
                 GameObject effect = Resources.Load(m_effect) as GameObject;
                 if (effect != null)
@@ -40,7 +40,7 @@ namespace Skill
                 else
                     Debug.LogError("No have " + m_effect);
                 // The slot mark holds an index into warriorPrefabs and must parse as an int.
-                StarStrike_UnitCreatorAction.SummonByPosition(g.warriorPrefabs[int.Parse(s)],
+                StarStrike_UnitCreatorAction.SummonByPosition(hud.warriorPrefabs[int.Parse(mark)],
             GameElement.GetElement.GetCenter(GameObject.Find("Hero")) + new Vector3(-7f, 0f, 0f), 10);
             }
         }

@@ -33,18 +33,18 @@ namespace Skill
         }
 
         // 召喚
-        void Call(string name, int num, float center, float range)
+        void Call(string name, int count, float center, float range)
         {
-            GameObject obj;
-            // Spawns num/2 pairs, so an odd count drops one; for example count 5 with range 10
+            GameObject drop;
+            // Spawns count/2 pairs, so an odd count drops one; for example count 5 with range 10
             // gives offsets ±2 and ±4.
-            for (int i = 0; i < num / 2; i++)
+            for (int i = 0; i < count / 2; i++)
             {
-                obj = Object.Instantiate(Resources.Load(name)) as GameObject;
-                obj.transform.position = new Vector3(center + (i + 1) * (range / num), obj.transform.position.y, obj.transform.position.z);
+                drop = Object.Instantiate(Resources.Load(name)) as GameObject;
+                drop.transform.position = new Vector3(center + (i + 1) * (range / count), drop.transform.position.y, drop.transform.position.z);
 
-                obj = Object.Instantiate(Resources.Load(name)) as GameObject;
-                obj.transform.position = new Vector3(center - (i + 1) * (range / num), obj.transform.position.y, obj.transform.position.z);
+                drop = Object.Instantiate(Resources.Load(name)) as GameObject;
+                drop.transform.position = new Vector3(center - (i + 1) * (range / count), drop.transform.position.y, drop.transform.position.z);
             }
         }
     }

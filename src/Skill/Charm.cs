@@ -24,13 +24,13 @@ namespace Skill
             {
                 return;
             }
-            var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
-            if (hp == null)
+            var unit = gobj.GetComponent<StarStrike_ArmyUnit>();
+            if (unit == null)
             {
                 return;
             }
             // BOSS, hero及沒命 --> 沒魅惑
-            if (Random.Range(1, 100) > m_probability || hp.m_IsBoss ||  gobj.name.Equals("Hero"))
+            if (Random.Range(1, 100) > m_probability || unit.m_IsBoss ||  gobj.name.Equals("Hero"))
             {
                 var effect = Resources.Load(m_effect + "_1") as GameObject;
                 if (effect != null)
@@ -42,7 +42,7 @@ namespace Skill
                 return;
             }
             // Reached only after the roll passes; dead units turn silently.
-            if (hp == null || hp.currentLife <= 0)
+            if (unit == null || unit.currentLife <= 0)
                 return;
             var effect2 = Resources.Load(m_effect) as GameObject;
             if (effect2 != null)
@@ -51,16 +51,16 @@ namespace Skill
             }
             else
                 Debug.LogError("No have " + m_effect);
-            Change(hp);
+            Change(unit);
 
             // 對調偏移量
-            CenterOffset c = gobj.GetComponent<CenterOffset>();
-            if (c != null)
+            CenterOffset offset = gobj.GetComponent<CenterOffset>();
+            if (offset != null)
             {
                 // Moving by twice the offset and negating it mirrors the unit around its center to
                 // match the flipped facing.
-                gobj.transform.position = gobj.transform.position + new Vector3(2 * c.m_offset_x, 0, 0);
-                c.m_offset_x = -c.m_offset_x;
+                gobj.transform.position = gobj.transform.position + new Vector3(2 * offset.m_offset_x, 0, 0);
+                offset.m_offset_x = -offset.m_offset_x;
             }
         }
 

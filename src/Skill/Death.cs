@@ -22,16 +22,16 @@ namespace Skill
             {
                 return;
             }
-            var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
+            var unit = gobj.GetComponent<StarStrike_ArmyUnit>();
             // BOSS 機率判斷
-            if (hp != null && hp.m_IsBoss && Random.Range(1, 101) > m_probability)
+            if (unit != null && unit.m_IsBoss && Random.Range(1, 101) > m_probability)
             {
                 return;
             }
             // The hero and dead units are never affected.
-            if (hp == null || hp.currentLife <= 0 || gobj.name.Equals("Hero"))
+            if (unit == null || unit.currentLife <= 0 || gobj.name.Equals("Hero"))
                 return;
-            hp.ReceiveDamage(hp.returnCurrentLife());
+            unit.ReceiveDamage(unit.returnCurrentLife());
             var effect = Resources.Load(m_effect) as GameObject;
             if (effect != null)
             {
@@ -41,8 +41,8 @@ namespace Skill
                 Debug.LogError("No have " + m_effect);
             // The JN033 effect flies from the victim to 10 units above releaser; releaser must not
             // be null.
-            GameObject g = Object.Instantiate((GameObject)Resources.Load("JN033"), GameElement.GetElement.GetCenter(gobj), Quaternion.identity) as GameObject;
-            g.GetComponent<EffectBehaviour>().SetStartToEnd(gobj.transform.position, releaser.transform.position + new Vector3(0, 10, 0));
+            GameObject flyEffect = Object.Instantiate((GameObject)Resources.Load("JN033"), GameElement.GetElement.GetCenter(gobj), Quaternion.identity) as GameObject;
+            flyEffect.GetComponent<EffectBehaviour>().SetStartToEnd(gobj.transform.position, releaser.transform.position + new Vector3(0, 10, 0));
         }
 
         public void Dispose(GameObject gobj)

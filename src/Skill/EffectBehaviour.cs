@@ -12,7 +12,7 @@ namespace Skill{
         private GameObject m_endObject;
         private bool m_IsFly;
         private float m_progress;
-        private SkillEffect m_ske;
+        private SkillEffect m_skillEffect;
         private Vector3 m_direction;
         // Use this for initialization
         void Start()
@@ -49,8 +49,8 @@ namespace Skill{
 		
 		}
 		//以下3个函数用于设置配置飞行效果
-		public void SetSkillEffect(SkillEffect ske){
-			m_ske = ske;
+		public void SetSkillEffect(SkillEffect skillEffect){
+			m_skillEffect = skillEffect;
 			
 		}
 		/// <summary>
@@ -107,9 +107,9 @@ namespace Skill{
         }
         private void MyCallBack()
         {
-            if (m_ske != null)
+            if (m_skillEffect != null)
             {
-                m_ske.CallBack();
+                m_skillEffect.CallBack();
             }
         }
         private void DestroyBySelf()

@@ -22,16 +22,16 @@ namespace Skill
             {
                 return;
             }
-            var hp = gobj.GetComponent<StarStrike_ArmyUnit>();
-            if (hp == null || hp.currentLife <= 0)
+            var unit = gobj.GetComponent<StarStrike_ArmyUnit>();
+            if (unit == null || unit.currentLife <= 0)
                 return;
             // Any running invulnerability is removed first, so a new cast restarts the timer and
             // does not stack.
             if (gobj.GetComponent<InvincibleBehaviour>() != null)
                 Object.Destroy(gobj.GetComponent<InvincibleBehaviour>());
-            InvincibleBehaviour b = gobj.AddComponent<InvincibleBehaviour>();
-            b.SetTime(m_time);
-            b.StartInvincible();
+            InvincibleBehaviour invincible = gobj.AddComponent<InvincibleBehaviour>();
+            invincible.SetTime(m_time);
+            invincible.StartInvincible();
 
             var effect = Resources.Load(m_effect) as GameObject;
             if (effect != null)

@@ -4,11 +4,11 @@ namespace Skill{
 	//冻结单位
 	public class LimitAction : SkillDispose {
 		
-		private float m_limtTime;
+		private float m_limitTime;
 		private string m_effect;
 		
 		public LimitAction(SkillMsg msg){
-			m_limtTime = msg.GetParameter1();
+			m_limitTime = msg.GetParameter1();
 			m_effect = msg.GetHitEffect();
 		}
 		
@@ -24,13 +24,13 @@ namespace Skill{
 				Object.Destroy(gobj.GetComponent<LimitBehaviour>());
 			}
 			LimitBehaviour limit = gobj.AddComponent<LimitBehaviour>();
-			limit.SetLimitTime(m_limtTime);
+			limit.SetLimitTime(m_limitTime);
 			limit.Limit();          
 			
 			GameObject effect = Resources.Load(m_effect) as GameObject;
 			if(effect != null){
 				// The hit effect lasts exactly as long as the freeze.
-				SkillEffect.PlayHitEffectByGameObject(effect, gobj, m_limtTime);
+				SkillEffect.PlayHitEffectByGameObject(effect, gobj, m_limitTime);
 			}else{
 				Debug.LogError("No have " + m_effect);
 			}

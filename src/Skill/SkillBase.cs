@@ -17,11 +17,11 @@ namespace Skill{
 
 		private bool m_bFirstGuide;
 		
-		public SkillBase(string id,GameObject gobj){
+		public SkillBase(string id,GameObject releaser){
 			m_cdtime = new SkillTime();
 			m_msg = new SkillMsg(id);
 			m_effect = new SkillEffect(this);
-			m_releaser = gobj;
+			m_releaser = releaser;
 			m_find = new SkillFindTarget(m_releaser);
 			m_dispose = SkillDisposeFactory.CreateDispose(m_msg);
 			m_SkillBreak = false;
@@ -89,8 +89,8 @@ namespace Skill{
 				// animation.
 				if (m_releaser.name.Equals("Hero") && (m_msg.GetAttackEffect().Equals("JN001") || m_msg.GetAttackEffect().Equals("JN007")))
 				{
-					GameObject bam = GameObject.Find("Hero/Bone000/Bone006/Bone007/Bone008/Bone017");
-					m_effect.PlayReleaseEffect(Resources.Load(m_msg.GetAttackEffect()) as GameObject, bam);
+					GameObject bone = GameObject.Find("Hero/Bone000/Bone006/Bone007/Bone008/Bone017");
+					m_effect.PlayReleaseEffect(Resources.Load(m_msg.GetAttackEffect()) as GameObject, bone);
 				} 
 				else if (m_msg.GetAttackEffect().Equals(string.Empty))
 				{
@@ -108,18 +108,18 @@ namespace Skill{
 				} 
 				else
 				{
-                    GameObject gobj = Resources.Load(m_msg.GetAttackEffect()) as GameObject;
-                    if (gobj != null)
+                    GameObject attackEffect = Resources.Load(m_msg.GetAttackEffect()) as GameObject;
+                    if (attackEffect != null)
                     {
                         // A negative x scale means the unit is mirrored; the other branch spawns
                         // the effect turned 180 degrees.
                         if (m_releaser.transform.localScale.x < 0)
                         {
-                            m_effect.PlayReleaseEffect(gobj, GameElement.GetElement.GetCenter(m_releaser));
+                            m_effect.PlayReleaseEffect(attackEffect, GameElement.GetElement.GetCenter(m_releaser));
                         }
                         else
                         {
-                            m_effect.PlayReleaseEffectBS(gobj, GameElement.GetElement.GetCenter(m_releaser));
+                            m_effect.PlayReleaseEffectBS(attackEffect, GameElement.GetElement.GetCenter(m_releaser));
                         }
                     }
                     else
@@ -153,7 +153,7 @@ namespace Skill{
 					// With no target, the projectile flies the skill distance straight ahead:
 					// owner 0 faces +x and any other owner faces -x.
 					if(defaultUseSkillPosition == null){
-						defaultUseSkillPosition = GameElement.GetElement.GetCenter(m_releaser) + ((int)((int)m_releaser.GetComponent<StarStrike_ArmyUnit>().owner == 1 ? 0:1)-((int)m_releaser.GetComponent<StarStrike_ArmyUnit>().owner) == 1 ? 1 : -1) * new Vector3(m_msg.GetDistance(),0,0);
+						defaultUseSkillPosition = GameElement.GetElement.GetCenter(m_releaser) + (((int)m_releaser.GetComponent<StarStrike_ArmyUnit>().owner == 1 ? 0:1)-((int)m_releaser.GetComponent<StarStrike_ArmyUnit>().owner) == 1 ? 1 : -1) * new Vector3(m_msg.GetDistance(),0,0);
 					}
 						
 					GameObject flyObject = Resources.Load(m_msg.GetFlyEffect()) as GameObject;

@@ -159,8 +159,8 @@ namespace Skill
 		{	
 			StarStrike_ArmyUnit unit=gobj.GetComponent<StarStrike_ArmyUnit>();
 			if (unit == null) {				
-				StarStrike_Base b =gobj.GetComponent<StarStrike_Base>();
-				if (b.currentLife >0) {
+				StarStrike_Base baseUnit =gobj.GetComponent<StarStrike_Base>();
+				if (baseUnit.currentLife >0) {
 					return true;
 				}
 				return false;			
@@ -196,8 +196,7 @@ namespace Skill
 		
 		private float Distance(GameObject a,GameObject b)
 		{
-			float distance=Mathf.Abs(GameElement.GetElement.GetCenter(a).x - GameElement.GetElement.GetCenter(b).x);
-			return distance;
+			return Mathf.Abs(GameElement.GetElement.GetCenter(a).x - GameElement.GetElement.GetCenter(b).x);
 		}
 		
 		#endregion
@@ -211,7 +210,7 @@ namespace Skill
 		{
 			float dis = float.PositiveInfinity;
 						
-			GameObject tGobj=null;
+			GameObject nearest=null;
 			
 			for(int i=0;i<CharacterList.getCharacterList().GetCount(target);++i)
 			{
@@ -223,12 +222,12 @@ namespace Skill
 					if(tDis <= dis)
 					{
 						dis = tDis;
-						tGobj = gobj;					
+						nearest = gobj;					
 					}
 				}
 			}				
 				
-			return tGobj;
+			return nearest;
 		}
 		
 		/// <summary>
@@ -306,7 +305,7 @@ namespace Skill
 				return null;
 			}
 			
-			GameObject tGobj=null;
+			GameObject picked=null;
 			
 			// A nearer ring picks its closest unit, the main or further ring its farthest.
 			if (shift<0) 
@@ -321,7 +320,7 @@ namespace Skill
 						if(tDis < dis)
 						{
 							dis = tDis;
-							tGobj = gobj;
+							picked = gobj;
 						}
 					}
 				}				
@@ -336,16 +335,16 @@ namespace Skill
 						if(tDis > dis)
 						{
 							dis = tDis;
-							tGobj = gobj;
+							picked = gobj;
 						}
 					}
 				}		
 			}
 						
-			if(tGobj != null)
+			if(picked != null)
 			{
-				m_targets.Add(tGobj);
-				return GameElement.GetElement.GetCenter(tGobj);
+				m_targets.Add(picked);
+				return GameElement.GetElement.GetCenter(picked);
 			}
 			
 			return null;
