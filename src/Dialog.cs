@@ -23,8 +23,8 @@ public class Dialog : MonoBehaviour {
 	private int Character_SceneID;
 	private int CharacterPicPos;
 
-	private int leftfirstnum;
-	private int rightfirstnum;
+	private int leftShown;
+	private int rightShown;
 
 	bool loadingBg = true;
 	public Texture2D[] PlayerPic;
@@ -50,7 +50,7 @@ public class Dialog : MonoBehaviour {
 
 	private string m_nPlotId;
 
-	private int m_sCharaterId;
+	private int m_nPortraitIndex;
 
 	private System.Collections.ArrayList  m_arrPlotList;
 
@@ -193,11 +193,11 @@ public class Dialog : MonoBehaviour {
 	void PlotOver()
 	{
 		// Only sides that have shown a portrait slide out, 45 units outward.
-		if(rightfirstnum > 0)
+		if(rightShown > 0)
 		{
 			iTween.MoveTo(m_ObjRightTalker,iTween.Hash("position",new Vector3(m_ObjRightTalker.transform.localPosition.x+45,5.1f,1707),"time",0.25f));
 		}
-		if(leftfirstnum > 0)
+		if(leftShown > 0)
 		{
 			iTween.MoveTo(m_ObjLeftTalker,iTween.Hash("position",new Vector3(m_ObjLeftTalker.transform.localPosition.x-45,5.1f,1707),"time",0.25f));
 		}
@@ -253,7 +253,7 @@ public class Dialog : MonoBehaviour {
 			m_nPlotMessage = new Plotdialogue(int.Parse(m_nPlotId));
 		}
 		
-		Character_SceneID = m_nPlotMessage.ReturnScentID();
+		Character_SceneID = m_nPlotMessage.ReturnSceneID();
 		m_arrPlotList = m_nPlotMessage.ReturnList();
 		// Each scene id shifts the camera by 26.8: scene 1 gives x -55.6, scene 3 gives -55.6 +
 		// 2*26.8 = -2.0.
@@ -284,9 +284,9 @@ public class Dialog : MonoBehaviour {
 		// With no entries AfterLoadingBg has ended the plot, so there is no speaker to place.
 		if(plotdata_length == 0) return;
 		
-		// leftfirstnum and rightfirstnum mark whether that side has shown a portrait yet. The
+		// leftShown and rightShown mark whether that side has shown a portrait yet. The
 		// first speaker on a side slides in, and the other side is dimmed with hidColor.
-		if(leftfirstnum != 1 && CharacterPicPos == 0)
+		if(leftShown != 1 && CharacterPicPos == 0)
 		{
 			if( m_ObjRightTalker != null)
 			{
@@ -296,9 +296,9 @@ public class Dialog : MonoBehaviour {
 			m_ObjLeftTalker.GetComponent<UIButton>().SetColor(BaseColor);
 			iTween.MoveTo(m_ObjCurrentTalker,iTween.Hash("position",LeftPosition(),"time",0.25f,"oncomplete","AddTypeEffect","oncompletetarget",this.gameObject));
 			Label.SetTexture(LabelTexture[0]);
-			leftfirstnum = 1;
+			leftShown = 1;
 		}
-		else if( rightfirstnum != 1 && CharacterPicPos == 1)
+		else if( rightShown != 1 && CharacterPicPos == 1)
 		{
 			if( m_ObjLeftTalker != null)
 			{
@@ -308,7 +308,7 @@ public class Dialog : MonoBehaviour {
 			m_ObjRightTalker.GetComponent<UIButton>().SetColor(BaseColor);
 			iTween.MoveTo(m_ObjCurrentTalker,iTween.Hash("position",RightPosition(),"time",0.25f,"oncomplete","AddTypeEffect","oncompletetarget",this.gameObject));
 			Label.SetTexture(LabelTexture[1]);
-			rightfirstnum = 1;
+			rightShown = 1;
 		}
 		else
 		{
@@ -392,10 +392,9 @@ public class Dialog : MonoBehaviour {
 
 		// Portraits are instantiated without a parent, so they are destroyed here rather than with
 		// this object.
-		Dictionary<string,GameObject>.ValueCollection valueCol = m_HasPlayer.Values;
-		foreach (GameObject c in valueCol)
+		foreach (GameObject portrait in m_HasPlayer.Values)
 		    {
-				Destroy(c);
+				Destroy(portrait);
             }
 		_FinishDialog.GameBegin();
 		DestroyPlot();
@@ -429,14 +428,14 @@ public class Dialog : MonoBehaviour {
 	}
 
 
-	void Get_Plotdata_init(int setcurrentdialognum)
+	void Get_Plotdata_init(int index)
 	{
 		// Each entry is a string[4]: name, portrait id, side (0 left, 1 right), talk text.
-		string[] item = (string[])m_arrPlotList[setcurrentdialognum];
+		string[] item = (string[])m_arrPlotList[index];
 
 		if(item[0] != string.Empty)
 		{
-			((SpriteRoot)m_sCharaterName).SetTexture(this.CharacterName[item[0]]);
+			m_sCharaterName.SetTexture(this.CharacterName[item[0]]);
 
 			m_sCharaterName.name = item[0];
 		}
@@ -449,11 +448,11 @@ public class Dialog : MonoBehaviour {
 		{
 			// Characters 3 and 4 of the portrait id give a 1-based index into PlayerPic: "10007"
 			// gives 7, which is PlayerPic[6].
-			m_sCharaterId = int.Parse(item[1].Substring(3,2));
+			m_nPortraitIndex = int.Parse(item[1].Substring(3,2));
 		}
 		else
 		{
-			m_sCharaterId = 0;
+			m_nPortraitIndex = 0;
 		}
 		
 		if(!string.IsNullOrEmpty(item[2]))
@@ -494,8 +493,8 @@ public class Dialog : MonoBehaviour {
 				newPlayer.transform.localScale = new Vector3(0.034f,0.03f,1);
 			}
 			// With no portrait id (0) the portrait keeps the prefab's own picture.
-			if(m_sCharaterId > 0)
-				newPlayer.GetComponent<UIButton>().SetTexture(PlayerPic[m_sCharaterId-1]);
+			if(m_nPortraitIndex > 0)
+				newPlayer.GetComponent<UIButton>().SetTexture(PlayerPic[m_nPortraitIndex-1]);
 			m_ObjCurrentTalker = newPlayer;
 			m_HasPlayer.Add(item[0],newPlayer);
 
@@ -536,8 +535,7 @@ public class Dialog : MonoBehaviour {
 	Vector3 LeftPosition()
 	{
 		// Scene 2 gives x = -68.70963 + 26.8 = -41.90963.
-		Vector3 vec1 = new Vector3(-68.70963f+(Character_SceneID-1)*26.8f,5.153917f,1707);
-		return vec1;
+		return new Vector3(-68.70963f+(Character_SceneID-1)*26.8f,5.153917f,1707);
 	}
 
 	Vector3 RightPosition()
@@ -562,8 +560,8 @@ public class Dialog : MonoBehaviour {
 		loadingBg = true;
 		currentdialognum = 0;
 		playerdialog = string.Empty;
-		leftfirstnum = 0;
-		rightfirstnum = 0;
+		leftShown = 0;
+		rightShown = 0;
 		plotdata_length = 0;
 		background.color = new Color(1f,1f,1f,1f);
 	}

@@ -28,14 +28,14 @@ public class Plotdialogue
 		for(int i = 1; i <= 11 ; i++)
 		{
 			// Fields whose data is empty stay null.
-			string[] itemchild = new string[4];
+			string[] entry = new string[4];
 			
 			string item_name = UserFile.Instance.ReadString(m_nPlotId.ToString(),"CharacterName"+i,UserFile.Instance.m_hasPlotdialogueDicContent);
 			string item_picid = UserFile.Instance.ReadString(m_nPlotId.ToString(),"CharacterPicIDAndPos"+i,UserFile.Instance.m_hasPlotdialogueDicContent);
 			string item_talk = UserFile.Instance.ReadString(m_nPlotId.ToString(),"CharacterTalk"+i,UserFile.Instance.m_hasPlotdialogueDicContent);
 			if(item_name != string.Empty)
 			{
-				itemchild[0] = item_name;
+				entry[0] = item_name;
 			}
 			else
 			{
@@ -46,22 +46,22 @@ public class Plotdialogue
 			{
 				// The value must contain an apostrophe, or [1] is out of range. "10007'1" gives id
 				// "10007" and side "1"; any further parts are ignored.
-				string[] itemchild1 = item_picid.Split(new char[]{'\''});
-				itemchild[1] = itemchild1[0];
-				itemchild[2] = itemchild1[1];
+				string[] picIdAndPos = item_picid.Split(new char[]{'\''});
+				entry[1] = picIdAndPos[0];
+				entry[2] = picIdAndPos[1];
 			}
 			
 			if(item_talk != string.Empty)
 			{
-				itemchild[3] = item_talk;
+				entry[3] = item_talk;
 			}
 			
-			m_arrPlotCharacterInf.Add(itemchild);
+			m_arrPlotCharacterInf.Add(entry);
 		}
 
 	}
 	
-	public int ReturnScentID()
+	public int ReturnSceneID()
 	{
 		return m_nPlotSceneId;
 	}

@@ -59,11 +59,11 @@ public class TypewriterEffectDialog : MonoBehaviour
 	/// </summary>
 	void CheckChar(int Offset,ref int Count,ref string text)
 	{
-		char PreviousChar = text[Offset];
+		char currentChar = text[Offset];
 		
-		if(PreviousChar == '.' ||PreviousChar =='\n' || PreviousChar == '！' || PreviousChar == '？' || PreviousChar == '~' || PreviousChar == '，')
+		if(currentChar == '.' ||currentChar =='\n' || currentChar == '！' || currentChar == '？' || currentChar == '~' || currentChar == '，')
 		{
-			if(Offset != text.Length && PreviousChar != '\n')
+			if(Offset != text.Length && currentChar != '\n')
 			{
 				PunCount ++;
 				// A space follows each listed punctuation mark except the line break.
@@ -71,13 +71,13 @@ public class TypewriterEffectDialog : MonoBehaviour
 			}
 		}
 		
-		if(PreviousChar != ' ')
+		if(currentChar != ' ')
 		{
 			Count++;
 		}
 		
 		
-		if( (PreviousChar >= 'A' && PreviousChar <= 'Z') || (PreviousChar >= 'a' && PreviousChar <='z') || PreviousChar =='—')
+		if( (currentChar >= 'A' && currentChar <= 'Z') || (currentChar >= 'a' && currentChar <='z') || currentChar =='—')
 		{
 			char NextChar = ' ';
 			if(Offset < text.Length-1)
@@ -102,7 +102,7 @@ public class TypewriterEffectDialog : MonoBehaviour
 		}
 		
 		
-		if(PreviousChar=='\n')
+		if(currentChar=='\n')
 		{
 			// A line break starts the count for the new line at zero.
 			Count=0;
