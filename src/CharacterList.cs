@@ -15,13 +15,13 @@ public class CharacterList
         
     }
 
-    static private CharacterList charlist = new CharacterList();
+    static private CharacterList instance = new CharacterList();
 
     static public string m_lastTomID = string.Empty;
 
     static public CharacterList getCharacterList()
     {
-        return charlist;
+        return instance;
     }
     /// <summary>
     /// Adding never checks for duplicates, so the same object can be listed twice.

@@ -26,10 +26,10 @@ public class DialogingTexture : MonoBehaviour
     /// </summary>
     public void SetTexture(GameObject texture)
     {
-        GameObject obj = Instantiate(texture) as GameObject;
-        obj.transform.parent = m_blog;
-        obj.transform.localPosition = new Vector3(0, 0, -1);
-        obj.transform.localScale = new Vector3(1, 1, 1);
+        GameObject copy = Instantiate(texture) as GameObject;
+        copy.transform.parent = m_blog;
+        copy.transform.localPosition = new Vector3(0, 0, -1);
+        copy.transform.localScale = new Vector3(1, 1, 1);
     }
 
     /// <summary>

@@ -37,9 +37,9 @@ public class FollowTransform : MonoBehaviour {
 	public void MoveCamera()
 	{	
 		Vector3 currentPosition = thisTransform.position;
-		Vector3 tagetPosition = targetTransform.position;
+		Vector3 targetPosition = targetTransform.position;
 		
-		float distance = Vector3.Distance(currentPosition,tagetPosition);
+		float distance = Vector3.Distance(currentPosition,targetPosition);
 			
 			// Clamps x to the range −55.66 to 49. Y and z are not clamped.
 			float targetPosition_x=(targetTransform.position.x>= 49.0f)?49.0f:targetTransform.position.x;  //摄像机x轴的边界限制
@@ -51,9 +51,9 @@ public class FollowTransform : MonoBehaviour {
 			// as it nears the target.
 			float pos_x = Mathf.MoveTowards(currentPosition.x, targetPosition_x , distance * speed * Time.deltaTime);
 			
-			float pos_y = Mathf.MoveTowards(currentPosition.y, tagetPosition.y , distance * speed * Time.deltaTime);
+			float pos_y = Mathf.MoveTowards(currentPosition.y, targetPosition.y , distance * speed * Time.deltaTime);
 			
-			float pos_z = Mathf.MoveTowards(currentPosition.z, tagetPosition.z , distance * speed * Time.deltaTime);
+			float pos_z = Mathf.MoveTowards(currentPosition.z, targetPosition.z , distance * speed * Time.deltaTime);
 			
 			
 			thisTransform.position = new Vector3(pos_x, pos_y, pos_z);

@@ -46,12 +46,12 @@ public class GuideClick : MonoBehaviour {
         // through OnDestroy.
         if (GameObject.Find(m_name) != null)
         {
-            GuideButton s = GameObject.Find(m_name).AddComponent<GuideButton>();
-            s.m_pos = pos;
-            s.m_guide = this.gameObject;
-            s.m_fingerState = fingerState;
-            s.isLastStep = isLastStep;
-            s.m_MaskOff = m_MaskOff;
+            GuideButton button = GameObject.Find(m_name).AddComponent<GuideButton>();
+            button.m_pos = pos;
+            button.m_guide = this.gameObject;
+            button.m_fingerState = fingerState;
+            button.isLastStep = isLastStep;
+            button.m_MaskOff = m_MaskOff;
         }
         else
         {

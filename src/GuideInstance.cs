@@ -10,7 +10,7 @@ public class GuideInstance
 	public  bool dontHideHeroCollider;
 	private UserProfileManager m_UserProfileManager;
 	
-	private void InitDate()
+	private void InitData()
 	{
 		m_UserProfileManager = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
 		m_nGuideStep = m_UserProfileManager.getGuideStep();
@@ -36,7 +36,7 @@ public class GuideInstance
 			if(null == m_Instance)
 			{
 				m_Instance = new GuideInstance();
-				m_Instance.InitDate();
+				m_Instance.InitData();
 			}
 			return m_Instance;
 		}

@@ -96,8 +96,8 @@ public class GuideStep1 : MonoBehaviour {
 	public void StopGame()
 	{
 		Time.timeScale = 0;
-		GameObject Restart = GameObject.Find("Finger");
-		Restart.SetActive(false);
+		GameObject finger = GameObject.Find("Finger");
+		finger.SetActive(false);
 		GuideInstance.Instance.DontStopBackMusic = true;
 		Mask1.transform.localPosition = new Vector3(0,0,-102.2f);
 		Animation Mask1Anim = Mask1.transform.GetChild(0).GetComponent<Animation>();

@@ -8,7 +8,7 @@ public class UIControl : MonoBehaviour {
 
     public Transform trans;
     private Transform child;
-    private Transform c; 
+    private Transform overlay; 
     private UIButton button; 
     private float skillTime;
     private bool skillCD;
@@ -21,7 +21,7 @@ public class UIControl : MonoBehaviour {
     {
         // Sets up once, on the first frame, because the child "0" is looked up from trans on
         // demand.
-        if (child == null && c == null)
+        if (child == null && overlay == null)
         {
             child = trans.Find("0");
             foreach (Transform ch in child)
@@ -29,20 +29,20 @@ public class UIControl : MonoBehaviour {
                 // The children's colliders are turned off, so only the button itself takes clicks.
                 ch.collider.enabled = false; 
             }
-            c = child.Find("Overlay");
+            overlay = child.Find("Overlay");
             button = child.GetComponent<UIButton>();
             button.scriptWithMethodToInvoke = this;
             button.methodToInvoke = "Click";
-            c.localScale = new Vector3(c.localScale.x, 0, c.localScale.z);
+            overlay.localScale = new Vector3(overlay.localScale.x, 0, overlay.localScale.z);
         }
     }
 	void Update () {
         Init();
-        if (c.localScale.y >0)
+        if (overlay.localScale.y >0)
         {
             // The step is per frame, not per second: 500 frames, about 8.3 seconds at 60 fps.
             skillTime -= 0.002f; 
-            c.localScale = new Vector3(c.localScale.x, skillTime, c.localScale.z);
+            overlay.localScale = new Vector3(overlay.localScale.x, skillTime, overlay.localScale.z);
         }
         else
         {
@@ -51,7 +51,7 @@ public class UIControl : MonoBehaviour {
             {  
                 child.collider.enabled = true;
                 // Clamps the overlay to exactly 0 after the last step takes it below zero.
-                c.localScale = new Vector3(c.localScale.x, (0), c.localScale.z);
+                overlay.localScale = new Vector3(overlay.localScale.x, (0), overlay.localScale.z);
                 skillCD = false;
             }
         }
@@ -60,7 +60,7 @@ public class UIControl : MonoBehaviour {
     void Click()
     {
         skillTime = 1;
-        c.localScale = new Vector3(c.localScale.x,skillTime, c.localScale.z);
+        overlay.localScale = new Vector3(overlay.localScale.x,skillTime, overlay.localScale.z);
         child.collider.enabled = false;
         skillCD = true;
     }
