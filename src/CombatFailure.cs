@@ -22,14 +22,14 @@ public class CombatFailure : MonoBehaviour {
     //文字从上至下移动并反馈弹动效果
     private void LoseTxtMove(float speed, float delay, Vector3 position)
     {
-        Hashtable objScale = new Hashtable();
-        objScale.Add("easeType", iTween.EaseType.linear);
-        objScale.Add("speed", speed);
-        objScale.Add("delay", delay);
-        objScale.Add("position", position);
+        Hashtable args = new Hashtable();
+        args.Add("easeType", iTween.EaseType.linear);
+        args.Add("speed", speed);
+        args.Add("delay", delay);
+        args.Add("position", position);
         // The bounce is chained from completion so it starts only after the drop has finished.
-        objScale.Add("oncomplete", "LostTxtMoveOver");
-        iTween.MoveTo(gameObject, objScale);
+        args.Add("oncomplete", "LostTxtMoveOver");
+        iTween.MoveTo(gameObject, args);
     }
     //文字效果缩小恢复
     private void LostTxtMoveOver()

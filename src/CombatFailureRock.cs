@@ -29,14 +29,14 @@ public class CombatFailureRock : MonoBehaviour {
     //旋转效果
     private void CircleRotate(float speed, float delay, float rotating)
     {
-        Hashtable objScale = new Hashtable();
-        objScale.Add("easeType", iTween.EaseType.linear);
-        objScale.Add("speed", speed);
-        objScale.Add("delay", delay);
+        Hashtable args = new Hashtable();
+        args.Add("easeType", iTween.EaseType.linear);
+        args.Add("speed", speed);
+        args.Add("delay", delay);
         // The rotation repeats forever, restarting from the start angle each pass.
-        objScale.Add("looptype", iTween.LoopType.loop);
-        objScale.Add("z", rotating);
-        iTween.RotateTo(this.gameObject, objScale);
+        args.Add("looptype", iTween.LoopType.loop);
+        args.Add("z", rotating);
+        iTween.RotateTo(this.gameObject, args);
     }
     //放大效果
     private void CircleScale(float speed, float delay, float scale)

@@ -11,7 +11,7 @@ public class GetReward : MonoBehaviour
 
 
     /// <summary>
-    /// Each material row is minimum-ID ' probability ' min count ' max count. Results go to
+    /// Each material row is material ID ' probability ' min count ' max count. Results go to
     /// GetMaterial, 5 rows of (material, amount).
     /// </summary>
     public static void LevelReward( string ID, string KeyWord, out int[,] GetMaterial, Dictionary<string, Dictionary<string, string>> content)
@@ -36,7 +36,7 @@ public class GetReward : MonoBehaviour
             arrMaterialArray = ExcelData.ToArrayInt2(readMaterial, out length);
         }
 
-        Dictionary<Guid, int> guid_int = new Dictionary<Guid, int>();
+        Dictionary<Guid, int> rowByGuid = new Dictionary<Guid, int>();
 
         // For boss levels, rows are shuffled by sorting random GUIDs, and the first 3 in that
         // order always drop.
@@ -44,27 +44,27 @@ public class GetReward : MonoBehaviour
         {
             for (int i = 0; i < length; i++)
             {
-                guid_int.Add(Guid.NewGuid(), i);
+                rowByGuid.Add(Guid.NewGuid(), i);
 		    }
 	    }
 
-	    List<Guid> GG = guid_int.Keys.OrderByDescending(p => p).ToList();
+	    List<Guid> shuffledGuids = rowByGuid.Keys.OrderByDescending(p => p).ToList();
 
         int rewardcount = 0;
 
         for (int i = 0; i < length; i++)
         {
-            bool rewardtype = false;
+            bool drops = false;
 
-            int idex;
+            int row;
 
             if (content == UserFile.Instance.m_hasBossDicContent)
             {
 
-                if (i < 3) { rewardtype = true; }
-                else { rewardtype = false; }
+                if (i < 3) { drops = true; }
+                else { drops = false; }
 
-                idex = guid_int[GG[i]];
+                row = rowByGuid[shuffledGuids[i]];
 
             }
             else
@@ -73,31 +73,31 @@ public class GetReward : MonoBehaviour
 
                 // For normal levels, each row drops if a roll from 1 to 100 is at or below its
                 // probability, up to 3 drops. For example, probability 30 drops on rolls 1–30.
-                int randompro = UnityEngine.Random.Range(1, 101);
+                int roll = UnityEngine.Random.Range(1, 101);
 
-                if(randompro>realProbability || rewardcount==3){
-                    rewardtype = false;
+                if(roll>realProbability || rewardcount==3){
+                    drops = false;
                 }
-                else if(randompro<= realProbability)
+                else if(roll<= realProbability)
                 {
-                    rewardtype = true;
+                    drops = true;
                 }
 
-                idex = i;
+                row = i;
 
             }
-            if (rewardtype)
+            if (drops)
             {
 
-                int matesscode = arrMaterialArray[idex][2];
+                int minCount = arrMaterialArray[row][2];
 
-                int maxcount = arrMaterialArray[idex][3];
+                int maxCount = arrMaterialArray[row][3];
 
-                int minncount = arrMaterialArray[idex][0];
+                int materialId = arrMaterialArray[row][0];
 
                 // Random.Range on ints excludes its upper bound, hence +1, so the amount runs from
                 // min to max inclusive.
-                int materialCount = UnityEngine.Random.Range(matesscode, maxcount + 1);
+                int materialCount = UnityEngine.Random.Range(minCount, maxCount + 1);
 
 
 
@@ -105,25 +105,25 @@ public class GetReward : MonoBehaviour
 
                 int count = 0;
 
-                if (m_MaterialControl.m_hasMaterialTabel.ContainsKey(minncount.ToString()))
+                if (m_MaterialControl.m_hasMaterialTabel.ContainsKey(materialId.ToString()))
                 {
 
-                    count = m_MaterialControl.m_hasMaterialTabel[minncount.ToString()];
+                    count = m_MaterialControl.m_hasMaterialTabel[materialId.ToString()];
 
                 }
 
-                m_MaterialControl.AddData(minncount, count + materialCount);
+                m_MaterialControl.AddData(materialId, count + materialCount);
                     // The row index is used directly in GetMaterial, so more than 5 material rows
                     // would overrun it.
-                    GetMaterial[idex, 0] = minncount;
-                    GetMaterial[idex, 1] = materialCount;
+                    GetMaterial[row, 0] = materialId;
+                    GetMaterial[row, 1] = materialCount;
                     rewardcount++;
 
 
             }
             else
             {
-                GetMaterial[idex, 0] = 0;
+                GetMaterial[row, 0] = 0;
 
             }
         }
@@ -173,9 +173,7 @@ public class GetReward : MonoBehaviour
 
         int big = arrrewardmoney[1];
 
-        int realmoney = UnityEngine.Random.Range(small, big + 1);
-
-        return realmoney;
+        return UnityEngine.Random.Range(small, big + 1);
 
 
 

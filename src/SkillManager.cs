@@ -70,7 +70,7 @@ public class SkillExcelManger : DateBaseExcel {
 	/// <summary>
 	/// Not assigned in this class, so it stays null until a caller sets it.
 	/// </summary>
-	public Dictionary<int, SkillMessagae> m_nSkllList;
+	public Dictionary<int, SkillMessagae> m_nSkillList;
 
 	#region Update
 	/// <summary>

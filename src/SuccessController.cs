@@ -129,7 +129,7 @@ public class SuccessController : MonoBehaviour
 
         // Five reward slots of (item id, count); id 0 marks an empty slot and is skipped below.
         int[,] awardInfos = new int[5, 2];//获得材料的id数组
-        int normaId = 0;//当前完成关卡在id的结束位置
+        int normalIndex = 0;//当前完成关卡在id的结束位置
 
         string strLevel = m_UserProf.getGameID();//获取当前完成关卡
         // The game id must be a plain integer string; int.Parse throws otherwise.
@@ -137,10 +137,10 @@ public class SuccessController : MonoBehaviour
 
         if (ConfigData.ConfigDataID.BossIDForCoin.Contains(level))//关卡是金币boss【完成一开始播放的剧情战斗】
         {
-            int m = GetReward.BossRewardMoney(level);
-            aquiredCoin.Text = m.ToString();
+            int coins = GetReward.BossRewardMoney(level);
+            aquiredCoin.Text = coins.ToString();
             //【增加金币】
-            CommonMethods.UserGold.SaveCoin((CommonMethods.UserGold.GetCoin() + m));
+            CommonMethods.UserGold.SaveCoin((CommonMethods.UserGold.GetCoin() + coins));
             coin.gameObject.SetActive(true);
             materials.gameObject.SetActive(false);
 
@@ -173,9 +173,9 @@ public class SuccessController : MonoBehaviour
             else if (ConfigData.ConfigDataID.normalIdList.Contains(level))//【非Boss关卡奖励】关卡是普通小关【战斗结束后，左侧金币和材料】
             {
                 GetReward.LevelReward(strLevel, "material", out awardInfos, UserFile.Instance.m_hasNormalDicContent);
-                string m = UserFile.Instance.ReadString(strLevel, "money", UserFile.Instance.m_hasNormalDicContent);
-                aquiredCoin.Text = m;
-                CommonMethods.UserGold.SaveCoin((CommonMethods.UserGold.GetCoin() + int.Parse(m)));
+                string money = UserFile.Instance.ReadString(strLevel, "money", UserFile.Instance.m_hasNormalDicContent);
+                aquiredCoin.Text = money;
+                CommonMethods.UserGold.SaveCoin((CommonMethods.UserGold.GetCoin() + int.Parse(money)));
                 coin.gameObject.SetActive(true);
                 materials.gameObject.SetActive(true);
 
@@ -183,7 +183,7 @@ public class SuccessController : MonoBehaviour
                 materials.localPosition = new Vector3(-2.399635f, -4.40451f, -30f);//【关卡胜利界面通用材料位置】
 
                 PlayerPrefs.SetInt("BattleType", 2);
-                normaId = ConfigData.ConfigDataID.normalIdList.IndexOf(level);//level关卡在普通关卡的索引
+                normalIndex = ConfigData.ConfigDataID.normalIdList.IndexOf(level);//level关卡在普通关卡的索引
             }
             else
             {
@@ -228,12 +228,12 @@ public class SuccessController : MonoBehaviour
             }
             // Progress is stored as index + 2: finishing normal level index 0 (2001001) sets game
             // level 2, unlocking the second level.
-            int normaId2 = normaId + 2;
+            int nextGameLevel = normalIndex + 2;
             int currentlevel = m_UserProf.getGameLevel();
             // Only raises progress; replaying an earlier level never lowers the stored game level.
-            if (ConfigData.ConfigDataID.normalIdList.Contains(level) && normaId2 > currentlevel)
+            if (ConfigData.ConfigDataID.normalIdList.Contains(level) && nextGameLevel > currentlevel)
             {
-                m_UserProf.setGameLevel(normaId2);
+                m_UserProf.setGameLevel(nextGameLevel);
             }
         }
     }
