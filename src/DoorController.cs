@@ -26,8 +26,8 @@ public class DoorController : MonoBehaviour
     private float MinRightX = 315.4562f;
     private float MaxRightX = 941.6733f;
     private float effectTime = 0.2f;
-    private float delayEffctTime = 0.2f;
-    private float playerTime = 0.4f;
+    private float delayEffectTime = 0.2f;
+    private float moveTime = 0.4f;
 
     void Awake()
     {
@@ -48,23 +48,23 @@ public class DoorController : MonoBehaviour
     /// <summary>
     /// 关门
     /// </summary>
-    public void CloseDoor(DelgateM paramName)
+    public void CloseDoor(DelgateM callback)
     {
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_4") as AudioClip);
-        StartCoroutine(CloseDoorForIEnum(paramName));
+        StartCoroutine(CloseDoorForIEnum(callback));
     }
     /// <summary>
     /// Both doors call OnMoveComplete, but only the left passes the caller's callback; the right
     /// passes a no-op, so the callback runs once.
     /// </summary>
-    IEnumerator CloseDoorForIEnum(DelgateM paramName)
+    IEnumerator CloseDoorForIEnum(DelgateM callback)
     {
         background.SetActive(true);
-        iTween.MoveTo(leftDoor, SetOpenDoorHashParam(paramName, MaxLeftX));
-        iTween.MoveTo(rightDoor, SetOpenDoorHashParam(EmptyMthod, MinRightX));
+        iTween.MoveTo(leftDoor, SetCloseDoorHashParam(callback, MaxLeftX));
+        iTween.MoveTo(rightDoor, SetCloseDoorHashParam(EmptyMethod, MinRightX));
         // Timeline: the flash appears at 0.2 s and grows to 2x by 0.4 s, the marks fade out by 0.5
         // s, then everything is reset.
-        yield return new WaitForSeconds(delayEffctTime);
+        yield return new WaitForSeconds(delayEffectTime);
         effect.SetActive(true);
         iTween.ScaleTo(effect, iTween.Hash("scale", new Vector3(2f, 2f, effect.transform.localScale.z),
             "time", effectTime,
@@ -92,21 +92,21 @@ public class DoorController : MonoBehaviour
     /// </summary>
     public void ReMoveITween(GameObject obj)
     {
-        iTween i = obj.GetComponent<iTween>();
-        if (i != null)
+        iTween tween = obj.GetComponent<iTween>();
+        if (tween != null)
         {
-            Destroy(i);
+            Destroy(tween);
         }
     }
 
     /// <summary>
     /// 移动完成
     /// </summary>
-    public void OnMoveComplete(DelgateM del)
+    public void OnMoveComplete(DelgateM callback)
     {
-        if (del != null)
+        if (callback != null)
         {
-            del();
+            callback();
         }
         StartCoroutine(OpenDoor());
     }
@@ -115,16 +115,16 @@ public class DoorController : MonoBehaviour
     /// Builds the closing move: a local x target, a bounce ease, and a completion callback on this
     /// object.
     /// </summary>
-    private Hashtable SetOpenDoorHashParam(DelgateM paramName, float x)
+    private Hashtable SetCloseDoorHashParam(DelgateM callback, float x)
     {
         Hashtable hash = new Hashtable();
         hash.Add("easetype", iTween.EaseType.customEaseOutBounce);
         hash.Add("looptype", iTween.LoopType.none);
         hash.Add("x", x);
-        hash.Add("time", playerTime);
+        hash.Add("time", moveTime);
         hash.Add("oncomplete", "OnMoveComplete");
         hash.Add("oncompletetarget", this.gameObject);
-        hash.Add("oncompleteparams", paramName);
+        hash.Add("oncompleteparams", callback);
         hash.Add("islocal", true);
 
         return hash;
@@ -156,7 +156,7 @@ public class DoorController : MonoBehaviour
         background.SetActive(false);
     }
 
-    void EmptyMthod()
+    void EmptyMethod()
     {
 
     }

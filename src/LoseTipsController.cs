@@ -10,7 +10,7 @@ public class LoseTipsController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        confirmButton.SetValueChangedDelegate(Comfirm);
+        confirmButton.SetValueChangedDelegate(Confirm);
         cancelButton.SetValueChangedDelegate(Close);
         // Placed under userUI at a fixed position and scale. originalPos and originalScale record
         // the same values so closing can restore them.
@@ -55,7 +55,7 @@ public class LoseTipsController : MonoBehaviour
         loseTips.SetActive(true);
     }
 
-    private void Comfirm(IUIObject obj)
+    private void Confirm(IUIObject obj)
     {
         // The tag is set before closing, so CutControl.OnButtonClick receives the button carrying
         // it once the shrink finishes.

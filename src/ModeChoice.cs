@@ -17,8 +17,8 @@ public class ModeChoice : MonoBehaviour
     public GameObject ArmySelect;                   //英雄选择框
     private Transform boosBG;
     private Transform normalBG;
-    private bool boos_b;
-    private bool normal_b;
+    private bool bossSelected;
+    private bool normalSelected;
     public EnumController.BattleType checktype;
     ArmySelectControl armySelect;      //armyUI脚本
 
@@ -56,7 +56,7 @@ public class ModeChoice : MonoBehaviour
                 normalLayer.gameObject.SetActive(true);
                 InitPlayerChoice.OpenInitBool();        //打开初始化函数条件
                 LevelMapInit.OpenInitBool();
-                normal_b = false;
+                normalSelected = false;
                 CutControl.instance.SetActive(EnumController.BtnType.Battleground);
             }
             else if (type == EnumController.BattleType.Boss && type == checktype)
@@ -65,7 +65,7 @@ public class ModeChoice : MonoBehaviour
                 boosLayer.gameObject.SetActive(true);
                 playerChoose.gameObject.SetActive(true);
                 InitPlayerChoice.OpenInitBool();
-                boos_b = false;
+                bossSelected = false;
                 for (int i = 0; i < boosLayer.childCount; i++)
                 {
                     Transform child = boosLayer.GetChild(i);
@@ -118,13 +118,13 @@ public class ModeChoice : MonoBehaviour
                 boosBG.gameObject.SetActive(false);
                 normalMode.gameObject.renderer.material.color = new Color(1, 1, 1);
                 boosMode.gameObject.renderer.material.color = new Color(0.4f, 0.4f, 0.4f);
-                if (normal_b)
+                if (normalSelected)
                 {
                     DoorController.instance.CloseDoor(ToNormalMode);                    
                 }
                 else
                 {
-                    normal_b = true;
+                    normalSelected = true;
                 }
                 break;
             case "Boos":
@@ -134,13 +134,13 @@ public class ModeChoice : MonoBehaviour
                 boosBG.gameObject.SetActive(true);
                 normalMode.gameObject.renderer.material.color = new Color(0.4f, 0.4f, 0.4f);
                 boosMode.gameObject.renderer.material.color = new Color(1, 1, 1);
-                if (boos_b)
+                if (bossSelected)
                 {
                     DoorController.instance.CloseDoor(ToBossMode); 
                 }
                 else
                 {
-                    boos_b = true;
+                    bossSelected = true;
                 }
                 break;
             default:
@@ -159,9 +159,9 @@ public class ModeChoice : MonoBehaviour
         bossLevel.SetActive(true);
         boosLayer.gameObject.SetActive(true);
         InitPlayerChoice.OpenInitBool();
-        HidePlayerChoise();
+        HidePlayerChoice();
         playerChoose.SetActive(true);
-        boos_b = false;
+        bossSelected = false;
         CutControl.instance.SetActive(EnumController.BtnType.Battleground);
     }
     private void ToNormalMode()
@@ -170,8 +170,8 @@ public class ModeChoice : MonoBehaviour
         normalLayer.gameObject.SetActive(true);
         InitPlayerChoice.OpenInitBool();        //打开初始化函数条件
         LevelMapInit.OpenInitBool();
-        normal_b = false;
-        HidePlayerChoise();
+        normalSelected = false;
+        HidePlayerChoice();
         playerChoose.SetActive(true);
         CutControl.instance.SetActive(EnumController.BtnType.Battleground);
     }
@@ -179,20 +179,20 @@ public class ModeChoice : MonoBehaviour
     #region 状态重置方法
     public void InitBool()
     {
-        normal_b = false;
-        boos_b = false;
+        normalSelected = false;
+        bossSelected = false;
     }
     public void ReturnBool()
     {
         // Normal starts selected, so one tap on it opens it.
-        normal_b = true;
-        boos_b = false;
+        normalSelected = true;
+        bossSelected = false;
     }
     #endregion
     /// <summary>
     /// 隐藏只能英雄选择界面（将之前选择的英雄保存）
     /// </summary>
-    private void HidePlayerChoise()
+    private void HidePlayerChoice()
     {
         armySelect.ShowPreviousArmySelection();
     }
