@@ -6,7 +6,7 @@ public class EventController : MonoBehaviour {
     public UIButton openBtn;
     public UIButton closeBtn;
     public GameObject staffWindow;
-    UnityEngine.Object prefab;
+    UnityEngine.Object staffWindowInstance;
 
     void Start()
     {
@@ -31,19 +31,19 @@ public class EventController : MonoBehaviour {
         {
             // Blocks a second window. Unity's == treats a destroyed object as null, so the window
             // can be reopened after closing.
-            if (prefab == null)
+            if (staffWindowInstance == null)
             {
-                prefab = Instantiate(staffWindow);
+                staffWindowInstance = Instantiate(staffWindow);
             }
         }
         else if (obj.name == "StaffWindowClose")
         {
             // This relies on Unity's default clone name, so it only matches while the staffWindow
             // asset is named "StaffWindow".
-            GameObject temp = GameObject.Find("StaffWindow(Clone)");
-            if (temp != null)
+            GameObject window = GameObject.Find("StaffWindow(Clone)");
+            if (window != null)
             { 
-                Destroy(temp);
+                Destroy(window);
             }
         }
     }

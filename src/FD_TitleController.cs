@@ -58,14 +58,14 @@ public class FD_TitleController : MonoBehaviour {
         {
             RunSdk sdk = GameObject.Find("RunSdk").GetComponent<RunSdk>();
             sdk.showFloatView();
-            LoadingManager load = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
+            LoadingManager loadingManager = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
             if (userProfile.getGameLevel() == 1)
             {
-                load.setSceneId("Mini_Game");
+                loadingManager.setSceneId("Mini_Game");
             }
             else
             {
-                load.setSceneId("FD_ChooseLevel");
+                loadingManager.setSceneId("FD_ChooseLevel");
             }
 
             // The partial load must run first so the role dictionary can be read. int.Parse throws

@@ -13,10 +13,10 @@ public class GameSoundPlayer{
     GameSoundPlayer(){
         // The AudioSource lives on a new scene object, kept across scene loads as the static
         // singleton that holds it is.
-        GameObject soundPlayer = new GameObject();
-        Object.DontDestroyOnLoad(soundPlayer);
-        soundPlayer.AddComponent<AudioSource>();
-        gameSound = soundPlayer.GetComponent<AudioSource>();
+        GameObject soundObject = new GameObject();
+        Object.DontDestroyOnLoad(soundObject);
+        soundObject.AddComponent<AudioSource>();
+        gameSound = soundObject.GetComponent<AudioSource>();
     }
     public static GameSoundPlayer GetSoundPlayer(){
         if(soundPlayer==null){
@@ -30,7 +30,7 @@ public class GameSoundPlayer{
     public void PlayWithName(string name){
         // The clip is reloaded only when the name changes; a repeat name replays the loaded clip
         // from its start.
-        if(gameSound.clip==null||gameSound.clip.name.ToString()!=name){
+        if(gameSound.clip==null||gameSound.clip.name!=name){
             gameSound.clip =Resources.Load( "Music/"+name) as AudioClip;
         }
         gameSound.Play();

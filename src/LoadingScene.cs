@@ -42,7 +42,7 @@ class LoadingScene : MonoBehaviour
     IEnumerator LoadScene()
     {
          // Needs a GameObject named "LvlManager" with a LoadingManager to exist in this scene.
-         LoadingManager obj = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
-        yield return Application.LoadLevelAsync(obj.GetSceneId());
+         LoadingManager loadingManager = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
+        yield return Application.LoadLevelAsync(loadingManager.GetSceneId());
     }
 }

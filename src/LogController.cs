@@ -12,16 +12,16 @@ public static class LogController
     {
         if (type == LogType.Error ||  type == LogType.Exception)
         {
-            string yyMMdd = System.DateTime.Now.ToString("yyyyMMdd");
+            string date = System.DateTime.Now.ToString("yyyyMMdd");
             string dir = Application.dataPath + "/Log/";
             string extName = ".txt";
             try
             {
-                WriteToTxtFile(dir, yyMMdd, extName, condition, stackTrace);
+                WriteToTxtFile(dir, date, extName, condition, stackTrace);
             }
             catch (System.Exception e)
             {
-                WriteToTxtFile(dir, yyMMdd, extName, condition, e.ToString());
+                WriteToTxtFile(dir, date, extName, condition, e.ToString());
             }
         }
     }
@@ -39,12 +39,12 @@ public static class LogController
             File.Create(filePath).Close();
         }
 
-        StreamWriter sw = File.AppendText(filePath);
+        StreamWriter writer = File.AppendText(filePath);
 
         // Each entry is a timestamp line, the message, the trace and a blank line.
-        string str = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + Environment.NewLine + condition + Environment.NewLine + stackTrace + Environment.NewLine + Environment.NewLine;
-        sw.Write(str);
-        sw.Flush();
-        sw.Close();
+        string entry = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + Environment.NewLine + condition + Environment.NewLine + stackTrace + Environment.NewLine + Environment.NewLine;
+        writer.Write(entry);
+        writer.Flush();
+        writer.Close();
     }
 }

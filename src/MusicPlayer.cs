@@ -11,8 +11,8 @@ public class MusicPlayer : MonoBehaviour {
 	/// </summary>
 	public void Play (int id,bool ignoreTimeScale = false, float volume = 1) {
 		if (Sound != null) {
-			string str =  UserFile.Instance.ReadString (id.ToString (), "AudioName", UserFile.Instance.m_hasMusicDicContent);
-			Sound.clip = (AudioClip)Resources.Load ("Music/" + str, typeof(AudioClip));
+			string audioName =  UserFile.Instance.ReadString (id.ToString (), "AudioName", UserFile.Instance.m_hasMusicDicContent);
+			Sound.clip = (AudioClip)Resources.Load ("Music/" + audioName, typeof(AudioClip));
 			Sound.pitch = ignoreTimeScale ? 1 : Time.timeScale;
             Sound.volume = volume * AudioManager.audioMultiple;
             

@@ -31,9 +31,9 @@ public class ResetControl : MonoBehaviour {
         PlayerPrefs.SetInt("IceCream", 0);
         // Read before the in-memory data is reset below, so the stored value comes from the state
         // at this point.
-        string medzialistdata = GetMeiziData._instance.GetInitAttackAndBlood();
+        string meiziData = GetMeiziData._instance.GetInitAttackAndBlood();
         PlayerPrefs.SetString("Material", "30001001'0;30001002'0;30001003'0;30002001'0;30002002'0;30002003'0;30003001'0;30003002'0;30003003'0;31001000'0;31001001'0;31001002'0;31001003'0;31001004'0;31001005'0;31001006'0;31001007'0;31001008'0;31001009'0;31002000'0;31002001'0;31002002'0;31002003'0;31002004'0;31002005'0;31002006'0;31002007'0;31002008'0;31002009'0");
-        PlayerPrefs.SetString("MeiZiDate", medzialistdata);
+        PlayerPrefs.SetString("MeiZiDate", meiziData);
         MaterialControl.Reset();
         GetMeiziData.Reset();
         PlayerPrefs.DeleteKey("bossLevelSelectState");
