@@ -12,17 +12,17 @@ public class ExcelData
     /// </summary>
     public static int[][] ToArrayInt2(string data, out int length)
     {
-        string[] str1 = data.ToString().Split(';');
-        int[][] arr = new int[str1.Length][];
+        string[] rows = data.Split(';');
+        int[][] arr = new int[rows.Length][];
         length = arr.Length;
         for (int i = 0; i < arr.Length; i++)
         {
-            string[] str2 = str1[i].ToString().Split('\'');
-            arr[i] = new int[str2.Length];
+            string[] cells = rows[i].Split('\'');
+            arr[i] = new int[cells.Length];
             for (int j = 0; j < arr[i].Length; j++)
             {
-                Debug.Log("str2="+str2[j]);
-                arr[i][j] = int.Parse(str2[j]);
+                Debug.Log("str2="+cells[j]);
+                arr[i][j] = int.Parse(cells[j]);
             }
         }
         return arr;
@@ -30,34 +30,34 @@ public class ExcelData
 
     public static int[] ToArrayInt1(string data)
     {
-        string[] str = data.ToString().Split(';');
-        int[] arr = new int[str.Length];
+        string[] items = data.Split(';');
+        int[] arr = new int[items.Length];
         // Only an empty first element becomes 0, so "" parses as {0}. Empty later elements still
         // throw.
-        if (str[0] == string.Empty)
+        if (items[0] == string.Empty)
         {
-            str[0] = "0";
+            items[0] = "0";
         }
         for (int i = 0; i < arr.Length; i++)
         {
-            arr[i] = int.Parse(str[i]);
+            arr[i] = int.Parse(items[i]);
         }
         return arr;
     }
 
     public static float[][] ToArrayFloat2(string data)
     {
-        string[] str1 = data.ToString().Split(';');
+        string[] rows = data.Split(';');
         // The last split element is dropped, which assumes a trailing ';'. For example, "1'2;3'4;"
         // gives two rows.
-        float[][] arr = new float[str1.Length - 1][];
+        float[][] arr = new float[rows.Length - 1][];
         for (int i = 0; i < arr.Length; i++)
         {
-            string[] str2 = str1[i].ToString().Split('\'');
-            arr[i] = new float[str2.Length];
+            string[] cells = rows[i].Split('\'');
+            arr[i] = new float[cells.Length];
             for (int j = 0; j < arr[i].Length; j++)
             {
-                arr[i][j] = float.Parse(str2[j]);
+                arr[i][j] = float.Parse(cells[j]);
             }
         }
         return arr;
@@ -65,45 +65,45 @@ public class ExcelData
 
     public static float[] ToArrayFloat1(string data)
     {
-        string[] str = data.ToString().Split(';');
-        float[] arr = new float[str.Length - 1];
+        string[] items = data.Split(';');
+        float[] arr = new float[items.Length - 1];
         for (int i = 0; i < arr.Length; i++)
         {
-            arr[i] = float.Parse(str[i]);
+            arr[i] = float.Parse(items[i]);
         }
         return arr;
     }
 
     public static string[] ToArrayString1(string data)
     {
-        string[] str = data.ToString().Split(';');
+        string[] items = data.Split(';');
         // Also drops the last element. "a;b;" gives {a,b}, but "a;b" gives only {a}.
-        string[] arr = new string[str.Length - 1];
+        string[] arr = new string[items.Length - 1];
         for (int i = 0; i < arr.Length; i++)
         {
-            arr[i] = str[i];
+            arr[i] = items[i];
         }
         return arr;
     }
 
     public static string[][] ToArrayString2(string data)
     {
-        int i;
-        return ToArrayString2(data, out i);
+        int length;
+        return ToArrayString2(data, out length);
     }
 
     public static string[][] ToArrayString2(string data, out int length)
     {
-        string[] str1 = data.ToString().Split(';');
-        string[][] arr = new string[str1.Length][];
+        string[] rows = data.Split(';');
+        string[][] arr = new string[rows.Length][];
         length = arr.Length;
         for (int i = 0; i < arr.Length; i++)
         {
-            string[] str2 = str1[i].ToString().Split('\'');
-            arr[i] = new string[str2.Length];   
+            string[] cells = rows[i].Split('\'');
+            arr[i] = new string[cells.Length];   
             for (int j = 0; j < arr[i].Length; j++)
             {
-                arr[i][j] = str2[j];
+                arr[i][j] = cells[j];
             }
         }
         return arr;
@@ -117,11 +117,11 @@ public class ExcelData
 
            
  
-        // The CSV is loaded from Resources/TorteMex/<address>. A missing asset makes fiel null,
+        // The CSV is loaded from Resources/TorteMex/<address>. A missing file makes asset null,
         // and reading .text then throws.
-        TextAsset fiel = (TextAsset)Resources.Load("TorteMex/" + address) as TextAsset;
+        TextAsset asset = Resources.Load("TorteMex/" + address) as TextAsset;
 
-        string strLine = fiel.text;
+        string strLine = asset.text;
 
         Dictionary<string, string[]> content = new Dictionary<string, string[]>();
 
@@ -153,67 +153,67 @@ public class ExcelData
             {
                 try//读取的时候删除两边的 " 
                 {
-                    string temp = strArr[j].Trim();
+                    string cell = strArr[j].Trim();
 
                     if (i == 0)
                     {
-                        fieldArr[j] = temp;
+                        fieldArr[j] = cell;
                         // Each column holds iLength-3 data cells, e.g. 10 lines after the split
                         // gives 9 read rows and 6 data values.
                         content[fieldArr[j]] = new string[iLength - 3];
                     }
                     if (i == 1)
                     {
-                        if (temp.IndexOf("array[int]") != -1)
+                        if (cell.IndexOf("array[int]") != -1)
                         {
                             
                             m_hasType[fieldArr[j]] = typeof(int[]);
                         }
-                        else if (temp.IndexOf("array[float]") != -1)
+                        else if (cell.IndexOf("array[float]") != -1)
                         {
                             m_hasType[fieldArr[j]] = typeof(float[]);
                         }
-                        else if (temp.IndexOf("array[vector2[int'int]]") != -1)
+                        else if (cell.IndexOf("array[vector2[int'int]]") != -1)
                         {
                             m_hasType[fieldArr[j]] = typeof(int[][]);
                         }
-                        else if (temp.IndexOf("int") != -1)
+                        else if (cell.IndexOf("int") != -1)
                         {
                             m_hasType[fieldArr[j]] = typeof(int);
                         }
-                        else if (temp.IndexOf("float") != -1)
+                        else if (cell.IndexOf("float") != -1)
                         {
                             m_hasType[fieldArr[j]] = typeof(float);
                         }
-                        else if (temp.IndexOf("string") != -1)
+                        else if (cell.IndexOf("string") != -1)
                         {
                             m_hasType[fieldArr[j]] = typeof(string);
                         }
                     }
                     else if (i == 2)
                     {
-                        defaultTable[fieldArr[j]] = temp;
+                        defaultTable[fieldArr[j]] = cell;
                     }
                     else if (i >= 3)
                     {
                         // Escaped sequences inside cells are restored as literal commas and
                         // newlines before the quotes are stripped.
-                        temp = temp.Replace("\"\"'\"\"", ",");
-                        temp = temp.Replace("\"\"n\"\"", "\n");
+                        cell = cell.Replace("\"\"'\"\"", ",");
+                        cell = cell.Replace("\"\"n\"\"", "\n");
                         // A leading quote is stripped unless the cell starts with "pic.
-                        if (temp.IndexOf("\"") == 0 && temp.IndexOf("\"pic") != 0)
+                        if (cell.IndexOf("\"") == 0 && cell.IndexOf("\"pic") != 0)
                         {
-                            temp = temp.Remove(0, 1);
+                            cell = cell.Remove(0, 1);
                         }
-                        if (temp.Length > 0 && temp.LastIndexOf("\"") == temp.Length - 1)
+                        if (cell.Length > 0 && cell.LastIndexOf("\"") == cell.Length - 1)
                         {
-                            temp = temp.Remove(temp.Length - 1, 1);
+                            cell = cell.Remove(cell.Length - 1, 1);
                         }
-                        content[fieldArr[j]][i - 3] = temp;
+                        content[fieldArr[j]][i - 3] = cell;
 
                         // Empty int and float cells take the default from row 2. Empty strings and
                         // arrays stay empty.
-                        if (temp == string.Empty)
+                        if (cell == string.Empty)
                         {
                             if (m_hasType[fieldArr[j]] == typeof(int) ||
                                 m_hasType[fieldArr[j]] == typeof(float))
@@ -243,15 +243,15 @@ public class ExcelData
         Dictionary<string, string[]>.KeyCollection keyCol = content.Keys;
         foreach (string s in keyCol)
         {
-            Dictionary<string, string> _Dic = new Dictionary<string, string>();
-            string[] _Array = content[s];
-            for (int i = 0; i < _Array.Length;i++ )
+            Dictionary<string, string> column = new Dictionary<string, string>();
+            string[] cells = content[s];
+            for (int i = 0; i < cells.Length;i++ )
             {
                 // Every column is keyed by the same-row value of the "ID" column. A duplicate ID
                 // overwrites the earlier row, and a table with no ID column throws.
-                _Dic[content["ID"][i]] = _Array[i];
+                column[content["ID"][i]] = cells[i];
             }
-            DicContent[s] = _Dic;
+            DicContent[s] = column;
         }
 
     }
