@@ -59,8 +59,8 @@ public class UserFileControl
         LoadMusic();
         LoadPlotMsg();
 
-        // SkillLevel runs last and fills SkillList; ComBat refills it from the saved levels.
-        SkillLevel();
+        // LoadSkillLevels runs last and fills SkillList; ComBat refills it from the saved levels.
+        LoadSkillLevels();
     }
 
     public void LoadMusic()
@@ -141,11 +141,9 @@ public class UserFileControl
     public string ReadString(string ID, string KeyWord, Dictionary<string, Dictionary<string, string>> content)
     {
 
-        Dictionary<string, string> dic = new Dictionary<string, string>();
-
         // Throws KeyNotFoundException if the column or the ID is missing. Callers get no empty
         // fallback.
-        dic = content[KeyWord];
+        Dictionary<string, string> dic = content[KeyWord];
 
         return dic[ID];
     }
@@ -159,9 +157,7 @@ public class UserFileControl
     /// <returns></returns>
     public int ReadLineCount(string KeyWord, Dictionary<string, Dictionary<string, string>> content)
     {
-        Dictionary<string, string> dic = new Dictionary<string, string>();
-
-        dic = content[KeyWord];
+        Dictionary<string, string> dic = content[KeyWord];
 
         return dic.Count;
     }
@@ -172,13 +168,9 @@ public class UserFileControl
 
         string content = string.Empty;
 
-        Dictionary<string, string> m_hasID = new Dictionary<string, string>();
+        Dictionary<string, string> ids = m_hasPlotdialogueDicContent["ID"];
 
-        m_hasID = m_hasPlotdialogueDicContent["ID"];
-
-        Dictionary<string, string>.KeyCollection keyColl = m_hasID.Keys;
-
-        int i = 1;
+        Dictionary<string, string>.KeyCollection keyColl = ids.Keys;
 
         foreach (string s in keyColl)
         {
@@ -187,8 +179,6 @@ public class UserFileControl
             content += s;   
 
             content += ";";
-
-            i++;
 
         }
 
@@ -200,11 +190,11 @@ public class UserFileControl
     {
         string content = PlayerPrefs.GetString("PlotMsg");
 
-        string[] Msg = ExcelData.ToArrayString1(content);
+        string[] ids = ExcelData.ToArrayString1(content);
 
-        for (int i = 0; i < Msg.Length; i++)
+        for (int i = 0; i < ids.Length; i++)
         {
-            m_ListPlotMsg.Add(Msg[i]);
+            m_ListPlotMsg.Add(ids[i]);
         }
 
     }
@@ -236,21 +226,21 @@ public class UserFileControl
 
 
     //读取技能等级
-    private void SkillLevel()
+    private void LoadSkillLevels()
     {
         // Format is "id,level|id,level|...". Empty segments are skipped, and only the first 5
         // characters of the ID are used as the key.
-        string Skill = PlayerPrefs.GetString("PlayerSkiLevel");
+        string saved = PlayerPrefs.GetString("PlayerSkiLevel");
         SkillList.Clear();
-        string[] temp = Skill.Split('|');
-        for (int i = 0; i < temp.Length; i++)
+        string[] entries = saved.Split('|');
+        for (int i = 0; i < entries.Length; i++)
         {
-            if (temp[i] == string.Empty)
+            if (entries[i] == string.Empty)
             {
                 continue;
             }
-            string[] temp1 = temp[i].Split(',');
-            SkillList[int.Parse( temp1[0].Substring(0,5))] = int.Parse(temp1[1]);
+            string[] pair = entries[i].Split(',');
+            SkillList[int.Parse( pair[0].Substring(0,5))] = int.Parse(pair[1]);
         }
     }
 
@@ -261,22 +251,22 @@ public class UserFileControl
     {
         // Each Mask and Staff level adds 100. For example, levels 3 and 2 give 500 before army and
         // skills are counted.
-        int iCount = 0;
+        int combat = 0;
         //defence
         
-        iCount += Equipment.Mask.GetLevel() * 100+Equipment.Staff.GetLevel()*100;
+        combat += Equipment.Mask.GetLevel() * 100+Equipment.Staff.GetLevel()*100;
         
         m_UserProfileManager = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
 
         m_arrSelectedArmyArray = m_UserProfileManager.getSelectedArmy();
 
-        ArmyAndSkillComBat(ref iCount);
+        ArmyAndSkillComBat(ref combat);
 
         m_arrSelectedArmyArray = m_UserProfileManager.getSelectedSpecialAttack();
-        SkillLevel();
-        ArmyAndSkillComBat(ref iCount);
+        LoadSkillLevels();
+        ArmyAndSkillComBat(ref combat);
 
-        return iCount;
+        return combat;
     }
 
     private void ArmyAndSkillComBat(ref int combat)
@@ -284,7 +274,7 @@ public class UserFileControl
         //meizi and skill jisuan
         for (int i = 0; i < m_arrSelectedArmyArray.Count; i++)
         {
-            int iAttack = 0;
+            int id = 0;
             int mark = 0;
             Dictionary<string, string> dic = (Dictionary<string, string>)m_arrSelectedArmyArray[i];
 
@@ -296,18 +286,18 @@ public class UserFileControl
                 // size is scored as skills (level × 50), keyed by the first 5 ID characters.
                 if (m_arrSelectedArmyArray.Count == 5)
                 {
-                    iAttack = int.Parse(dic["id"]);
-                    combat += GetMeiziData.instance.GetMeiZiGrade(iAttack) * 100;
+                    id = int.Parse(dic["id"]);
+                    combat += GetMeiziData.instance.GetMeiZiGrade(id) * 100;
 
                 }
                 else
                 {
                     Debug.Log(UnityEngine.PlayerPrefs.GetString("PlayerSkiLevel"));
-                    Debug.Log("ID=" + iAttack);
-                    iAttack = int.Parse((dic["id"]).Substring(0, 5));
+                    Debug.Log("ID=" + id);
+                    id = int.Parse((dic["id"]).Substring(0, 5));
                     // A skill PlayerSkiLevel does not list is at level 1, as the ready room shows it.
                     int level;
-                    combat+=(SkillList.TryGetValue(iAttack, out level) ? level : 1)*50;
+                    combat+=(SkillList.TryGetValue(id, out level) ? level : 1)*50;
                 }
             }
 
