@@ -8,30 +8,30 @@ public class EffectController {
 	/// the remaining gap. With speed 5 and deltaTime 0.02, that share is 0.1.
 	/// </summary>
 	public static IEnumerator OpenWin(Transform tran, Vector3 startScale, Vector3 endScale, float speed = 1) {
-		float time = speed * Time.deltaTime;
+		float step = speed * Time.deltaTime;
 		// Scale is set before activation, so the window first appears at startScale.
-		tran.transform.localScale = startScale;
+		tran.localScale = startScale;
 		tran.gameObject.SetActive(true);
 		// The loop checks only x, so y and z stop whenever x does. Lerping by a share of the gap
 		// never quite arrives, so it stops 0.001 short and snaps to endScale.
 		while(tran.localScale.x < endScale.x - 0.001f) {
-			tran.localScale = new Vector3(Mathf.Lerp(tran.localScale.x, endScale.x, time), 
-				                             Mathf.Lerp(tran.localScale.y, endScale.y, time), 
-				                             Mathf.Lerp(tran.localScale.z, endScale.z, time));
+			tran.localScale = new Vector3(Mathf.Lerp(tran.localScale.x, endScale.x, step), 
+				                             Mathf.Lerp(tran.localScale.y, endScale.y, step), 
+				                             Mathf.Lerp(tran.localScale.z, endScale.z, step));
 			yield return 0;
 		}
 		tran.localScale = endScale;
 	}
 
 	public static IEnumerator CloseWin(Transform tran, Vector3 startScale, Vector3 endScale, float speed = 1) {
-		float time = speed * Time.deltaTime;
+		float step = speed * Time.deltaTime;
 		// Scale snaps to startScale first, and the object is deactivated only after the loop ends.
-		tran.transform.localScale = startScale;
+		tran.localScale = startScale;
 		// Closing shrinks, so x falls to endScale; it stops 0.001 short and snaps, as OpenWin does.
 		while (tran.localScale.x > endScale.x + 0.001f) {
-			tran.localScale = new Vector3(Mathf.Lerp(tran.localScale.x, endScale.x, time), 
-				                             Mathf.Lerp(tran.localScale.y, endScale.y, time), 
-				                             Mathf.Lerp(tran.localScale.z, endScale.z, time));
+			tran.localScale = new Vector3(Mathf.Lerp(tran.localScale.x, endScale.x, step), 
+				                             Mathf.Lerp(tran.localScale.y, endScale.y, step), 
+				                             Mathf.Lerp(tran.localScale.z, endScale.z, step));
 			yield return 0;
 		}
 		tran.localScale = endScale;

@@ -31,18 +31,18 @@ public class LightBGController : MonoBehaviour
         // earlier tween left it.
         gameObject.renderer.material.color = new Color(gameObject.renderer.material.color.r, gameObject.renderer.material.color.g, gameObject.renderer.material.color.b, 1);
 
-        iTween.FadeTo(gameObject, SetScaleParam(0.3f, 1f, 0, iTween.EaseType.linear));
+        iTween.FadeTo(gameObject, SetFadeParam(0.3f, 1f, 0, iTween.EaseType.linear));
     }
 
-    public Hashtable SetScaleParam(float alpha, float moveTime, float delayTime, iTween.EaseType type)
+    public Hashtable SetFadeParam(float alpha, float moveTime, float delayTime, iTween.EaseType type)
     {
-        Hashtable hash1 = new Hashtable();
-        hash1.Add("easetype", type);
-        hash1.Add("looptype", iTween.LoopType.pingPong);
-        hash1.Add("alpha", alpha);
-        hash1.Add("delay",delayTime);
-        hash1.Add("time", moveTime);
-        hash1.Add("islocal", true);
-        return hash1;
+        Hashtable hash = new Hashtable();
+        hash.Add("easetype", type);
+        hash.Add("looptype", iTween.LoopType.pingPong);
+        hash.Add("alpha", alpha);
+        hash.Add("delay",delayTime);
+        hash.Add("time", moveTime);
+        hash.Add("islocal", true);
+        return hash;
     }
 }

@@ -8,9 +8,9 @@ public static class ScaleTransparentController
 {
     private static float time = 0.3f;
 
-    public static void DoScaleTranparent(GameObject obj, float delay, Vector2 v, Vector3 restScale)
+    public static void DoScaleTranparent(GameObject obj, float delay, Vector2 startScale, Vector3 restScale)
     {
-        obj.transform.localScale = new Vector3(v.x, v.y, restScale.z);
+        obj.transform.localScale = new Vector3(startScale.x, startScale.y, restScale.z);
         if (obj.renderer != null)
         {
             Color color = obj.renderer.material.color;
