@@ -50,7 +50,7 @@ public class BackgroundMusicController : MonoBehaviour
 			}
 		}
 
-		count = ++count;
+		count++;
 		// 1,000,000 is a multiple of 50, so wrapping here keeps the 50-frame cadence unbroken.
 		if(count == 1000000)
 		{

@@ -9,45 +9,45 @@ public class InternetTime : MonoBehaviour
     void Start()
     {
         DontDestroyOnLoad(this);//以后就不会被销毁了
-        WebRequest wrt = null;
-        WebResponse wrp = null;
+        WebRequest request = null;
+        WebResponse response = null;
         try
         {
-            wrt = WebRequest.Create(timeServer);
-            wrt.Timeout = 1000; //答应您超时时间
-            wrp = wrt.GetResponse();
+            request = WebRequest.Create(timeServer);
+            request.Timeout = 1000; //答应您超时时间
+            response = request.GetResponse();
         }
         catch { }
-        // A failed or timed-out request leaves wrp null, so the clock falls back to device time.
+        // A failed or timed-out request leaves response null, so the clock falls back to device time.
         // The time since launch is taken off, as Now adds it back.
-        startDt = GetInternetTime(wrp == null ? null : wrp.Headers["Date"]).AddSeconds(-Time.realtimeSinceStartup);
-        if (wrp != null) wrp.Close();
+        startDt = GetInternetTime(response == null ? null : response.Headers["Date"]).AddSeconds(-Time.realtimeSinceStartup);
+        if (response != null) response.Close();
     }
     //例如 Thu, 15 Dec 2016 10:35:02 GMT
     void FixedUpdate()
     {
         print(Now.ToString("yyyy-MM-dd HH:mm:ss"));
     }
-    public DateTime GetInternetTime(string dt)
+    public DateTime GetInternetTime(string dateHeader)
     {
         DateTime dateTime = DateTime.Now;
-        if (string.IsNullOrEmpty(dt))
+        if (string.IsNullOrEmpty(dateHeader))
         {
             return dateTime;
         }
         // "Thu, 15 Dec 2016 10:35:02 GMT" splits to Thu, "", 15, Dec, 2016, 10, 35, 02, GMT; the
         // comma before the space leaves an empty entry at index 1.
-        string[] strs = dt.Split(' ', ':', ',');
+        string[] parts = dateHeader.Split(' ', ':', ',');
         int year = 0; int mon = 0; int day = 0; int hour = 0; int min = 0; int sec = 0;
         // Any parse failure, including GetMonth throwing, returns device time.
         try
         {
-            year = int.Parse(strs[4]);
-            mon = GetMonth(strs[3]);
-            day = int.Parse(strs[2]);
-            hour = int.Parse(strs[5]);
-            min = int.Parse(strs[6]);
-            sec = int.Parse(strs[7]);
+            year = int.Parse(parts[4]);
+            mon = GetMonth(parts[3]);
+            day = int.Parse(parts[2]);
+            hour = int.Parse(parts[5]);
+            min = int.Parse(parts[6]);
+            sec = int.Parse(parts[7]);
             dateTime = new DateTime(year, mon, day, hour, min, sec);
             // The header is GMT; adding 8 hours gives China time, so 10:35 becomes 18:35.
             dateTime = dateTime.AddHours(8);

@@ -14,7 +14,7 @@ public class LightControl : MonoBehaviour {
 	{
 
 		// Fixed grey tint; only alpha a changes, rewritten every frame.
-		Color c = new Color(0.5f,0.5f,0.5f,a);
-		renderer.material.SetColor("_TintColor",c);
+		Color tint = new Color(0.5f,0.5f,0.5f,a);
+		renderer.material.SetColor("_TintColor",tint);
 	}
 }

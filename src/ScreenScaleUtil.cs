@@ -87,8 +87,8 @@ public static class ScreenScaleUtil
 
     public static Matrix4x4 GetScreenScaleMatrix(Vector2 screenSize, ScreenScaleType scaleType)
     {
-        float tr;
-        return GetScreenScaleMatrix(screenSize, scaleType, out tr);
+        float rate;
+        return GetScreenScaleMatrix(screenSize, scaleType, out rate);
     }
     public static Matrix4x4 GetScreenScaleMatrix(Vector2 screenSize, ScreenScaleType scaleType, out float rate)
     {

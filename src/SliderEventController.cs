@@ -4,7 +4,7 @@ public class SliderEventController : MonoBehaviour
 {
     public UISlider slider;
     public UIScrollList scrollList;
-    int i = 0;
+    int updatedOnce = 0;
     /// <summary>
     /// count is static, so every instance shares it. If content is null it keeps its previous
     /// value, which starts at 0.
@@ -29,16 +29,16 @@ public class SliderEventController : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the check once, on the first frame only. i is never reset, so later enables rely on
+    /// Runs the check once, on the first frame only. updatedOnce is never reset, so later enables rely on
     /// OnEnable alone.
     /// </summary>
     void Update()
     {
-        if (i == 0)
+        if (updatedOnce == 0)
         {
             IsSliderEnabled();
         }
-        i = 1;
+        updatedOnce = 1;
     }
 
     public void IsSliderEnabled()

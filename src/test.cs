@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class test : MonoBehaviour {
 
-    float wid = 1280;
-    float hit = 800;
+    float designWidth = 1280;
+    float designHeight = 800;
     float xscale;
     float yscale;
 
@@ -17,8 +17,8 @@ public class test : MonoBehaviour {
 
         // At 1280x800 the x and z scales are exactly 103 and 65. They grow in proportion to the
         // screen's width and height.
-        xscale = (float)Screen.width / wid;
-        yscale = (float)Screen.height / hit;
+        xscale = Screen.width / designWidth;
+        yscale = Screen.height / designHeight;
         oo.transform.localScale = new Vector3(xscale * 103f, 1, yscale * 65);        
     }
 
