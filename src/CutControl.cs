@@ -205,17 +205,17 @@ public class CutControl : MonoBehaviour
         // The role's entry lists voice ids separated by ';'; one is picked at random and must
         // parse as an int, or int.Parse throws.
         string audioArrayString = UserFile.Instance.ReadString(theId.ToString(), "WelfareAudioId", UserFile.Instance.m_hasRoleDicContent);
-        string[] words = audioArrayString.Split(';');
+        string[] voiceIds = audioArrayString.Split(';');
         // Random.Range with int bounds excludes the upper bound, so the index always stays within
-        // words.
-        int value = UnityEngine.Random.Range(0, words.Length);
-        int testID = int.Parse(words[value]);
-        music.Play(testID, false, 1);
+        // voiceIds.
+        int index = UnityEngine.Random.Range(0, voiceIds.Length);
+        int voiceId = int.Parse(voiceIds[index]);
+        music.Play(voiceId, false, 1);
         // The line text is looked up by the chosen voice id, so the caption matches the clip being
         // played.
-        string txt = UserFile.Instance.ReadString(testID.ToString(), "Dialogue", UserFile.Instance.m_hasMusicDicContent);
+        string dialogue = UserFile.Instance.ReadString(voiceId.ToString(), "Dialogue", UserFile.Instance.m_hasMusicDicContent);
         WelfareTiShiZhu.SetActive(true);
-        txtDetailsZhu.Text = txt;
+        txtDetailsZhu.Text = dialogue;
         // Starts the shrink at once; the shichang delay holds the caption on screen before it
         // scales to zero.
         SetFalseZhu();

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public abstract class DateBaseExcel {
 
-	#region частц│Х
+	#region Constructor
 	protected DateBaseExcel() {
 		
 	}

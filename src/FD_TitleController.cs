@@ -27,21 +27,21 @@ public class FD_TitleController : MonoBehaviour {
     }
 	#endregion
 
-	#region шзог╣Й
+	#region Start
 	void Start()
     {
         userProfile = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
 
-        // The integer Range excludes its maximum, so i runs from 0 to Length. With 3 roles, each
+        // The integer Range excludes its maximum, so pick runs from 0 to Length. With 3 roles, each
         // of the 4 outcomes has a 1/4 chance. An empty array always gives 1000000.
-        int i = Random.Range(0, roleId.Length + 1);
-        if (i == roleId.Length)
+        int pick = Random.Range(0, roleId.Length + 1);
+        if (pick == roleId.Length)
         {
             id = 1000000;
         }
         else {
             for (int j = 0; j < roleId.Length; j++) {
-                if (i == j) {
+                if (pick == j) {
                     id = roleId[j];
                     break;
                 }
@@ -50,7 +50,7 @@ public class FD_TitleController : MonoBehaviour {
     }
 	#endregion
 
-	#region inpuutmouse_event
+	#region Input events
 	private void OnStartBtnClick(IUIObject obj)
     {
         // isClick stops repeated clicks from loading twice.

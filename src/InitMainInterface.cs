@@ -31,7 +31,7 @@ public class InitMainInterface : MonoBehaviour {
         }
         if (!PlayerPrefs.HasKey("IceCream"))
         {
-            PlayerPrefs.SetInt("IceCream", 100);
+            PlayerPrefs.SetInt("IceCream", UsePowerNS.UserPower.defaultVal);
         }
 
         // Plays the VIP animation every 5 seconds, starting after 5 seconds.
@@ -59,7 +59,6 @@ public class InitMainInterface : MonoBehaviour {
 	/// </summary>
 	void UpdateGold()
 	{
-		bool flag = true;
 		gold_count_text.Text = PlayerPrefs.GetInt("coin").ToString();
 		iceCream_text.Text = PlayerPrefs.GetInt("IceCream").ToString() + "/100";
 		bool bIsVip = UserProfileManager.M_bIsVip;
@@ -70,7 +69,7 @@ public class InitMainInterface : MonoBehaviour {
             mopUpIsVip.SetActive(false);
             mopUpNotVip.SetActive(true);
 		}
-		else if(bIsVip == flag)
+		else if(bIsVip)
 		{   
             // The BecomeVip key makes this bonus happen once: the first frame seen as VIP adds one
             // quick-clear chance to the selected level.
@@ -80,10 +79,10 @@ public class InitMainInterface : MonoBehaviour {
                 if (MapInit.ReturnClickedButton() != null)
                 {
                     // The selected button's name must be a numeric level id for int.Parse.
-                    int time = refresh.GetMopUpTimes(int.Parse(MapInit.ReturnClickedButton().transform.name.ToString()));
-                    refresh.SaveNormalLevelChance(MapInit.ReturnClickedButton().transform.name.ToString(), ++time);
-                    mopUpIsVipText.Text = refresh.GetMopUpTimes(int.Parse(MapInit.ReturnClickedButton().transform.name.ToString())).ToString();
-                    mopUpNotVipText.Text = refresh.GetMopUpTimes(int.Parse(MapInit.ReturnClickedButton().transform.name.ToString())).ToString();
+                    int mopUpTimes = refresh.GetMopUpTimes(int.Parse(MapInit.ReturnClickedButton().transform.name));
+                    refresh.SaveNormalLevelChance(MapInit.ReturnClickedButton().transform.name, ++mopUpTimes);
+                    mopUpIsVipText.Text = refresh.GetMopUpTimes(int.Parse(MapInit.ReturnClickedButton().transform.name)).ToString();
+                    mopUpNotVipText.Text = refresh.GetMopUpTimes(int.Parse(MapInit.ReturnClickedButton().transform.name)).ToString();
                 }
             }
 			vip.renderer.material.mainTexture = vipArray[0];

@@ -68,8 +68,7 @@ public class MoveScrollListController : MonoBehaviour
 		{
 			// Lerp clamps its factor to 1, so at 60 fps 0.0167*500 ≈ 8.3 lands on toValue in one
 			// frame.
-			float val = Mathf.Lerp(scrollList.ScrollPosition, toValue, Time.deltaTime*increment);
-			scrollList.ScrollPosition = val;
+			scrollList.ScrollPosition = Mathf.Lerp(scrollList.ScrollPosition, toValue, Time.deltaTime*increment);
 			
 			yield return null;
 		}
@@ -80,8 +79,7 @@ public class MoveScrollListController : MonoBehaviour
 	{
 		while(scrollList.ScrollPosition - toValue > 0.01)
 		{
-			float val = Mathf.Lerp(scrollList.ScrollPosition, toValue, Time.deltaTime*increment);
-			scrollList.ScrollPosition = val;
+			scrollList.ScrollPosition = Mathf.Lerp(scrollList.ScrollPosition, toValue, Time.deltaTime*increment);
 			
 			yield return null;
 		}
