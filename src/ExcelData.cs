@@ -121,14 +121,14 @@ public class ExcelData
         // and reading .text then throws.
         TextAsset asset = Resources.Load("TorteMex/" + address) as TextAsset;
 
-        string strLine = asset.text;
+        string csvText = asset.text;
 
         Dictionary<string, string[]> content = new Dictionary<string, string[]>();
 
-        ExplainString(address, strLine, content, out DicContent);
+        ExplainString(address, csvText, content, out DicContent);
     }
 
-    public static void ExplainString(string address, string strLine, Dictionary<string, string[]> content, out Dictionary<string, Dictionary<string, string>> DicContent)
+    public static void ExplainString(string address, string csvText, Dictionary<string, string[]> content, out Dictionary<string, Dictionary<string, string>> DicContent)
     {
         //这样只能保证我在转表格的时候为当前对象赋值，因为它被写成了静态类型的了
          m_hasType = new Dictionary<string, Type>();
@@ -137,7 +137,7 @@ public class ExcelData
         Dictionary<string, string> defaultTable = new Dictionary<string, string>();
         // Row 0 holds field names, row 1 types, row 2 defaults, and rows 3 and later data. The
         // last split line is skipped, which assumes a trailing newline.
-        string[] lines = strLine.Split('\n');
+        string[] lines = csvText.Split('\n');
 
         int iLength = lines.Length - 1;
 
