@@ -74,15 +74,15 @@ public class ArmySelectControl : MonoBehaviour
 
 		// These rest positions are read from the templates. DoTransformFrom slides pages back to
 		// them, so it must not run before Start.
-		unlockImagePos = m_objArmyNoShow.transform.Find ("Image").transform.localPosition;
-		lockImagePos = m_objArmySelectedButton.transform.Find ("Image").transform.localPosition;
-		unlockDescPos = m_objArmyNoShow.transform.Find ("Desc").transform.localPosition;
-		lockDescPos = m_objArmySelectedButton.transform.Find ("Desc").transform.localPosition;
+		lockedImagePos = m_objArmyNoShow.transform.Find ("Image").transform.localPosition;
+		unlockedImagePos = m_objArmySelectedButton.transform.Find ("Image").transform.localPosition;
+		lockedDescPos = m_objArmyNoShow.transform.Find ("Desc").transform.localPosition;
+		unlockedDescPos = m_objArmySelectedButton.transform.Find ("Desc").transform.localPosition;
 		ShowArmy(-1, m_nCurrenIndex, delay); //显示当前梅子
 	}
 
 	//软妹进军团效果时长相关
-	private Vector3 unlockImagePos,lockImagePos,unlockDescPos,lockDescPos;
+	private Vector3 lockedImagePos,unlockedImagePos,lockedDescPos,unlockedDescPos;
 	private Transform iconBtn; //开始图标对象
 	private bool isNewMeiZi = false; //是否为新加入的梅子
 	private Material mat; //存储图标对象的Shader
@@ -172,11 +172,11 @@ public class ArmySelectControl : MonoBehaviour
 				// object stored in the slot and in hide.Data. Clearing it in place empties the
 				// slot. The copy goes back onto the buttons so that a later AddArmy re-adds the
 				// character with complete data.
-				Dictionary<string, string> tet = new Dictionary<string, string> ();
-				tet["id"]=temp["id"];
-				tet["price"]=temp["price"];
-				tet["cooldown"]=temp["cooldown"];
-				tet["mark"]=temp["mark"];
+				Dictionary<string, string> copy = new Dictionary<string, string> ();
+				copy["id"]=temp["id"];
+				copy["price"]=temp["price"];
+				copy["cooldown"]=temp["cooldown"];
+				copy["mark"]=temp["mark"];
 
 				temp["id"] = string.Empty;
 				temp["price"] = string.Empty;
@@ -184,9 +184,9 @@ public class ArmySelectControl : MonoBehaviour
 				temp["mark"] = string.Empty;
 				m_arrSelectedArmyArray[i] = temp;
 
-				((IEZDragDrop)obj).Data = tet;
-				((IEZDragDrop)theA.GetComponent<UIButton> ()).Data=tet;
-				((IEZDragDrop)btn).Data = tet;
+				((IEZDragDrop)obj).Data = copy;
+				((IEZDragDrop)theA.GetComponent<UIButton> ()).Data=copy;
+				((IEZDragDrop)btn).Data = copy;
 
 				break;
 			}
@@ -221,14 +221,14 @@ public class ArmySelectControl : MonoBehaviour
 	private void BuildArmyList()
 	{
 		m_arrSelectedArmyArray = m_UserProfileManager.getSelectedArmy();
-		int m_gameLevel = m_UserProfileManager.getGameLevel();
+		int gameLevel = m_UserProfileManager.getGameLevel();
 		for(int i = 0; i < m_ArmyIDArr.Length; i++)
 		{
 			// A character counts as unlocked once the game level is at least its "UnLock" value.
 			// For example, unlock 5 at level 5 or 6 is unlocked, and at level 4 it stays locked.
 			int UnLockLevel = int.Parse(UserFile.Instance.ReadString(m_ArmyIDArr[i], "UnLock", UserFile.Instance.m_hasRoleDicContent));
 			//大于等于解锁等级 解锁
-			if(m_gameLevel >= UnLockLevel)
+			if(gameLevel >= UnLockLevel)
 			{
 				// Pages are created once and then reused; a locked page is replaced once its
 				// character unlocks. Later calls only refresh the buttons, the lock flags and the
@@ -246,43 +246,43 @@ public class ArmySelectControl : MonoBehaviour
 					tempArmySelectedButton.name = "armyprefab"+i;
 
 					//用2d画布 不用3dtext
-					UIButton a = tempArmySelectedButton.transform.Find("Image").Find("ArmyImage").GetComponent<UIButton>();
-					a.SetTexture(ArmySelectTexture[i]);
+					UIButton armyImage = tempArmySelectedButton.transform.Find("Image").Find("ArmyImage").GetComponent<UIButton>();
+					armyImage.SetTexture(ArmySelectTexture[i]);
 
-					UIButton c = tempArmySelectedButton.transform.Find("Image").Find("ArmyImageShade").GetComponent<UIButton>();
-					c.SetTexture(ArmySelectTexture[i]);
+					UIButton armyImageShade = tempArmySelectedButton.transform.Find("Image").Find("ArmyImageShade").GetComponent<UIButton>();
+					armyImageShade.SetTexture(ArmySelectTexture[i]);
 
-					GameObject o = tempArmySelectedButton.transform.Find("Desc").Find("name").gameObject;
-					o.GetComponent<SpriteText>().Text = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Name", UserFile.Instance.m_hasRoleDicContent);
-					UIButton p = tempArmySelectedButton.transform.Find("Image").Find("CVName").GetComponent<UIButton>();
-					string a1 = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Dub", UserFile.Instance.m_hasRoleDicContent);
-					p.renderer.material.mainTexture = Resources.Load<Texture>("Images/"+a1);
+					GameObject nameObj = tempArmySelectedButton.transform.Find("Desc").Find("name").gameObject;
+					nameObj.GetComponent<SpriteText>().Text = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Name", UserFile.Instance.m_hasRoleDicContent);
+					UIButton cvName = tempArmySelectedButton.transform.Find("Image").Find("CVName").GetComponent<UIButton>();
+					string dub = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Dub", UserFile.Instance.m_hasRoleDicContent);
+					cvName.renderer.material.mainTexture = Resources.Load<Texture>("Images/"+dub);
 
-					GameObject o2 = o.transform.Find("jieshao").gameObject;
-					o2.GetComponent<TextMesh>().text = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Introduce", UserFile.Instance.m_hasRoleDicContent);
-					GameObject o3 = tempArmySelectedButton.transform.Find("Desc").Find("skill").gameObject;
-					GameObject o4 = o3.transform.Find("skillname").gameObject;
+					GameObject introduceObj = nameObj.transform.Find("jieshao").gameObject;
+					introduceObj.GetComponent<TextMesh>().text = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Introduce", UserFile.Instance.m_hasRoleDicContent);
+					GameObject skillObj = tempArmySelectedButton.transform.Find("Desc").Find("skill").gameObject;
+					GameObject skillNameObj = skillObj.transform.Find("skillname").gameObject;
 
-					o4.GetComponent<SpriteText>().Text = UserFile.Instance.ReadString(m_ArmySkillIDArr[i], "SkillName", UserFile.Instance.m_hasSkillDicContent);
+					skillNameObj.GetComponent<SpriteText>().Text = UserFile.Instance.ReadString(m_ArmySkillIDArr[i], "SkillName", UserFile.Instance.m_hasSkillDicContent);
 					// The check is on character count. A five-character skill name widens Line2.
 					if(UserFile.Instance.ReadString(m_ArmySkillIDArr[i], "SkillName", UserFile.Instance.m_hasSkillDicContent).Length == 5) //这个5需要的是字符串的长度 而不是占用格子的数量
 					{
 						tempArmySelectedButton.transform.Find("Desc").Find("Line2").transform.localScale= new Vector3(1.3f,1.16f,1f);
 					}
-					GameObject o5 = o3.transform.Find("jieshao").gameObject;
-					string i10=UserFile.Instance.ReadString(m_ArmySkillIDArr[i], "Description", UserFile.Instance.m_hasSkillDicContent);
+					GameObject skillDescObj = skillObj.transform.Find("jieshao").gameObject;
+					string skillDesc=UserFile.Instance.ReadString(m_ArmySkillIDArr[i], "Description", UserFile.Instance.m_hasSkillDicContent);
 			
 					// A description longer than 14 characters gets a line break after its 15th
 					// character. For example, a 20-character text splits 15 + 5. At exactly 15
 					// characters the break is appended at the end.
-					if(i10.Length>14){
-						i10=i10.Insert(15,"\n");
+					if(skillDesc.Length>14){
+						skillDesc=skillDesc.Insert(15,"\n");
 					}
-					o5.GetComponent<TextMesh>().text = i10;
+					skillDescObj.GetComponent<TextMesh>().text = skillDesc;
 				}
 				m_ObjArmy[i].SetActive(false);
 				//加入单兵作战梅子渲染判定
-				if(m_gameLevel == UnLockLevel){
+				if(gameLevel == UnLockLevel){
 					IUIObject tempObj = new UIButton();
 					if(m_arrSelectedArmyArray != null)
 					{
@@ -370,23 +370,23 @@ public class ArmySelectControl : MonoBehaviour
 					tempArmySelectedButton.name = "NoShowarmyprefab"+i;
 
 					//使用2d画面替代3dtext
-					UIButton a = tempArmySelectedButton.transform.Find("Image").Find("ArmyImage").GetComponent<UIButton>();
-					a.SetTexture(ArmySelectTexture[i]);
+					UIButton armyImage = tempArmySelectedButton.transform.Find("Image").Find("ArmyImage").GetComponent<UIButton>();
+					armyImage.SetTexture(ArmySelectTexture[i]);
 
-					UIButton c = tempArmySelectedButton.transform.Find("Image").Find("ArmyImageShade").GetComponent<UIButton>();
-					c.SetTexture(ArmySelectTexture[i]);
+					UIButton armyImageShade = tempArmySelectedButton.transform.Find("Image").Find("ArmyImageShade").GetComponent<UIButton>();
+					armyImageShade.SetTexture(ArmySelectTexture[i]);
 
-					UIButton p = tempArmySelectedButton.transform.Find("Image").Find("CVName").GetComponent<UIButton>();
-					string a1 = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Dub", UserFile.Instance.m_hasRoleDicContent);
-					p.renderer.material.mainTexture = Resources.Load<Texture>("Images/"+a1);
+					UIButton cvName = tempArmySelectedButton.transform.Find("Image").Find("CVName").GetComponent<UIButton>();
+					string dub = UserFile.Instance.ReadString(m_ArmyIDArr[i], "Dub", UserFile.Instance.m_hasRoleDicContent);
+					cvName.renderer.material.mainTexture = Resources.Load<Texture>("Images/"+dub);
 
 
 					//修改为2d
 
-					GameObject o = tempArmySelectedButton.transform.Find("Desc").Find("name").gameObject;
-					(o.GetComponent<UIButton>()).SetTexture(ArmyName[i]);
-					SpriteText o2 = tempArmySelectedButton.transform.Find("Desc").Find("Level").GetComponent<SpriteText>();
-					o2.text = UnLockLevel.ToString();
+					GameObject nameObj = tempArmySelectedButton.transform.Find("Desc").Find("name").gameObject;
+					(nameObj.GetComponent<UIButton>()).SetTexture(ArmyName[i]);
+					SpriteText unlockLevelText = tempArmySelectedButton.transform.Find("Desc").Find("Level").GetComponent<SpriteText>();
+					unlockLevelText.text = UnLockLevel.ToString();
 				}
 				m_ObjArmy[i].SetActive(false);
 			}
@@ -425,7 +425,7 @@ public class ArmySelectControl : MonoBehaviour
 	private void AddArmy(IUIObject obj)
 	{
 		Dictionary<string, string> temp = (Dictionary<string, string>)(((IEZDragDrop) obj).Data);
-		bool flag = false;
+		bool placed = false;
 		if(!CheckArmyInList(temp))
 		{
 			//人加入队列音效
@@ -438,7 +438,7 @@ public class ArmySelectControl : MonoBehaviour
 				Dictionary<string, string> tempDictionary = (Dictionary<string, string>)m_arrSelectedArmyArray[i];
 				if(tempDictionary["id"] == string.Empty)
 				{
-					flag = true;
+					placed = true;
 					Transform icon = m_ObjSelectArmyArrPrefab[i].transform.Find("back/icon");
 					//换成UIButton对象
 					UIButton hide = m_HideX[i];
@@ -480,8 +480,8 @@ public class ArmySelectControl : MonoBehaviour
 					break;
 				}
 			}
-			// flag is false only if no empty slot was found, meaning the team is full.
-			if(!flag)
+			// placed is false only if no empty slot was found, meaning the team is full.
+			if(!placed)
 			{
 				AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
 				AudioManager.Instance.Play(Resources.Load("Music/sound_pub_9") as AudioClip);
@@ -499,7 +499,7 @@ public class ArmySelectControl : MonoBehaviour
 	
 	private bool CheckArmyInList(Dictionary<string, string> objDict)
 	{
-		bool flag = false;
+		bool found = false;
 		// This reloads the team from the profile, replacing the field as a side effect. Membership
 		// is matched by "id" alone.
 		m_arrSelectedArmyArray = m_UserProfileManager.getSelectedArmy();
@@ -508,10 +508,10 @@ public class ArmySelectControl : MonoBehaviour
 			Dictionary<string, string> tempDictionary = (Dictionary<string, string>)m_arrSelectedArmyArray[i];
 			if(objDict["id"] == tempDictionary["id"])
 			{
-				flag = true;
+				found = true;
 			}
 		}
-		return flag;
+		return found;
 	}
 	
 	public void UpdateNum()
@@ -528,11 +528,11 @@ public class ArmySelectControl : MonoBehaviour
 				continue;
 			}
 			GameObject attack = m_ObjArmy[i].transform.Find("Desc").Find("attack").gameObject;
-			GameObject num = attack.transform.Find("num").gameObject;
-			num.GetComponent<SpriteText>().Text = AttackAndLife(m_ArmyIDArr[i], "Attack").ToString();
+			GameObject attackNum = attack.transform.Find("num").gameObject;
+			attackNum.GetComponent<SpriteText>().Text = AttackAndLife(m_ArmyIDArr[i], "Attack").ToString();
 			GameObject heal = m_ObjArmy[i].transform.Find("Desc").Find("heal").gameObject;
-			GameObject num1 = heal.transform.Find("num").gameObject;
-			num1.GetComponent<SpriteText>().Text = AttackAndLife(m_ArmyIDArr[i], "Blood").ToString();
+			GameObject healNum = heal.transform.Find("num").gameObject;
+			healNum.GetComponent<SpriteText>().Text = AttackAndLife(m_ArmyIDArr[i], "Blood").ToString();
 			GameObject step = m_ObjArmy[i].transform.Find("Desc").Find("jieji").gameObject;
 			int order = GetMeiziData.instance.GetMeiZiOrder(int.Parse(m_ArmyIDArr[i]));
 			CheckOrder(step, order);
@@ -588,8 +588,7 @@ public class ArmySelectControl : MonoBehaviour
 		int tempCorrect = int.Parse(UserFile.Instance.ReadString(id, key+"Correct", UserFile.Instance.m_hasRoleDicContent));
 		// The stat is base plus the increment per grade above 1. For example, with base 100,
 		// increment 8 and grade 5, the result is 100 + 4*8 = 132.
-		int val = tempBase + ((GetMeiziData.instance.GetMeiZiGrade(int.Parse(id)) - 1) * tempCorrect);
-		return val;
+		return tempBase + ((GetMeiziData.instance.GetMeiZiGrade(int.Parse(id)) - 1) * tempCorrect);
 	}
 	
 	private void CheckOrder(GameObject step, int order)
@@ -653,26 +652,26 @@ public class ArmySelectControl : MonoBehaviour
 		{
 			// Each slide starts 500 left for the image and 900 right for the details, then moves
 			// back to the rest position recorded in Start.
-			leftTrans.localPosition = unlockImagePos - new Vector3(500f, 0f, 0f);
-			rightTrans.localPosition = unlockDescPos + new Vector3(900f, 0f, 0f);
-			AnimationController.instance.DoTranslateTo(leftTrans.gameObject, unlockImagePos, time, _delay, null, type, true);
+			leftTrans.localPosition = lockedImagePos - new Vector3(500f, 0f, 0f);
+			rightTrans.localPosition = lockedDescPos + new Vector3(900f, 0f, 0f);
+			AnimationController.instance.DoTranslateTo(leftTrans.gameObject, lockedImagePos, time, _delay, null, type, true);
 
-			AnimationController.instance.DoTranslateTo(rightTrans.gameObject, unlockDescPos, time, _delay, null, type, true);
+			AnimationController.instance.DoTranslateTo(rightTrans.gameObject, lockedDescPos, time, _delay, null, type, true);
 		}
 		else
 		{
-			leftTrans.localPosition = lockImagePos - new Vector3(500f, 0f, 0f);
-		    rightTrans.localPosition = lockDescPos + new Vector3(900f, 0f, 0f);
+			leftTrans.localPosition = unlockedImagePos - new Vector3(500f, 0f, 0f);
+		    rightTrans.localPosition = unlockedDescPos + new Vector3(900f, 0f, 0f);
 			// For unlocked pages, paging is blocked until the image slide ends, and its callback
 			// re-enables both buttons.
 			RightButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 			LeftButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
-			AnimationController.instance.DoTranslateTo(leftTrans.gameObject, lockImagePos, time, _delay, delegate(){
+			AnimationController.instance.DoTranslateTo(leftTrans.gameObject, unlockedImagePos, time, _delay, delegate(){
 					RightButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 					LeftButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}, type, true);	
 			
-			AnimationController.instance.DoTranslateTo(rightTrans.gameObject, lockDescPos, time, _delay, null, type, true);
+			AnimationController.instance.DoTranslateTo(rightTrans.gameObject, unlockedDescPos, time, _delay, null, type, true);
 		}
 		theBtn = rightTrans.Find("button");
 
