@@ -23,7 +23,7 @@ public class ChooseControl : MonoBehaviour {
 	public GameObject mainMeiZi;
 	public UIButton lurenjia;
 	public Color color;
-	private GetMeiziData instance;
+	private GetMeiziData meiziData;
 	private Dictionary<string,string>  m_hasMeiZiDateTabel;
 	
 	private int currentLevel;
@@ -35,7 +35,7 @@ public class ChooseControl : MonoBehaviour {
 	private ArrayList selectedArmyArray;
 	private UserProfileManager _UserProfileManager;
 	
-	private ArrayList list;
+	private ArrayList teamIds;
 	private bool isJoin;
 	
 	public GameObject AdvPanel;
@@ -63,14 +63,14 @@ public class ChooseControl : MonoBehaviour {
 	
 	public void Init()
 	{
-		instance = GetMeiziData._instance;
+		meiziData = GetMeiziData._instance;
 		
-		m_hasMeiZiDateTabel = instance.m_hasMeiZiDateTabel;
+		m_hasMeiZiDateTabel = meiziData.m_hasMeiZiDateTabel;
 		
 		_UserProfileManager = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
 		selectedArmyArray = _UserProfileManager.getSelectedArmy();
 		
-		list = new ArrayList();
+		teamIds = new ArrayList();
 		
 		for (int i = 0; i < selectedArmyArray.Count; i++)
 		{
@@ -79,7 +79,7 @@ public class ChooseControl : MonoBehaviour {
 			// Entries with an empty id are skipped, so empty team slots never count as members.
 			if (army["id"] != string.Empty)
 			{
-				list.Add(army["id"]);
+				teamIds.Add(army["id"]);
 			}
 		}
 		
@@ -98,7 +98,7 @@ public class ChooseControl : MonoBehaviour {
 	void OnCompelete_OnLurenjiaClick()
 	{
 		// This id is passed to PlayAudio, so the role table needs a ResearchAudioId entry for it.
-		int  research = (int)1000000;
+		int  research = 1000000;
 		mainMeiZi.SetActive(false);
 		mainResearch.SetActive(true);
 		PlayAudio(research);
@@ -118,7 +118,7 @@ public class ChooseControl : MonoBehaviour {
 			_UserProfileManager = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
             selectedArmyArray = _UserProfileManager.getSelectedArmy();
 		
-		     list = new ArrayList();
+		     teamIds = new ArrayList();
 		
 		    for (int i = 0; i < selectedArmyArray.Count; i++)
 		    {
@@ -126,12 +126,12 @@ public class ChooseControl : MonoBehaviour {
 		    	army = (Dictionary<string,string>)selectedArmyArray[i];
 			    if (army["id"] != string.Empty)
 			    {
-				list.Add(army["id"]);
+				teamIds.Add(army["id"]);
 			    }
 		    }
 			
 			// With no team members isJoin is cleared, so no heroine stays marked as joined.
-			if(list.Count == 0)
+			if(teamIds.Count == 0)
 				isJoin = false;
 		}
 		
@@ -179,7 +179,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000011;
+			beClickId = 1000011;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -192,7 +192,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000003;
+			beClickId = 1000003;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -204,7 +204,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000008;
+			beClickId = 1000008;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -216,7 +216,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000009;
+			beClickId = 1000009;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -228,7 +228,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000006;
+			beClickId = 1000006;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -240,7 +240,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000004;
+			beClickId = 1000004;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -252,7 +252,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000010;
+			beClickId = 1000010;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -264,7 +264,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000005;
+			beClickId = 1000005;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -276,7 +276,7 @@ public class ChooseControl : MonoBehaviour {
 		{
 			if(iUIObj.gameObject.tag == "lock")return;
 			
-			beClickId = (int)1000007;
+			beClickId = 1000007;
 			MeiZiAdvAndR.SetActive(true);
 			GameObject.Find("MeiZiUpControl").GetComponent<MeiZiUpControl>().ShowMeiZiUp();
 			MeiZiChoose.SetActive(false);
@@ -294,7 +294,7 @@ public class ChooseControl : MonoBehaviour {
 		_UserProfileManager = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
 		selectedArmyArray = _UserProfileManager.getSelectedArmy();
 		
-		list = new ArrayList();
+		teamIds = new ArrayList();
 		
 		for (int i = 0; i < selectedArmyArray.Count; i++)
 		{
@@ -302,7 +302,7 @@ public class ChooseControl : MonoBehaviour {
 		    army = (Dictionary<string,string>)selectedArmyArray[i];
 			if (army["id"] != string.Empty)
 			{
-				list.Add(army["id"]);
+				teamIds.Add(army["id"]);
 			}
 		}
 		
@@ -338,13 +338,13 @@ public class ChooseControl : MonoBehaviour {
 		string[] meiZiInforArray = meiZiInfor.Split('\'');
 						
 						
-		string currentGrand = meiZiInforArray[0];
+		string currentGrade = meiZiInforArray[0];
 						
 	    string currentOrder = meiZiInforArray[1];
 						
 						
 						
-	    go.transform.Find("tagName").Find("Grade").GetComponent<SpriteText>().Text = "LV."+currentGrand;
+	    go.transform.Find("tagName").Find("Grade").GetComponent<SpriteText>().Text = "LV."+currentGrade;
 						
 	    go.transform.Find("tagName").Find("Order").GetComponent<SpriteText>().Text = currentOrder;
 						
@@ -352,8 +352,8 @@ public class ChooseControl : MonoBehaviour {
 							// order-1. Any other value, negatives included, is blue and shows
 							// order-5. Example: 3 gives green "2" and 7 gives blue "2". Orders 1
 							// and 5 hide the number.
-							int color = int.Parse(currentOrder);
-							if(color == 0)
+							int order = int.Parse(currentOrder);
+							if(order == 0)
 							{
 								go.transform.Find("tagName").Find("goColour").gameObject.SetActive(false);
 								
@@ -361,7 +361,7 @@ public class ChooseControl : MonoBehaviour {
 								
 								go.transform.Find("tagName").renderer.material.mainTexture = Resources.Load("MatTexture/infoWhite") as Texture;
 							}
-							else if(1<= color && color <= 4)
+							else if(1<= order && order <= 4)
 							{
 							    go.transform.Find("tagName").Find("goColour").gameObject.SetActive(true);
 								
@@ -394,9 +394,9 @@ public class ChooseControl : MonoBehaviour {
 							}	
 							
 							// The UnLock value must parse as an int, or int.Parse throws.
-							int unLockID = int.Parse(UserFile.Instance.ReadString(id.ToString(),"UnLock",UserFile.Instance.m_hasRoleDicContent));
+							int unlockLevel = int.Parse(UserFile.Instance.ReadString(id.ToString(),"UnLock",UserFile.Instance.m_hasRoleDicContent));
 							// A heroine is unlocked once the saved level reaches her UnLock value.
-							if(currentLevel >= unLockID)
+							if(currentLevel >= unlockLevel)
 							{
 								go.renderer.material.color = Color.white;
 							    go.transform.Find("tagName").gameObject.SetActive(true);
@@ -407,11 +407,11 @@ public class ChooseControl : MonoBehaviour {
 								
 								
 								// The search stops at the first match. An empty list skips the
-								// loop and leaves isJoin as it was, which the list.Count check
+								// loop and leaves isJoin as it was, which the teamIds.Count check
 								// below covers.
-								for(int i = 0; i < list.Count; i ++)
+								for(int i = 0; i < teamIds.Count; i ++)
 								{
-									if(int.Parse(list[i].ToString()) == id)
+									if(int.Parse(teamIds[i].ToString()) == id)
 									{
 										isJoin = true;
 										break;
@@ -432,7 +432,7 @@ public class ChooseControl : MonoBehaviour {
 									
 									// With an empty team the joined mark is hidden no matter what
 									// isJoin holds.
-									if(list.Count == 0)
+									if(teamIds.Count == 0)
 										go.transform.Find("tagName").Find("haveJoin").gameObject.SetActive(false);
 								}
 							
@@ -448,8 +448,8 @@ public class ChooseControl : MonoBehaviour {
 							
 							    go.transform.FindChild("unlockTime").gameObject.SetActive(true);
 							
-							    // Shows unLockID inside the label text.
-							    go.transform.FindChild("unlockTime").GetComponent<SpriteText>().Text ="第"+unLockID+"关开启";
+							    // Shows unlockLevel inside the label text.
+							    go.transform.FindChild("unlockTime").GetComponent<SpriteText>().Text ="第"+unlockLevel+"关开启";
 								
 							    go.transform.FindChild("lockMeiZiName").gameObject.SetActive(true);
 							}
