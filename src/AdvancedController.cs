@@ -84,7 +84,7 @@ public class AdvancedController : MonoBehaviour {
 	
 	public SpriteText needGoldNum;
 	
-	private MaterialControl instance;
+	private MaterialControl materialControl;
 	
 	public UIButton UpAdvancedBtn;
 	/// <summary>
@@ -178,9 +178,9 @@ public class AdvancedController : MonoBehaviour {
 		
 		currentMaterialNumber = 0;
 		
-		instance = MaterialControl.instance;
+		materialControl = MaterialControl.instance;
 		
-		materialDic = instance.m_hasMaterialTabel;
+		materialDic = materialControl.m_hasMaterialTabel;
 		
 		if (equipmentType == EnumController.EquipmentType.Mask)
 		{
@@ -219,7 +219,7 @@ public class AdvancedController : MonoBehaviour {
 		
 		materialIcon.renderer.material.mainTexture = Resources.Load("MatTexture/" + materialIconName) as Texture;
 		
-		EnumController.MaterialRank matRank  = (EnumController.MaterialRank) (int.Parse(UserFile.Instance.ReadString(currentMaterial[1].ToString(), "Rank", UserFile.Instance.m_hasGoodsDicContent)));
+		EnumController.MaterialRank matRank  = (EnumController.MaterialRank) (int.Parse(UserFile.Instance.ReadString(currentMaterial[1], "Rank", UserFile.Instance.m_hasGoodsDicContent)));
 		
 		if (matRank ==  EnumController.MaterialRank.White)
 		{		
@@ -409,13 +409,13 @@ public class AdvancedController : MonoBehaviour {
 		{
 			// Both ASCII and full-width semicolons separate ranks so either form in the data
 			// works.
-			string[] materialArrry = keyWordContent.Split(new char[] { ';', '；'});
+			string[] materialEntries = keyWordContent.Split(new char[] { ';', '；'});
 			
 			///便利每个材料，通过逗号分割材料
-			for (int i = 0; i < materialArrry.Length; i ++)
+			for (int i = 0; i < materialEntries.Length; i ++)
 			{
 				///通过分割材料得到的单个数组，单个数组中每个值表示此阶升阶需要的货币，材料类型Id,材料数量
-				materialList.Add(UserUpGrade.StringArrayToIList<string>(materialArrry[i].Split(new char[] { ',', '’', '\'' })));
+				materialList.Add(UserUpGrade.StringArrayToIList<string>(materialEntries[i].Split(new char[] { ',', '’', '\'' })));
 			}
 			
 			return materialList;
@@ -481,9 +481,9 @@ public class AdvancedController : MonoBehaviour {
 				return;
 			}
 			
-			int oddGrowth = CommonMethods.UserGold.GetCoin() - int.Parse(currentMaterial[0]);
+			int coinsLeft = CommonMethods.UserGold.GetCoin() - int.Parse(currentMaterial[0]);
 			
-			if (oddGrowth < 0)
+			if (coinsLeft < 0)
 			{
 				background.SetActive(false);
 				advancedWeaponsPopupPanel.SetActive(false);
@@ -492,9 +492,9 @@ public class AdvancedController : MonoBehaviour {
 			}
 
 			// Stores the remaining count, e.g. owning 7 with 5 needed leaves 2.
-			instance.AddData(currentMaterial[1],currentMaterialNumber - needMaterialNumber);
-			instance.SaveData();
-			CommonMethods.UserGold.SaveCoin(oddGrowth);
+			materialControl.AddData(currentMaterial[1],currentMaterialNumber - needMaterialNumber);
+			materialControl.SaveData();
+			CommonMethods.UserGold.SaveCoin(coinsLeft);
 
 			// Stops a second click from spending materials again before the panel is rebuilt.
 			UpAdvancedBtn.controlIsEnabled = false;
