@@ -185,7 +185,7 @@ public class Initial : MonoBehaviour
 	{
 		/** 用于遍历后续显示xy **/
 		int mark = 0;
-		int tmp = 0;
+		int itemIndex = 0;
 		
 		forrestConfiguration = GameObject.Find ("ForrestConfiguration").GetComponent<FD_ForrestConfiguration> ();
 		userProfile = GameObject.Find ("UserProfile").GetComponent<UserProfileManager> ();
@@ -195,7 +195,7 @@ public class Initial : MonoBehaviour
 		foreach (string node in forrestArray) {
 			// Items are filled in the order of the configuration array. Having more configuration
 			// entries than items throws an index error.
-			GameObject item = items [tmp++];
+			GameObject item = items [itemIndex++];
 			
 			StarStrike_ObjectDefinition sso = forrestConfiguration.GetDefinition (node);
 			
@@ -444,7 +444,7 @@ public class Initial : MonoBehaviour
 					UIButton upgradeBtn = (UIButton)item.transform.Find ("UnlockText").GetComponent (typeof(UIButton));
 					
 					FD_ObjectLevelDefinition currentPart;//当前等级的信息
-					FD_ObjectLevelDefinition nextPartCoin = null;//升级时候的信息
+					FD_ObjectLevelDefinition nextPart = null;//升级时候的信息
 					
 					UIButton attriIcon = (UIButton)item.transform.Find ("AttriAndLevel").Find ("Attribute").Find ("AttriIcon").GetComponent ("UIButton");
 					int 
@@ -486,7 +486,7 @@ public class Initial : MonoBehaviour
 					}
 					// nextLevel is always at least 1 here, so index nextLevel-1 stays in range as
 					// long as the stored level does not go past the list length.
-					nextPartCoin = levelList [nextLevel - 1] as FD_ObjectLevelDefinition;
+					nextPart = levelList [nextLevel - 1] as FD_ObjectLevelDefinition;
 					SpriteText upGradeCoinText = (SpriteText)item.transform.Find ("BuyBtn").Find ("CoinVal").GetComponent ("SpriteText");
 					
 					/*** 当前等级属性 ***/
@@ -562,8 +562,8 @@ public class Initial : MonoBehaviour
 					
 					
 					
-					if (nextPartCoin != null && nextPartCoin.HasAttribute ("maxMinerals")) {
-						nextMaxMinerals = nextPartCoin.GetAttributeValue ("maxMinerals");
+					if (nextPart != null && nextPart.HasAttribute ("maxMinerals")) {
+						nextMaxMinerals = nextPart.GetAttributeValue ("maxMinerals");
 					}
 					partTable.Add ("nextMaxMinerals", nextMaxMinerals);
 					
@@ -571,9 +571,9 @@ public class Initial : MonoBehaviour
 					
 					// nextAttack and nextHealth are only added when a next entry exists.
 					// ShowUpGradePanel reads both keys.
-					if (nextPartCoin != null) {
-						int nextAttack = nextPartCoin.HasAttribute ("attack") ? int.Parse (nextPartCoin.GetAttributeValue ("attack")) : -1;
-						int nextHealth = nextPartCoin.HasAttribute ("health") ? int.Parse (nextPartCoin.GetAttributeValue ("health")) : -1;
+					if (nextPart != null) {
+						int nextAttack = nextPart.HasAttribute ("attack") ? int.Parse (nextPart.GetAttributeValue ("attack")) : -1;
+						int nextHealth = nextPart.HasAttribute ("health") ? int.Parse (nextPart.GetAttributeValue ("health")) : -1;
 						
 						partTable.Add ("nextAttack", nextAttack);
 						partTable.Add ("nextHealth", nextHealth);
@@ -626,8 +626,8 @@ public class Initial : MonoBehaviour
 		
 		int price = int.Parse (param ["price"].ToString ());
 		int userCoin = CommonMethods.UserGold.GetCoin ();
-		bool TrueOrFalse = price <= userCoin;
-		if (TrueOrFalse) {
+		bool canAfford = price <= userCoin;
+		if (canAfford) {
 			CommonMethods.UserGold.SaveCoin (userCoin - price);
 			// Buying this key sets level 2 instead of 1.
 			if (param ["key"].ToString ().Trim () == "Forrest5_lvl") {
@@ -646,7 +646,7 @@ public class Initial : MonoBehaviour
 				userProfile.setTotalSpAttackSlot (4);
 			}
 		}
-		if (TrueOrFalse) {    
+		if (canAfford) {    
 			LoadResourceController.ShowBuySuccessMessage ((p) => {
 				UpgradeSuccess.HideUpgrade ();
 				if (param ["key"].ToString ().Trim () == "Forrest5_lvl") {
@@ -749,13 +749,13 @@ public class Initial : MonoBehaviour
 		// Buying at nextLevelPrice saves nextLevel as the new stored level.
 		int price = int.Parse (param ["nextLevelPrice"].ToString ());
 		int userCoin = CommonMethods.UserGold.GetCoin ();
-		bool TrueOrFalse = price <= userCoin;
-		if (TrueOrFalse) {
+		bool canAfford = price <= userCoin;
+		if (canAfford) {
 			CommonMethods.UserGold.SaveCoin (userCoin - price);
 			PlayerPrefs.SetInt (param ["key"].ToString (), int.Parse (param ["nextLevel"].ToString ()));
 			ownerCoin.Text = CommonMethods.UserGold.GetCoin ().ToString ();
 		}
-		if (TrueOrFalse) {
+		if (canAfford) {
 			LoadResourceController.ShowUpGradeSuccessMessage ((p) => {
 				OnCancleBtnClick (null);
 				UpgradeSuccess.HideUpgrade ();
@@ -825,23 +825,23 @@ public class Initial : MonoBehaviour
 	/// 获取对应等级下的属性 
 	/// 如果计算结果为0，则返回-1
 	/// </summary>
-	public static int GetAttri (int level, int baseAttr, int correntAttr)
+	public static int GetAttri (int level, int baseAttr, int correctAttr)
 	{
 		// The stat is base + increment × (level − 1). For example, base 50, increment 5, level 3
 		// gives 60. A result of exactly 0 becomes -1, which means the stat is not present.
-		int tmp = baseAttr + correntAttr * (level - 1);
-		return tmp == 0 ? -1 : tmp;
+		int value = baseAttr + correctAttr * (level - 1);
+		return value == 0 ? -1 : value;
 	}
 	
 	/// <summary>
 	/// 获取对应等级下的升级所需费用
 	/// 如果计算结果为0，则返回-1
 	/// </summary>
-	public static int GetUpGradeCoin (int level, int baseAttr, int correntAttr)
+	public static int GetUpGradeCoin (int level, int baseAttr, int correctAttr)
 	{
 		// This uses the same formula for cost. A zero cost becomes -1.
-		int tmp = baseAttr + correntAttr * (level - 1);
-		return tmp == 0 ? -1 : tmp;
+		int value = baseAttr + correctAttr * (level - 1);
+		return value == 0 ? -1 : value;
 	}
 	
 	/// <summary>
@@ -850,7 +850,7 @@ public class Initial : MonoBehaviour
 	public static int GetPandaBlood (string gameObjName)
 	{
 		int level;
-		int randonSeed = 0;
+		int blood = 0;
 		FD_ForrestConfiguration forrestConfiguration = GameObject.Find (gameObjName).GetComponent<FD_ForrestConfiguration> ();
 		StarStrike_ObjectDefinition pandaDef = forrestConfiguration.GetDefinition ("01Trees");
 		// A missing key reads as 0, and levels below 1 are treated as level 1.
@@ -861,12 +861,12 @@ public class Initial : MonoBehaviour
 		
 		int baseBlood = int.Parse (pandaDef.GetAttributeValue ("baseBlood"));
 		int correctBlood = int.Parse (pandaDef.GetAttributeValue ("correctBlood"));
-		randonSeed = baseBlood + correctBlood * (level - 1);
+		blood = baseBlood + correctBlood * (level - 1);
 		// A non-positive result throws instead of returning an unusable health value.
-		if (randonSeed <= 0) {
+		if (blood <= 0) {
 			throw new Exception ("熊猫血量不能小于等于0！");
 		}
-		return randonSeed;
+		return blood;
 	}
 
     private void OnLeftBtnClick (IUIObject obj)
