@@ -25,8 +25,8 @@ public class InitialCommonController : MonoBehaviour {
 	/// meaningful after Start has run.
 	/// </summary>
 	void Start () {
-		maskID =1000001.ToString(); 
-		staffID = 1000002.ToString();
+		maskID =((int)EquipmentType.Mask).ToString(); 
+		staffID = ((int)EquipmentType.Staff).ToString();
 		attackBase = UserUpGrade.GetValue(staffID, "AttackBase");
 		attackCorrect = UserUpGrade.GetValue(staffID, "AttackCorrect");
 		bloodBase = UserUpGrade.GetValue(maskID, "BloodBase");
@@ -144,49 +144,49 @@ public class InitialEquipmentController : MonoBehaviour {
 			coin.Text = UserUpGrade.GetTotalGoldForUpGrade(curLevel, upgradeUseMoneyBase, upgradeUseMoneyCorrect).ToString();	
 		}
 		
-		string level2 = string.Empty;
-		string level3 = string.Empty;
+		string rankColour = string.Empty;
+		string rankNumber = string.Empty;
 		// The cap maps to a rank colour and a sub-number, for example cap 35 gives green 2 and cap
 		// 45 gives plain blue. Any cap not in this list throws.
 		if(maxLevel == 20){
-			level2 = "white";
-			level3 = string.Empty;
+			rankColour = "white";
+			rankNumber = string.Empty;
 		} else if(maxLevel == 25){
-			level2 = "green";
-			level3 = string.Empty;
+			rankColour = "green";
+			rankNumber = string.Empty;
 		} else if(maxLevel == 30){
-			level2 = "green";
-			level3 = "1";
+			rankColour = "green";
+			rankNumber = "1";
 		} else if(maxLevel == 35){
-			level2 = "green";
-			level3 = "2";
+			rankColour = "green";
+			rankNumber = "2";
 		} else if(maxLevel == 40){
-			level2 = "green";
-			level3 = "3";
+			rankColour = "green";
+			rankNumber = "3";
 		} else if(maxLevel == 45){
-			level2 = "blue";
-			level3 = string.Empty;
+			rankColour = "blue";
+			rankNumber = string.Empty;
 		} else if(maxLevel == 50){
-			level2 = "blue";
-			level3 = "1";
+			rankColour = "blue";
+			rankNumber = "1";
 		} else if(maxLevel == 55){
-			level2 = "blue";
-			level3 = "2";
+			rankColour = "blue";
+			rankNumber = "2";
 		} else if(maxLevel == 60){
-			level2 = "blue";
-			level3 = "3";
+			rankColour = "blue";
+			rankNumber = "3";
 		} else {
 			throw new System.Exception("已经不能再升阶了！");
 		}
 		
-		rankIcon.renderer.material.mainTexture = Resources.Load<Texture2D>("RoleUpGrade/" + level2);
+		rankIcon.renderer.material.mainTexture = Resources.Load<Texture2D>("RoleUpGrade/" + rankColour);
 		// The white rank has no badge, so the icon is hidden.
-		if(level2 == "white"){
+		if(rankColour == "white"){
 			rankIcon.gameObject.SetActive(false);
 		} else {
 			rankIcon.gameObject.SetActive(true);
 		}
-		rankNum.Text = level3;
+		rankNum.Text = rankNumber;
 		
 		// Runs last so that at level 60 it overrides every button state set above.
 		if(curLevel == 60)
