@@ -18,8 +18,7 @@ namespace UserUp
 		public static int GetEquipmentBloodAttri(int level, int bloodBase, int bloodCorrect)
 		{
 			//计算利用公式获取的血量
-			int resultBlood = bloodBase + bloodCorrect * (level - 1);
-			return resultBlood;
+			return bloodBase + bloodCorrect * (level - 1);
 		}
 
 
@@ -33,8 +32,7 @@ namespace UserUp
 		public static int GetEquipmentAttackAttri(int level, int attackBase, int attackCorrect)
 		{
 			//计算对应层级的装备攻击力
-			int resultAttack = attackBase + attackCorrect * (level - 1);
-			return resultAttack;
+			return attackBase + attackCorrect * (level - 1);
 		}
 
 
@@ -48,8 +46,7 @@ namespace UserUp
 		public static int GetTotalGoldForUpGrade(int level, int upgradeUseMoneyBase, int upgradeUseMoneyCorrect)
 		{
 			//计算总的花费
-			int result = upgradeUseMoneyBase + upgradeUseMoneyCorrect * (level - 1);
-			return result;
+			return upgradeUseMoneyBase + upgradeUseMoneyCorrect * (level - 1);
 		}
 
 
@@ -64,8 +61,7 @@ namespace UserUp
 		{
 			// Level 1 yields the base. With base 100, correct 20 and level 5: 100 + 20 * 4 = 180.
 			// Level 0 yields base minus correct.
-			int result = baseNum + correctNum * (level - 1);
-			return result;
+			return baseNum + correctNum * (level - 1);
 		}
 
 
@@ -122,8 +118,7 @@ namespace UserUp
         public static List<string> ConvertToIList(string gameID, string keyWord)
         {
             List<string> newList = new List<string>();//新建一个列表
-            string str = string.Empty;
-			str = UserFile.Instance.ReadString(gameID, keyWord, UserFile.Instance.m_hasRoleDicContent);
+            string str = UserFile.Instance.ReadString(gameID, keyWord, UserFile.Instance.m_hasRoleDicContent);
 
 			if (!string.IsNullOrEmpty(str))
 			{
@@ -347,11 +342,10 @@ namespace UserUp
             int staffLevel = Equipment.Staff.GetLevel();
             // Uses the same base + correct * (level - 1) rule as GetEquipmentAttackAttri. Missing
             // config values count as 0.
-            int attackBase = UserUpGrade.GetValue(1000002.ToString(), "AttackBase");
-            int attackCorrect = UserUpGrade.GetValue(1000002.ToString(), "AttackCorrect");
+            int attackBase = UserUpGrade.GetValue(((int)EquipmentType.Staff).ToString(), "AttackBase");
+            int attackCorrect = UserUpGrade.GetValue(((int)EquipmentType.Staff).ToString(), "AttackCorrect");
             //根据获得升级后的攻击力
-            int staffAttack = attackBase + attackCorrect * (staffLevel - 1);
-            return staffAttack;
+            return attackBase + attackCorrect * (staffLevel - 1);
 
         }
 
@@ -363,10 +357,9 @@ namespace UserUp
         {
             int maskLevel = Equipment.Mask.GetLevel();
             // Mask config sits under ID 1000001, and missing values count as 0.
-            int bloodBase = UserUpGrade.GetValue(1000001.ToString(), "BloodBase");
-            int bloodCorrect = UserUpGrade.GetValue(1000001.ToString(), "BloodCorrect");
-            int maskAttack = bloodBase + bloodCorrect * (maskLevel - 1);
-            return maskAttack;
+            int bloodBase = UserUpGrade.GetValue(((int)EquipmentType.Mask).ToString(), "BloodBase");
+            int bloodCorrect = UserUpGrade.GetValue(((int)EquipmentType.Mask).ToString(), "BloodCorrect");
+            return bloodBase + bloodCorrect * (maskLevel - 1);
         }
 
 
