@@ -121,7 +121,7 @@ public class MeiZiUpControl : MonoBehaviour
     private int advCostCoin;
     private int advMatId;
     private int advMatCount;
-    private int max;
+    private int maxGrade;
     private int baseWhiteOneMater;
     private int baseWhiteTwoMater;
     private int baseWhiteThirdMater;
@@ -145,10 +145,10 @@ public class MeiZiUpControl : MonoBehaviour
     public int[] blueMatArr;
     private int matOneId;
     private int matTwoId;
-    private int mattirdId;
+    private int matThirdId;
     private int matOneNum;
     private int matTwoNum;
-    private int mattirdNum;
+    private int matThirdNum;
     private bool isDoR = true;
     private Vector3[] vArr = new Vector3[4];
     private float delay = 0.1f;
@@ -173,7 +173,7 @@ public class MeiZiUpControl : MonoBehaviour
         mat3Button.SetValueChangedDelegate(ShowMatFrom);
         matFromBtn.SetValueChangedDelegate(HideShowFrom);
         originalScale = showMatFromPanel.transform.localScale;
-        RemenberPs();
+        RememberTipPositions();
     }
 
     private Transform GetTipTexts()
@@ -191,7 +191,7 @@ public class MeiZiUpControl : MonoBehaviour
     /// Stores the first tip positions so DoShow can restore them. It writes one slot per child of
     /// AllTiShiText, so more than four children overflows vArr.
     /// </summary>
-    private void RemenberPs()
+    private void RememberTipPositions()
     {
         Transform tips = GetTipTexts();
         for (int i = 1; i <= tips.childCount; i++)
@@ -204,10 +204,10 @@ public class MeiZiUpControl : MonoBehaviour
     /// isOutside lets other screens open the panel for a given material id. Otherwise the id comes
     /// from which slot was clicked, found through the clicked object's grandparent name.
     /// </summary>
-    public void DoShow(IUIObject obj, bool isOutside = false, int BeCliId = 0)
+    public void DoShow(IUIObject obj, bool isOutside = false, int matId = 0)
     {
         // Tip texts may have been shifted by an earlier showing of "IsBigBossPicToRight", so they
-        // are reset to the positions stored in RemenberPs.
+        // are reset to the positions stored in RememberTipPositions.
         Transform tips = GetTipTexts();
         for (int i = 1; i <= vArr.Length; i++)
         {
@@ -235,12 +235,12 @@ public class MeiZiUpControl : MonoBehaviour
             }
             else
             {
-                BeClickMatId = mattirdId;
+                BeClickMatId = matThirdId;
             }
         }
         else
         {
-            BeClickMatId = BeCliId;
+            BeClickMatId = matId;
         }
         GetCommonLevelId(BeClickMatId);
         GetBossId(BeClickMatId);
@@ -730,7 +730,7 @@ public class MeiZiUpControl : MonoBehaviour
             SetOrderIcon(goAfterOrder, afterOrderLabel, true, "MatTexture/Blue");
             afterOrderLabel.Text = (order - 4).ToString();
         }
-        afterMaxGradeLabel.Text = (max + 5).ToString();
+        afterMaxGradeLabel.Text = (maxGrade + 5).ToString();
         // Previews the skill after ranking up. Reaching orders 1 to 4 gives SkillC and order 5 or
         // higher gives SkillD, the same split as GetData.
         string skillKey = (order >= 0 && order <= 3) ? "SkillC" : "SkillD";
@@ -919,9 +919,9 @@ public class MeiZiUpControl : MonoBehaviour
         ReadCoin();
         int ownedOne = materialDic[matOneId.ToString()];
         int ownedTwo = materialDic[matTwoId.ToString()];
-        int ownedThird = materialDic[mattirdId.ToString()];
+        int ownedThird = materialDic[matThirdId.ToString()];
         // Every slot is compared, even hidden ones. A zero count always passes.
-        if (matOneNum > ownedOne || matTwoNum > ownedTwo || mattirdNum > ownedThird)
+        if (matOneNum > ownedOne || matTwoNum > ownedTwo || matThirdNum > ownedThird)
         {
             LoadResourceController.ShowShortOfMaterials();
         }
@@ -938,7 +938,7 @@ public class MeiZiUpControl : MonoBehaviour
             // or the lookups above throw.
             materialDic[matOneId.ToString()] -= matOneNum;
             materialDic[matTwoId.ToString()] -= matTwoNum;
-            materialDic[mattirdId.ToString()] -= mattirdNum;
+            materialDic[matThirdId.ToString()] -= matThirdNum;
             materialControl.SaveData();
             coin -= rCoin;
             PlayerPrefs.SetInt("coin", coin);
@@ -1079,14 +1079,14 @@ public class MeiZiUpControl : MonoBehaviour
     /// </summary>
     public void GetRange(int[] rangeArr, int grade, MeiZiUpControl.OrderType type)
     {
-        // max is read before the grade 60 check, so DoMeiZiAdv_OnComplete can still show max + 5
-        // as the new cap.
-        max = rangeArr[1];
+        // maxGrade is read before the grade 60 check, so DoMeiZiAdv_OnComplete can still show
+        // maxGrade + 5 as the new cap.
+        maxGrade = rangeArr[1];
         if (grade == 60)
         {
             return;
         }
-        if (grade == max)
+        if (grade == maxGrade)
         {
             isDoR = false;
             advCoin = advCostCoin;
@@ -1115,9 +1115,9 @@ public class MeiZiUpControl : MonoBehaviour
             {
                 AddMat(matTwoId, matTwoNum, 2);
             }
-            if (mattirdNum > 0)
+            if (matThirdNum > 0)
             {
-                AddMat(mattirdId, mattirdNum, 3);
+                AddMat(matThirdId, matThirdNum, 3);
             }
             upGradeText.SetActive(true);
             advancedText.SetActive(false);
@@ -1245,7 +1245,7 @@ public class MeiZiUpControl : MonoBehaviour
             baseWhiteTwoMater = int.Parse(bases[1]);
             matTwoId = whiteMatArr[1];
             baseWhiteThirdMater = int.Parse(bases[2]);
-            mattirdId = whiteMatArr[2];
+            matThirdId = whiteMatArr[2];
             string[] amends = UserFile.Instance.ReadString(key, "WhiteUpUseMatCorrect", UserFile.Instance.m_hasRoleDicContent).Split(';');
             amendWhiteOneMater = int.Parse(amends[0]);
             amendWhiteTwoMater = int.Parse(amends[1]);
@@ -1255,7 +1255,7 @@ public class MeiZiUpControl : MonoBehaviour
             // and 7.
             matOneNum = CostMater(grade, baseWhiteOneMater, amendWhiteOneMater, "w");
             matTwoNum = CostMater(grade, baseWhiteTwoMater, amendWhiteTwoMater, "g");
-            mattirdNum = CostMater(grade, baseWhiteThirdMater, amendWhiteThirdMater, "b");
+            matThirdNum = CostMater(grade, baseWhiteThirdMater, amendWhiteThirdMater, "b");
         }
         else if (orderType == MeiZiUpControl.OrderType.Green || orderType == MeiZiUpControl.OrderType.GreenOne
             || orderType == MeiZiUpControl.OrderType.GreenTwo || orderType == MeiZiUpControl.OrderType.GreenThird)
@@ -1266,14 +1266,14 @@ public class MeiZiUpControl : MonoBehaviour
             baseGreenTwoMater = int.Parse(bases[1]);
             matTwoId = greenMatArr[1];
             baseGreenThirdMater = int.Parse(bases[2]);
-            mattirdId = greenMatArr[2];
+            matThirdId = greenMatArr[2];
             string[] amends = UserFile.Instance.ReadString(key, "GreenUpUseMatCorrect", UserFile.Instance.m_hasRoleDicContent).Split(';');
             amendGreenOneMater = int.Parse(amends[0]);
             amendGreenTwoMater = int.Parse(amends[1]);
             amendGreenThirdMater = int.Parse(amends[2]);
             matOneNum = CostMater(grade, baseGreenOneMater, amendGreenOneMater, "w");
             matTwoNum = CostMater(grade, baseGreenTwoMater, amendGreenTwoMater, "g");
-            mattirdNum = CostMater(grade, baseGreenThirdMater, amendGreenThirdMater, "b");
+            matThirdNum = CostMater(grade, baseGreenThirdMater, amendGreenThirdMater, "b");
         }
         else
         {
@@ -1283,14 +1283,14 @@ public class MeiZiUpControl : MonoBehaviour
             baseBlueTwoMater = int.Parse(bases[1]);
             matTwoId = blueMatArr[1];
             baseBlueThirdMater = int.Parse(bases[2]);
-            mattirdId = blueMatArr[2];
+            matThirdId = blueMatArr[2];
             string[] amends = UserFile.Instance.ReadString(key, "BlueUpUseMatCorrect", UserFile.Instance.m_hasRoleDicContent).Split(';');
             amendBlueOneMater = int.Parse(amends[0]);
             amendBlueTwoMater = int.Parse(amends[1]);
             amendBlueThirdMater = int.Parse(amends[2]);
             matOneNum = CostMater(grade, baseBlueOneMater, amendBlueOneMater, "w");
             matTwoNum = CostMater(grade, baseBlueTwoMater, amendBlueTwoMater, "g");
-            mattirdNum = CostMater(grade, baseBlueThirdMater, amendBlueThirdMater, "b");
+            matThirdNum = CostMater(grade, baseBlueThirdMater, amendBlueThirdMater, "b");
         }
     }
 
