@@ -165,7 +165,7 @@ public class UpGradeController : MonoBehaviour {
 	public List<UIButton> materialIcon;
 	public List<SpriteText> totalMaterialNum;
 	public SpriteText needGoldNum;
-	MaterialControl instance;
+	MaterialControl materialControl;
 	
 	public UIButton upGradeBtn;
 	public static EnumController.EquipmentType equipmentType;
@@ -228,7 +228,7 @@ public class UpGradeController : MonoBehaviour {
 	public void Initial(){
 		upGradeBtn.controlIsEnabled = true;
 		string id = ((int)equipmentType).ToString();
-		instance = MaterialControl.instance;
+		materialControl = MaterialControl.instance;
 		attackBase = UserUp.UserUpGrade.GetValue(id, "AttackBase");
 		attackCorrect = UserUp.UserUpGrade.GetValue(id, "AttackCorrect");
 		bloodBase = UserUp.UserUpGrade.GetValue(id, "BloodBase");
@@ -281,9 +281,9 @@ public class UpGradeController : MonoBehaviour {
 			}
 		}
 		
-		SetMaterialAtti(materialID, level < 20 ? whiteUpUseMatBaseList : level < 40 ? greenUpUseMatBase : blueUpUseMatBase, materialIcon, totalMaterialNum, instance);
+		SetMaterialAtti(materialID, level < 20 ? whiteUpUseMatBaseList : level < 40 ? greenUpUseMatBase : blueUpUseMatBase, materialIcon, totalMaterialNum, materialControl);
 		needGoldNum.Text = UserUpGrade.GetTotalGoldForUpGrade(level, upgradeUseMoneyBase, upgradeUseMoneyCorrect).ToString();
-		materialDic = instance.m_hasMaterialTabel;
+		materialDic = materialControl.m_hasMaterialTabel;
 		equipTexture = Resources.Load("RoleUpGrade/" + 
 			UserUpGrade.GetQuipmentIconName(equipmentType)) as Texture;
 		equipIcon.renderer.material.mainTexture = equipTexture;
@@ -294,9 +294,9 @@ public class UpGradeController : MonoBehaviour {
 	/// Material ids are consecutive from the base id, for example 30002001 and 30002002. The list
 	/// must not be longer than the icon, text or correction lists.
 	/// </summary>
-	public void SetMaterialAtti(int materialID, List<string> list, List<UIButton> btnList, List<SpriteText> textList, MaterialControl instance){
+	public void SetMaterialAtti(int materialID, List<string> list, List<UIButton> btnList, List<SpriteText> textList, MaterialControl materialControl){
 		int location = 0;
-		string matIconTexNmae = string.Empty;
+		string matIconName = string.Empty;
 		int curMatNum = 0;
 		int materialId = 0;
 		needMaterialNum.Clear();
@@ -319,10 +319,10 @@ public class UpGradeController : MonoBehaviour {
 				// A zero need hides the icon, but the entry stays in the lists, so the shortage
 				// check passes for it.
 				if(totalmatNum > 0){
-					matIconTexNmae = UserFile.Instance.ReadString(materialId.ToString(), "IconName", 
+					matIconName = UserFile.Instance.ReadString(materialId.ToString(), "IconName", 
 						UserFile.Instance.m_hasGoodsDicContent);
 					btnList[location].renderer.material.mainTexture = 
-						Resources.Load("MatTexture/" + matIconTexNmae) as Texture;
+						Resources.Load("MatTexture/" + matIconName) as Texture;
 					MaterialRank matRank = (MaterialRank)int.Parse(UserFile.Instance.ReadString(materialId.ToString(), 
 						"Rank", UserFile.Instance.m_hasGoodsDicContent));
 					if(matRank == MaterialRank.White){
@@ -336,7 +336,7 @@ public class UpGradeController : MonoBehaviour {
 							Resources.Load("MatTexture/matBlue") as Texture;	
 					}
 					// A material the player has never owned has no entry and counts as 0.
-					instance.m_hasMaterialTabel.TryGetValue(materialId.ToString(), out curMatNum);
+					materialControl.m_hasMaterialTabel.TryGetValue(materialId.ToString(), out curMatNum);
 					if(curMatNum < totalmatNum){
 						textList[location].Color = Color.red;
 						textList[location].Text = totalmatNum.ToString();
@@ -382,21 +382,21 @@ public class UpGradeController : MonoBehaviour {
 		}
 		// The cost is parsed back from the label, so the label must still hold the number set in
 		// Initial.
-		int totalCoin = CommonMethods.UserGold.GetCoin() - int.Parse(needGoldNum.Text);
-		if(totalCoin < 0) {
+		int coinsLeft = CommonMethods.UserGold.GetCoin() - int.Parse(needGoldNum.Text);
+		if(coinsLeft < 0) {
 			background.SetActive(false);
 			upGradeWeaponsPopupPanel.SetActive(false);
 			LoadResourceController.ShowShortOfCoins(null);
 			return;
 		}
-		CommonMethods.UserGold.SaveCoin(totalCoin);
+		CommonMethods.UserGold.SaveCoin(coinsLeft);
 		for(int i = 0; i < materialIDList.Count; i++){
 			materialDic[materialIDList[i].ToString()] = materialDic[materialIDList[i].ToString()] - needMaterialNum[i];
 		}
 		
 		
 		// Persists the material deductions made just above.
-		instance.SaveData();
+		materialControl.SaveData();
 		
 		if(equipmentType == EnumController.EquipmentType.Mask) {
 			Equipment.Mask.SaveLevel(level + 1);
@@ -407,11 +407,11 @@ public class UpGradeController : MonoBehaviour {
 		
 		string id = "1000000";
 		string upgradeAudioId = UserFile.Instance.ReadString(id, "UpgradeAudioId", UserFile.Instance.m_hasRoleDicContent);
-		string[] tempSplit = upgradeAudioId.Split(';');
+		string[] audioIds = upgradeAudioId.Split(';');
 		// The integer Random.Range excludes its upper bound, so this picks one of the
 		// ';'-separated audio ids.
-		int index = Random.Range(0, tempSplit.Length);
-		int audioId =int.Parse(tempSplit[index]);
+		int index = Random.Range(0, audioIds.Length);
+		int audioId =int.Parse(audioIds[index]);
 		music.Play(audioId, false, 1f);
 		LoadResourceController.ShowUpGradeSuccessMessage((item) => 
 			{
@@ -419,8 +419,8 @@ public class UpGradeController : MonoBehaviour {
 				UpgradeSuccess.HideUpgrade();
 			}
 		, null, false);
-		totalCoin = CommonMethods.UserGold.GetCoin();
-		this.totalCoin.Text = totalCoin.ToString();
+		coinsLeft = CommonMethods.UserGold.GetCoin();
+		this.totalCoin.Text = coinsLeft.ToString();
 		// Stays disabled until Initial runs again on the next activation.
 		upGradeBtn.controlIsEnabled = false;
 		
