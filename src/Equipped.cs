@@ -18,9 +18,9 @@ public class Equipped : MonoBehaviour {
 	//技能更改
 	void GetSkill()
 	{
-		string tID = PlayerPrefs.GetString("sp_slot"+index+"_id");
+		string skillId = PlayerPrefs.GetString("sp_slot"+index+"_id");
 		// An empty slot id means nothing equipped: the level badge is hidden.
-		if(tID.Equals(string.Empty))
+		if(skillId.Equals(string.Empty))
 		{
 			m_lvBG.SetActive(false);
 			m_name.text = "未装备";
@@ -39,11 +39,11 @@ public class Equipped : MonoBehaviour {
 				string[] playerSkillLvStringAry = playerSkillLvString.Split("|"[0]);		
 				for(int i=0; i<playerSkillLvStringAry.Length; ++i)
 				{
-					string[] SpecialtySkillString = playerSkillLvStringAry[i].Split(","[0]);
-					if(GameElement.GetElement.GetSkillDefaultID(SpecialtySkillString[0]).Equals(tID))
+					string[] idAndLevel = playerSkillLvStringAry[i].Split(","[0]);
+					if(GameElement.GetElement.GetSkillDefaultID(idAndLevel[0]).Equals(skillId))
 					{
-						m_lv.Text = "LV."+SpecialtySkillString[1];
-						lv = int.Parse(SpecialtySkillString[1]);
+						m_lv.Text = "LV."+idAndLevel[1];
+						lv = int.Parse(idAndLevel[1]);
 					}
 				}
 			}
@@ -54,7 +54,7 @@ public class Equipped : MonoBehaviour {
 			}
 			
 			// Levelled skills use consecutive ids: base id 3001 at level 3 loads 3003.
-			Skill.SkillMsg tSkill = new Skill.SkillMsg((int.Parse(tID)+lv-1).ToString());
+			Skill.SkillMsg tSkill = new Skill.SkillMsg((int.Parse(skillId)+lv-1).ToString());
 			m_name.text = tSkill.GetName();
 		}
 	}

@@ -34,17 +34,17 @@ public class PlayerSkillDate : MonoBehaviour
         // Entries are separated by '|' and each holds "id,level"; with no saved key the split
         // yields one empty entry, which the length check below drops.
         string[] userSkillArray = PlayerPrefs.GetString(PlayerSkillDate.LEVEL_KEY).Split("|"[0]);
-        foreach (string playSkill in userSkillArray)
+        foreach (string entry in userSkillArray)
         {
             //统一本地数据存储风格，technology.id,Level
-            string[] theArray = playSkill.Split(","[0]);
+            string[] fields = entry.Split(","[0]);
             // Entries with fewer than two fields are skipped rather than indexed out of range.
-            if (theArray.Length <= PlayerSkillDate.LEVEL)
+            if (fields.Length <= PlayerSkillDate.LEVEL)
             {
                 continue;
             }
             // Add throws on a repeated id, so the saved string must list each skill id once.
-            playerSkillDictionary.Add(theArray[PlayerSkillDate.ID], theArray[PlayerSkillDate.LEVEL]);
+            playerSkillDictionary.Add(fields[PlayerSkillDate.ID], fields[PlayerSkillDate.LEVEL]);
         }
         return playerSkillDictionary;
     }

@@ -76,9 +76,9 @@ public class ResearchControl : MonoBehaviour {
 		levelsList = new List<SpriteText>();
 		// One level label per child of skills, in child order; UpgradePlayerSkill pairs
 		// levelsList[i] with the i-th child by index, so the order must match.
-		foreach(Transform var in skills) {
+		foreach(Transform skill in skills) {
 			//設定取得物件文字
-			levelsList.Add(var.transform.FindChild("Substance").FindChild("SkillLv").FindChild("Current").GetComponent<SpriteText>());
+			levelsList.Add(skill.transform.FindChild("Substance").FindChild("SkillLv").FindChild("Current").GetComponent<SpriteText>());
 		}
 
 		//設定物件位置
@@ -238,11 +238,11 @@ public class ResearchControl : MonoBehaviour {
 	void UpgradePlayerSkill () {
 		// Both labels must hold plain integers or int.Parse throws; a negative result means not
 		// enough gold.
-		int tempGold = int.Parse(gold.text) - int.Parse(expenditure.text);
+		int goldLeft = int.Parse(gold.text) - int.Parse(expenditure.text);
 		//金幣足夠
-		if (tempGold >= 0) {
+		if (goldLeft >= 0) {
 			//調用下一份
-			string nextID = UserFile.Instance.ReadString(from.transform.parent.name.ToString(), "NextID", UserFile.Instance.m_hasSkillDicContent);
+			string nextID = UserFile.Instance.ReadString(from.transform.parent.name, "NextID", UserFile.Instance.m_hasSkillDicContent);
 			// Level and power are updated before the parent is renamed, because the next-level id
 			// is read under the old name.
 			from.itemCurrentLv.Text = upgradeLv;
@@ -252,18 +252,18 @@ public class ResearchControl : MonoBehaviour {
 			from.transform.parent.name = nextID;
 			//取得物件
 			skillsList.Clear();
-			foreach(Transform var in skills) {
-				skillsList.Add(var);
+			foreach(Transform skill in skills) {
+				skillsList.Add(skill);
 			}
 			//放置剩餘金幣
-			PlayerPrefs.SetInt("coin", tempGold);
-			gold.Text = tempGold.ToString();
+			PlayerPrefs.SetInt("coin", goldLeft);
+			gold.Text = goldLeft.ToString();
 			// The saved string looks like "id,level|id,level", e.g. two skills give "101,3|102,1".
 			value = string.Empty;
 			// Uses index i into levelsList, so skills must have the same children as when Awake
 			// ran.
 			for (int i=0; i<skillsList.Count; i++) {
-				value += skillsList[i].name.ToString();
+				value += skillsList[i].name;
 				value = value + "," + levelsList[i].text;
 				if (i != skillsList.Count -1) {
 					value += "|";
@@ -284,8 +284,8 @@ public class ResearchControl : MonoBehaviour {
 			string[] speechs = UserFile.Instance.ReadString(id , "UpgradeAudioId", UserFile.Instance.m_hasRoleDicContent).Split(';');
 			// Random.Range with ints excludes the upper bound, so the index always stays within
 			// speechs.
-			int randomSake = UnityEngine.Random.Range(0, speechs.Length);
-			int speakID = int.Parse(speechs[randomSake]);
+			int pick = UnityEngine.Random.Range(0, speechs.Length);
+			int speakID = int.Parse(speechs[pick]);
 			music.Play(speakID, false, 1f);
 			//最大等級
 			if (int.Parse(from.itemCurrentLv.Text) >= int.Parse(UserFile.Instance.ReadString(from.transform.parent.name, "MaxLv", UserFile.Instance.m_hasSkillDicContent))) {

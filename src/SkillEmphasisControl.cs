@@ -120,12 +120,11 @@ public class SkillEmphasisControl : MonoBehaviour {
             from.atk.text = atkUp.text;
 			//調用技能ID的等級
 			for (int i=0; i<skillID.Length; i++) {
-				int a = i+1;
-				string tempSkill = "ItemBG" + a.ToString();
+				int itemNumber = i+1;
                 // Children are looked up as "ItemBG1" to "ItemBGn" by position, so skillID order
                 // must match those names.
-                skillLv[i] = father.FindChild("ItemBG"+a.ToString()).FindChild("Substance").FindChild("SkillLv").FindChild("Current").GetComponent<TextMesh>().text;
-                skillATK[i] = father.FindChild("ItemBG"+a.ToString()).FindChild("Substance").FindChild("SkillATK").FindChild("ATK").GetComponent<TextMesh>().text;
+                skillLv[i] = father.FindChild("ItemBG"+itemNumber.ToString()).FindChild("Substance").FindChild("SkillLv").FindChild("Current").GetComponent<TextMesh>().text;
+                skillATK[i] = father.FindChild("ItemBG"+itemNumber.ToString()).FindChild("Substance").FindChild("SkillATK").FindChild("ATK").GetComponent<TextMesh>().text;
 			}
 			//技能ID儲存
 			for (int i=0; i<skillID.Length; i++) {

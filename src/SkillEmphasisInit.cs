@@ -41,8 +41,8 @@ public class SkillEmphasisInit : MonoBehaviour {
 		gameLevel = userProfile.getGameLevel();
 
 		skillsList = new List<Transform> ();
-		foreach (Transform var in skills) {
-			skillsList.Add(var);
+		foreach (Transform skill in skills) {
+			skillsList.Add(skill);
 		}
 
 		//若第一次進入則存取
@@ -134,16 +134,16 @@ public class SkillEmphasisInit : MonoBehaviour {
 		}
 		// All backgrounds are reset first so that only slots still equipped get the second
 		// background.
-		foreach (Transform var in skills) {
-			var.renderer.material.mainTexture = Resources.Load("PlayerSkillItemBG") as Texture;
+		foreach (Transform skill in skills) {
+			skill.renderer.material.mainTexture = Resources.Load("PlayerSkillItemBG") as Texture;
 		}
 		//换旧背景
-		foreach (Transform var in skills) {
+		foreach (Transform skill in skills) {
 			for (int i=0; i<userProfile.getTotalSpAttackSlot(); i++) {
 				// Compares each skill's default id with every equipped special-attack slot id
 				// saved as "sp_slot{i}_id".
-				if (GameElement.GetElement.GetSkillDefaultID(var.name) == PlayerPrefs.GetString("sp_slot" + i + "_id")) {
-					var.renderer.material.mainTexture = Resources.Load("PlayerSkillItemBG2") as Texture;
+				if (GameElement.GetElement.GetSkillDefaultID(skill.name) == PlayerPrefs.GetString("sp_slot" + i + "_id")) {
+					skill.renderer.material.mainTexture = Resources.Load("PlayerSkillItemBG2") as Texture;
 				}
 			}
 		}
@@ -191,7 +191,7 @@ public class SkillEmphasisInit : MonoBehaviour {
 	private void InitPlayerPrefsValue () {
 		//預設技能組列de等級
 		for (int i=0; i<skillsList.Count; i++) {
-			value += skillsList [i].transform.name.ToString ();
+			value += skillsList [i].transform.name;
 
 			// Every skill starts at level 1.
 			value += ",1";

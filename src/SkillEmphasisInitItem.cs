@@ -50,8 +50,8 @@ public class SkillEmphasisInitItem : MonoBehaviour {
 		// than that.
 		scroll_items = new Transform[m_skill.Length];
 		//調用滾動
-		foreach (Transform var in scroll) {
-			scroll_items[i] = var;
+		foreach (Transform item in scroll) {
+			scroll_items[i] = item;
 			i++;
 		}
 		
@@ -83,11 +83,11 @@ public class SkillEmphasisInitItem : MonoBehaviour {
 			string skillType = UserFile.Instance.ReadString(m_skill[j].ToString(), "SkillType", UserFile.Instance.m_hasSkillDicContent);
 			nameList[j].text = skillName;
 			desList[j].text = skillDes;
-			string[] a = playerPrefStr[j].Split(',');
+			string[] fields = playerPrefStr[j].Split(',');
 			// Field 1 is the level, field 2 the stored power or image text; both must be present
 			// in each entry.
-			lvList[j].text = a[1];
-			ATKList[j].text = a[2];
+			lvList[j].text = fields[1];
+			ATKList[j].text = fields[2];
 			
 			// Types 4 to 6 reuse the icons of types 1 to 3.
 			switch(skillType) { 

@@ -82,13 +82,13 @@ public class SkillEquipMsg: MonoBehaviour
 		int skillLevel = 1;
 		// Stored as "id,level|id,level"; entries are matched after mapping each id through
 		// GetSkillDefaultID.
-		string Skilllevel = PlayerPrefs.GetString("PlayerSkiLevel");
-		if(!Skilllevel.Equals(string.Empty))
+		string savedLevels = PlayerPrefs.GetString("PlayerSkiLevel");
+		if(!savedLevels.Equals(string.Empty))
 		{
-			string [] idlevel = Skilllevel.Split('|');
-			for(int i = 0; i < idlevel.Length; i++)
+			string [] entries = savedLevels.Split('|');
+			for(int i = 0; i < entries.Length; i++)
 			{
-				string [] skillByIDLevel = idlevel[i].Split(',');
+				string [] skillByIDLevel = entries[i].Split(',');
 				if(GameElement.GetElement.GetSkillDefaultID(skillByIDLevel[0]).Equals(m_id))
 				{
 					m_lv.Text = ("LV."+skillByIDLevel[1]);
@@ -103,8 +103,8 @@ public class SkillEquipMsg: MonoBehaviour
 		}
 
 		// Skill ids run consecutively by level, so base id 10001 at level 3 gives 10003.
-		int idSBuilded = int.Parse(m_id) + skillLevel -1;
-		m_msg = new Skill.SkillMsg(idSBuilded.ToString());  //按ID排序好为等级排序
+		int levelSkillId = int.Parse(m_id) + skillLevel -1;
+		m_msg = new Skill.SkillMsg(levelSkillId.ToString());  //按ID排序好为等级排序
 		
 		Skill.Equip state = GetEquipState();
 		switch(state)
@@ -142,7 +142,7 @@ public class SkillEquipMsg: MonoBehaviour
 		m_parameter.Text = m_msg.GetDamage2();
 		// Description is wrapped at 12 and 24 characters; the later break is inserted first so the
 		// earlier insert doesn't shift it.
-		SkillType.renderer.material.mainTexture = SkillEmphasisInit.GetSkillTexture(idSBuilded.ToString());
+		SkillType.renderer.material.mainTexture = SkillEmphasisInit.GetSkillTexture(levelSkillId.ToString());
 		if (state != Skill.Equip.LOCKED) 
 		{
 			string des = m_msg.GetDescription();

@@ -17,10 +17,10 @@ public class SkillInitialController : MonoBehaviour {
 			{
 				skill.StartEquipMsg();
 				// Substring needs m_id to have at least five characters or it throws.
-				string isVideoKey = "Skill_" + skill.m_id.Substring(0, 5) + "_LK";
+				string keyLk = "Skill_" + skill.m_id.Substring(0, 5) + "_LK";
 				// Only skills without this saved key are equipped by default, and only while
 				// unequipped.
-				if(!PlayerPrefs.HasKey(isVideoKey))
+				if(!PlayerPrefs.HasKey(keyLk))
 				{
 					Skill.Equip equip = skill.GetEquipState();
 					if(equip == Skill.Equip.UNEQUIPPED)

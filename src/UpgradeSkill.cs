@@ -57,7 +57,6 @@ public class UpgradeSkill : MonoBehaviour {
 			for(int i=0; i<skillID.Length; i++)
 			{
 				int j = i+1;
-				var name = "ItemBG"+j.ToString();
 				skillLv[i] = father.FindChild("ItemBG"+j.ToString()).FindChild("Substance").FindChild("SkillLv").FindChild("Current").GetComponent<TextMesh>().text;
 			}
 		
