@@ -26,7 +26,6 @@ public class AssistAttackController : MonoBehaviour
     /// </summary>
     public static float delay = 0;
     private int theId = 1000000;
-    private static Dictionary<string, int> cn;
 
     /// <summary>
     /// Restores the idle layout: panel start positions, every label and area visible, buttons
@@ -111,7 +110,7 @@ public class AssistAttackController : MonoBehaviour
                     DisableBtn();
                     // Invoke finds the method by name, so renaming any Later method breaks these
                     // calls without a compile error.
-                    Invoke("LaterSkillFG", 1 * 1f);
+                    Invoke("LaterSkillFG", 1f);
                     break;
                 case "EquipmentFG":
                     AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
@@ -123,7 +122,7 @@ public class AssistAttackController : MonoBehaviour
                     skillText.gameObject.SetActive(false);
                     assistAttackText.gameObject.SetActive(false);
                     DisableBtn();
-                    Invoke("LaterEquipmentFG", 1 * 1f);
+                    Invoke("LaterEquipmentFG", 1f);
                     break;
                 case "AssistAttackFG":
                     AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
@@ -135,7 +134,7 @@ public class AssistAttackController : MonoBehaviour
                     equipmentArea.gameObject.SetActive(false);
                     assistAttackArea.gameObject.SetActive(false);
                     DisableBtn();
-                    Invoke("LaterAssistAttackFG", 1 * 1f);
+                    Invoke("LaterAssistAttackFG", 1f);
                     break;
             }
         // Snapping x to -402.8 first makes every click slide the same distance: target x = -402.8
