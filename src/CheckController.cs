@@ -84,8 +84,8 @@ public class CheckController : MonoBehaviour
 		specialGameLevel.Add(6);
         specialGameLevel.Add(15);
 		
-		UserProfileManager UserProf = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
-		gameLevel = UserProf.getGameLevel();
+		UserProfileManager userProfile = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
+		gameLevel = userProfile.getGameLevel();
 		
         CheckMeiZi();
         CheckSkill();
@@ -254,12 +254,12 @@ public class CheckController : MonoBehaviour
 	public void CheckSecondaryAttack()
 	{
 		FD_ForrestConfiguration config = GameObject.Find("ForrestConfiguration").GetComponent<FD_ForrestConfiguration>(); 
-		ArrayList arr = config.GetForrestArray(); 
+		ArrayList forrestKeys = config.GetForrestArray(); 
 		// Every forrest entry must be a string, and UnlockLevel must be an integer string, or the
 		// loop throws.
-		foreach (string d in arr)
+		foreach (string forrestKey in forrestKeys)
 		{ 
-			StarStrike_ObjectDefinition def = config.GetDefinition(d);
+			StarStrike_ObjectDefinition def = config.GetDefinition(forrestKey);
 			if (def.HasAttribute("UnlockLevel"))
 			{
 				int level = int.Parse(def.GetAttributeValue("UnlockLevel")); 

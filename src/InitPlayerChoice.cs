@@ -10,20 +10,20 @@ public class InitPlayerChoice : MonoBehaviour {
 	public Transform skills;
 	private string[] girlsId;
 	private string[] skillsId;
-	static bool init_b=false;
+	static bool refreshRequested=false;
 	void Awake(){
 	}
 	void Start () {
 	}
 	void Update(){
-		if(gameObject.activeSelf&&init_b==true){
+		if(gameObject.activeSelf&&refreshRequested==true){
 			InitInterface();
 		}
 	}
 	private void InitInterface(){
 		userProfile = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
 		// Cleared first so the refresh runs once per request.
-		init_b=false;
+		refreshRequested=false;
 		ArrayList girls = userProfile.getSelectedArmy();
 		girlsId =new string[girls.Count];
 		for(int i = 0; i < girls.Count; i++)
@@ -57,6 +57,6 @@ public class InitPlayerChoice : MonoBehaviour {
 		}
 	}
 	public static void OpenInitBool(){
-		init_b=true;
+		refreshRequested=true;
 	}
 }
