@@ -152,15 +152,15 @@ public class ArmySelectControl : MonoBehaviour
 				hide.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 				string mark = temp["mark"];
 				Debug.Log("mark="+temp["mark"]);
-				GameObject theA = m_ObjArmy[int.Parse(mark)].transform.Find("Desc").Find("button").gameObject;
-				UIButton btn = theA.transform.Find("GameObject").GetComponent<UIButton>();
+				GameObject teamButton = m_ObjArmy[int.Parse(mark)].transform.Find("Desc").Find("button").gameObject;
+				UIButton btn = teamButton.transform.Find("GameObject").GetComponent<UIButton>();
 				UIButton btn2 = m_ObjArmy[int.Parse(mark)].transform.Find("Desc").Find("ArmyFrame").GetComponent<UIButton>();
-				theA.GetComponent<UIButton>().SetTexture(TeamTexture[2]);
+				teamButton.GetComponent<UIButton>().SetTexture(TeamTexture[2]);
 				btn.SetTexture(TeamTexture[3]);
 				btn2.SetTexture(FrameTexture[1]);
-				theA.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				teamButton.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 				btn.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
-				theA.GetComponent<UIButton>().SetValueChangedDelegate(AddArmy);
+				teamButton.GetComponent<UIButton>().SetValueChangedDelegate(AddArmy);
 				btn.SetValueChangedDelegate(AddArmy);
 
 				//移除音效判定
@@ -185,7 +185,7 @@ public class ArmySelectControl : MonoBehaviour
 				m_arrSelectedArmyArray[i] = temp;
 
 				((IEZDragDrop)obj).Data = copy;
-				((IEZDragDrop)theA.GetComponent<UIButton> ()).Data=copy;
+				((IEZDragDrop)teamButton.GetComponent<UIButton> ()).Data=copy;
 				((IEZDragDrop)btn).Data = copy;
 
 				break;
@@ -320,23 +320,23 @@ public class ArmySelectControl : MonoBehaviour
 				temp2.Add("cooldown", UserFile.Instance.ReadString(m_ArmyIDArr[i].ToString(), "CoolDown", UserFile.Instance.m_hasRoleDicContent));
 				
 				//name换成button
-				GameObject theA = m_ObjArmy[i].transform.Find("Desc").Find("button").gameObject;
+				GameObject teamButton = m_ObjArmy[i].transform.Find("Desc").Find("button").gameObject;
 				
 				//换成UIButton
-				UIButton btn = theA.transform.Find("GameObject").GetComponent<UIButton>();
+				UIButton btn = teamButton.transform.Find("GameObject").GetComponent<UIButton>();
 
 				//换成UIButton
 				UIButton btn2 = m_ObjArmy[i].transform.Find("Desc").Find("ArmyFrame").GetComponent<UIButton>();
 				
-				theA.GetComponent<UIButton>().Data = temp2;
+				teamButton.GetComponent<UIButton>().Data = temp2;
 				btn.Data = temp2;
 				// Both branches bind AddArmy. Only the textures differ, showing whether the
 				// character is already in the team.
 				if(CheckArmyInList(temp2))
 				{
-					theA.GetComponent<UIButton>().SetTexture(TeamTexture[0]);
-					theA.GetComponent<UIButton>().SetValueChangedDelegate(AddArmy);
-					theA.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+					teamButton.GetComponent<UIButton>().SetTexture(TeamTexture[0]);
+					teamButton.GetComponent<UIButton>().SetValueChangedDelegate(AddArmy);
+					teamButton.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 					btn.SetValueChangedDelegate(AddArmy);
 					btn.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 					btn.SetTexture(TeamTexture[1]);
@@ -345,9 +345,9 @@ public class ArmySelectControl : MonoBehaviour
 				}
 				else
 				{
-					theA.GetComponent<UIButton>().SetTexture(TeamTexture[2]);
-					theA.GetComponent<UIButton>().SetValueChangedDelegate(AddArmy);
-					theA.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+					teamButton.GetComponent<UIButton>().SetTexture(TeamTexture[2]);
+					teamButton.GetComponent<UIButton>().SetValueChangedDelegate(AddArmy);
+					teamButton.GetComponent<UIButton>().SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 					btn.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
 					btn.SetTexture(TeamTexture[3]);
 					btn.SetValueChangedDelegate(AddArmy);
@@ -460,10 +460,10 @@ public class ArmySelectControl : MonoBehaviour
 						MakePrefab(icon);
 					}
 					isNewMeiZi=false;
-					GameObject theA = m_ObjArmy[int.Parse(mark)].transform.Find("Desc").Find("button").gameObject;
-					UIButton btn = theA.transform.Find("GameObject").GetComponent<UIButton>();
+					GameObject teamButton = m_ObjArmy[int.Parse(mark)].transform.Find("Desc").Find("button").gameObject;
+					UIButton btn = teamButton.transform.Find("GameObject").GetComponent<UIButton>();
 					UIButton btn2 = m_ObjArmy[int.Parse(mark)].transform.Find("Desc").Find("ArmyFrame").GetComponent<UIButton>();
-					theA.GetComponent<UIButton>().SetTexture(TeamTexture[0]);
+					teamButton.GetComponent<UIButton>().SetTexture(TeamTexture[0]);
 					btn.SetTexture(TeamTexture[1]);
 					btn2.SetTexture(FrameTexture[0]);
 					m_arrSelectedArmyArray[i] = temp;
