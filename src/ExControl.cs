@@ -45,7 +45,7 @@ public class ExControl : MonoBehaviour
     public GameObject rightParent;
 
 
-    private bool isOk = true;
+    private bool canExchange = true;
 
     private float moveTime = 0.4f;
 
@@ -63,7 +63,7 @@ public class ExControl : MonoBehaviour
 
     private bool isInR = true;
 
-    private SpriteText st;
+    private SpriteText amountText;
 
     public UIButton AddBtn;
     public UIButton MinusBtn;
@@ -71,7 +71,7 @@ public class ExControl : MonoBehaviour
 
     public GameObject rightAdvMater;
     public GameObject WenHao;
-    private MaterialControl instance;
+    private MaterialControl materialControl;
     private Dictionary<string, int> materialDic; //已拥有的材料哈希表
 
     public static ExControl ins;
@@ -94,7 +94,7 @@ public class ExControl : MonoBehaviour
 
     public GameObject tag;
     private bool breakIt;
-    private bool idAdv;
+    private bool isExchanging;
     private iTween.EaseType changeType = iTween.EaseType.easeOutQuad;
     private bool isInAdv;
 
@@ -111,17 +111,17 @@ public class ExControl : MonoBehaviour
 
     private int allNum;
 
-    private string theNewIdM;
+    private string resultId;
     private int advBeforeNum;
     private int beforeNum;
-    private Color col;
-    private Color col2;
-    private Color col3;
-    private int beClickId = 0;
-    private int yuanId;
-    private string tCount;
-    private string tName;
-    private int newId; //可兑换素材
+    private Color grayMatColor;
+    private Color iconColor;
+    private Color bgColor;
+    private int selectedMatId = 0;
+    private int previousMatId;
+    private string ownedCountText;
+    private string iconName;
+    private int exchangeRow; //可兑换素材
 
     private string strBg;
     private int judgeCount;
@@ -151,8 +151,8 @@ public class ExControl : MonoBehaviour
         MinusBtn.SetValueChangedDelegate(TakeOut);
         DoEx.SetValueChangedDelegate(DoExchange);
 
-        instance = MaterialControl.instance;
-        materialDic = instance.m_hasMaterialTabel;
+        materialControl = MaterialControl.instance;
+        materialDic = materialControl.m_hasMaterialTabel;
 
         JudgeExchangeID();
 
@@ -189,13 +189,13 @@ public class ExControl : MonoBehaviour
         for (int i = 1; i <= count; i++)
         {
             string item = i.ToString();
-            string tN = UserFile.Instance.ReadString(item, "ExchangeTypeId",
+            string typeId = UserFile.Instance.ReadString(item, "ExchangeTypeId",
                 UserFile.Instance.m_hasExchangeDicContent);
-            if (tN == "1")
+            if (typeId == "1")
             {
                 listArrR.Add(i);
             }
-            else if (tN == "2")
+            else if (typeId == "2")
             {
                 listArrAdv.Add(i);
             }
@@ -204,7 +204,7 @@ public class ExControl : MonoBehaviour
 
     public void SetAdvFalse()
     {
-        idAdv = false;
+        isExchanging = false;
     }
 
     public void DoExchange(IUIObject obj)
@@ -212,7 +212,7 @@ public class ExControl : MonoBehaviour
         breakIt = false;
         tagNum = 0;
 
-        if (isOk)
+        if (canExchange)
         {
             if (rightPrefab.activeInHierarchy)
             {
@@ -226,13 +226,13 @@ public class ExControl : MonoBehaviour
             // advanced trade.
             if (tagNum > 0)
             {
-                // idAdv blocks a second trade until SetAdvFalse runs 1.5 s later; the overlay
+                // isExchanging blocks a second trade until SetAdvFalse runs 1.5 s later; the overlay
                 // zheZhao stays up 0.1 s longer so the screen stays blocked until then. It is raised
                 // after DoRExchange returns, so a trade that throws does not block later ones.
-                if (!idAdv)
+                if (!isExchanging)
                 {
                     DoRExchange();
-                    idAdv = true;
+                    isExchanging = true;
                     WenHao.SetActive(false);
                     zheZhao.SetActive(true);
                     Invoke("SetAdvFalse", 1.5f);
@@ -251,9 +251,9 @@ public class ExControl : MonoBehaviour
             }
             else
             {
-                if (!idAdv)
+                if (!isExchanging)
                 {
-                    idAdv = true;
+                    isExchanging = true;
                     DoAdvExchange();
                     WenHao.SetActive(false);
                     zheZhao.SetActive(true);
@@ -279,7 +279,7 @@ public class ExControl : MonoBehaviour
 
     /// <summary>
     /// Refreshes the count shown on each visible slot. The traded source shows newCount and the
-    /// received material shows allNum. theNewIdM is null until a trade sets it; int.Parse then
+    /// received material shows allNum. resultId is null until a trade sets it; int.Parse then
     /// throws and the empty catch silently stops the refresh.
     /// </summary>
     public void ShowNewCount()
@@ -287,41 +287,41 @@ public class ExControl : MonoBehaviour
         try
         {
             judgeId1 = mater1.GetComponentInChildren<RecordId>().materId;
-            if (judgeId1 == beClickId)
+            if (judgeId1 == selectedMatId)
             {
                 mater1.GetComponentInChildren<SpriteText>().Text = newCount.ToString();
             }
-            else if (judgeId1 == int.Parse(theNewIdM))
+            else if (judgeId1 == int.Parse(resultId))
             {
                 mater1.GetComponentInChildren<SpriteText>().Text = allNum.ToString();
             }
 
             judgeId2 = mater2.GetComponentInChildren<RecordId>().materId;
-            if (judgeId2 == beClickId)
+            if (judgeId2 == selectedMatId)
             {
                 mater2.GetComponentInChildren<SpriteText>().Text = newCount.ToString();
             }
-            else if (judgeId2 == int.Parse(theNewIdM))
+            else if (judgeId2 == int.Parse(resultId))
             {
                 mater2.GetComponentInChildren<SpriteText>().Text = allNum.ToString();
             }
 
             judgeId3 = mater3.GetComponentInChildren<RecordId>().materId;
-            if (judgeId3 == beClickId)
+            if (judgeId3 == selectedMatId)
             {
                 mater3.GetComponentInChildren<SpriteText>().Text = newCount.ToString();
             }
-            else if (judgeId3 == int.Parse(theNewIdM))
+            else if (judgeId3 == int.Parse(resultId))
             {
                 mater3.GetComponentInChildren<SpriteText>().Text = allNum.ToString();
             }
 
             judgeId4 = mater4.GetComponentInChildren<RecordId>().materId;
-            if (judgeId4 == beClickId)
+            if (judgeId4 == selectedMatId)
             {
                 mater4.GetComponentInChildren<SpriteText>().Text = newCount.ToString();
             }
-            else if (judgeId4 == int.Parse(theNewIdM))
+            else if (judgeId4 == int.Parse(resultId))
             {
                 mater4.GetComponentInChildren<SpriteText>().Text = allNum.ToString();
             }
@@ -378,87 +378,87 @@ public class ExControl : MonoBehaviour
 
                 //增加素材到兑换结果
 
-                string thid =
-                    UserFile.Instance.ReadString(newId.ToString(), "Exchange",
+                string exchange =
+                    UserFile.Instance.ReadString(exchangeRow.ToString(), "Exchange",
                         UserFile.Instance.m_hasExchangeDicContent);
                 // The Exchange field may list several result ids separated by ';'. One is picked
                 // uniformly; Random.Range with int arguments excludes the upper bound.
-                string[] abc = thid.Split(new[] {';'});
-                var rand = Random.Range(0, abc.Length);
-                for (int i = 0; i < abc.Length; i++)
+                string[] resultIds = exchange.Split(new[] {';'});
+                var rand = Random.Range(0, resultIds.Length);
+                for (int i = 0; i < resultIds.Length; i++)
                 {
                     if (i == rand)
                     {
-                        theNewIdM = abc[i];
+                        resultId = resultIds[i];
                         break;
                     }
                 }
 
 
-                int num =
+                int beforeCount =
                     int.Parse(
-                        UserFile.Instance.ReadString(newId.ToString(), "BeforeMaterCount",
+                        UserFile.Instance.ReadString(exchangeRow.ToString(), "BeforeMaterCount",
                             UserFile.Instance.m_hasExchangeDicContent));
-                int num2 =
+                int afterCount =
                     int.Parse(
-                        UserFile.Instance.ReadString(newId.ToString(), "AfterMaterCount",
+                        UserFile.Instance.ReadString(exchangeRow.ToString(), "AfterMaterCount",
                             UserFile.Instance.m_hasExchangeDicContent));
 
                 // make is how many source materials yield one result. With BeforeMaterCount 10 and
                 // AfterMaterCount 2, make is 5, and trading 15 gives get = 3. A make of 0 throws
                 // DivideByZeroException, and that lands in the catch below.
-                int make = num/num2;
+                int make = beforeCount/afterCount;
                 int get = advBeforeNum/make;
 
                 // The result must not push the stored count over MaterialControl.upperLimitNumber.
                 // breakIt tells DoExchange to skip the slot refresh.
-                if (materialDic[theNewIdM] + get > MaterialControl.upperLimitNumber)
+                if (materialDic[resultId] + get > MaterialControl.upperLimitNumber)
                 {
                     breakIt = true;
                     LoadResourceController.ShowOverUpperLimitText();
                     return;
                 }
 
-                int oldN = materialDic[beClickId.ToString()];
-                newCount = oldN - advBeforeNum;
-                instance.AddData(beClickId, newCount);
-                instance.AddData(theNewIdM, materialDic[theNewIdM] + get);
-                allNum = materialDic[theNewIdM];
-                instance.SaveData();
+                int oldCount = materialDic[selectedMatId.ToString()];
+                newCount = oldCount - advBeforeNum;
+                materialControl.AddData(selectedMatId, newCount);
+                materialControl.AddData(resultId, materialDic[resultId] + get);
+                allNum = materialDic[resultId];
+                materialControl.SaveData();
 
                 goLeft = GameObject.FindGameObjectWithTag("LeftItemMater");
 
                 rightAdvMater.SetActive(true);
                 var imgName =
-                    UserFile.Instance.ReadString(theNewIdM, "IconName",
+                    UserFile.Instance.ReadString(resultId, "IconName",
                         UserFile.Instance.m_hasGoodsDicContent);
 
-                var bjAdv = GameObject.FindGameObjectWithTag("advRight");
+                var advIcon = GameObject.FindGameObjectWithTag("advRight");
                 if (rightAdvMater != null)
                 {
                     Transform numObj =
                         rightAdvMater.transform.FindChild("mater")
                             .transform.FindChild("numBg")
                             .transform.FindChild("num");
-                    SpriteText num1 = numObj.GetComponent<SpriteText>();
-                    num1.Text = get.ToString();
+                    SpriteText numText = numObj.GetComponent<SpriteText>();
+                    numText.Text = get.ToString();
                 }
 
-                bjAdv.renderer.material.mainTexture =
+                advIcon.renderer.material.mainTexture =
                     (Texture) Resources.Load("MatTexture/" + imgName);
-                bjAdv.renderer.material.color = translucenceColor;
+                advIcon.renderer.material.color = translucenceColor;
 
-                int ranA = int.Parse(UserFile.Instance.ReadString(theNewIdM.ToString(), "Rank",
+                int rank = int.Parse(UserFile.Instance.ReadString(resultId, "Rank",
                     UserFile.Instance.m_hasGoodsDicContent));
 
                 string strBgA;
 
                 //根据染料等级显示不同的背景
-                if (ranA == 1)
+                if (rank == 1)
                 {
                     strBgA = "matWhite";
                 }
-                else if (ranA == 2)
+                else if (rank == 2)
                 {
                     strBgA = "matGreen";
                 }
@@ -466,9 +466,9 @@ public class ExControl : MonoBehaviour
                 {
                     strBgA = "matBlue";
                 }
-                GameObject go1 = GameObject.FindGameObjectWithTag("MaterBgR");
+                GameObject resultBg = GameObject.FindGameObjectWithTag("MaterBgR");
 
-                go1.renderer.material.mainTexture =
+                resultBg.renderer.material.mainTexture =
                     (Texture)Resources.Load("MatTexture/" + strBgA);
                 Ani.CrossFade("LeftToRight");
 
@@ -521,8 +521,8 @@ public class ExControl : MonoBehaviour
 
     public void DestroyR()
     {
-        GameObject R = GameObject.FindGameObjectWithTag("ItemAdvRight");
-        R.SetActive(false);
+        GameObject advRight = GameObject.FindGameObjectWithTag("ItemAdvRight");
+        advRight.SetActive(false);
     }
 
     public System.Collections.IEnumerator MakeBzL()
@@ -577,39 +577,39 @@ public class ExControl : MonoBehaviour
             AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_1"));
             AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_2"));
 
-            int num =
+            int beforeCount =
                 int.Parse(
-                    UserFile.Instance.ReadString(newId.ToString(), "BeforeMaterCount",
+                    UserFile.Instance.ReadString(exchangeRow.ToString(), "BeforeMaterCount",
                         UserFile.Instance.m_hasExchangeDicContent));
-            int num2 =
+            int afterCount =
                 int.Parse(
-                    UserFile.Instance.ReadString(newId.ToString(), "AfterMaterCount",
+                    UserFile.Instance.ReadString(exchangeRow.ToString(), "AfterMaterCount",
                         UserFile.Instance.m_hasExchangeDicContent));
 
             // Same yield rule as the advanced trade, but the Exchange field is used whole as a
             // single result id.
-            int make = num/num2;
+            int make = beforeCount/afterCount;
             int get = beforeNum/make;
 
-            theNewIdM = UserFile.Instance.ReadString(newId.ToString(), "Exchange",
+            resultId = UserFile.Instance.ReadString(exchangeRow.ToString(), "Exchange",
                 UserFile.Instance.m_hasExchangeDicContent);
 
             // If the result id is missing from materialDic this throws. There is no catch in this
             // method, so the exception goes up to DoExchange.
-            if (materialDic[theNewIdM] + get > MaterialControl.upperLimitNumber)
+            if (materialDic[resultId] + get > MaterialControl.upperLimitNumber)
             {
                 breakIt = true;
                 LoadResourceController.ShowOverUpperLimitText();
                 return;
             }
-            int oldN = materialDic[beClickId.ToString()];
-            newCount = oldN - beforeNum;
-            instance.AddData(beClickId, newCount);
-            instance.AddData(theNewIdM, materialDic[theNewIdM] + get);
-            allNum = materialDic[theNewIdM];
-            instance.SaveData();
+            int oldCount = materialDic[selectedMatId.ToString()];
+            newCount = oldCount - beforeNum;
+            materialControl.AddData(selectedMatId, newCount);
+            materialControl.AddData(resultId, materialDic[resultId] + get);
+            allNum = materialDic[resultId];
+            materialControl.SaveData();
             string imgName =
-                UserFile.Instance.ReadString(newId.ToString(), "AfterMaterName",
+                UserFile.Instance.ReadString(exchangeRow.ToString(), "AfterMaterName",
                     UserFile.Instance.m_hasExchangeDicContent);
             ////材料兑换效果显示,显示兑换的素材
             Ani.CrossFade("LeftToRight");
@@ -656,9 +656,9 @@ public class ExControl : MonoBehaviour
     /// </summary>
     public void ChangTouMing()
     {
-        col = grayMat.renderer.material.color;
-        col2 = grayMat.transform.FindChild("matBg").FindChild("getMater").renderer.material.color;
-        col3 = grayMat.transform.FindChild("matBg").renderer.material.color;
+        grayMatColor = grayMat.renderer.material.color;
+        iconColor = grayMat.transform.FindChild("matBg").FindChild("getMater").renderer.material.color;
+        bgColor = grayMat.transform.FindChild("matBg").renderer.material.color;
         AnimationController.instance.ChangeAlpha(grayMat, 0, 1.5f, 0, SetGrayFalse,
             iTween.EaseType.linear, false);
         Invoke("SetGrayFalse", 1.6f);
@@ -667,9 +667,9 @@ public class ExControl : MonoBehaviour
     public void SetGrayFalse()
     {
         GameObject.Find("AnimationController").transform.FindChild("Background").gameObject.SetActive(false);
-        grayMat.renderer.material.color = col;
-        grayMat.transform.FindChild("matBg").FindChild("getMater").renderer.material.color = col2;
-        grayMat.transform.FindChild("matBg").renderer.material.color = col3;
+        grayMat.renderer.material.color = grayMatColor;
+        grayMat.transform.FindChild("matBg").FindChild("getMater").renderer.material.color = iconColor;
+        grayMat.transform.FindChild("matBg").renderer.material.color = bgColor;
         grayMat.SetActive(false);
     }
 
@@ -681,13 +681,12 @@ public class ExControl : MonoBehaviour
     {
         for (int j = 0; j < listArrR.Count; j++)
         {
-            int k = listArrR[j];
-            string match = UserFile.Instance.ReadString(k.ToString(), "ExchangeID",
+            int row = listArrR[j];
+            string match = UserFile.Instance.ReadString(row.ToString(), "ExchangeID",
                 UserFile.Instance.m_hasExchangeDicContent);
             if (match == id.ToString())
             {
-                int b = k;
-                return b;
+                return row;
             }
         }
         return -1;
@@ -697,13 +696,12 @@ public class ExControl : MonoBehaviour
     {
         for (int j = 0; j < listArrAdv.Count; j++)
         {
-            int k = listArrAdv[j];
-            string match = UserFile.Instance.ReadString(k.ToString(), "ExchangeID",
+            int row = listArrAdv[j];
+            string match = UserFile.Instance.ReadString(row.ToString(), "ExchangeID",
                 UserFile.Instance.m_hasExchangeDicContent);
             if (match == id.ToString())
             {
-                int b = k;
-                return b;
+                return row;
             }
         }
         return -1;
@@ -752,10 +750,10 @@ public class ExControl : MonoBehaviour
     {
         AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_pub_2"));
         ////根据id生成相应的素材图标
-        tCount = obj.transform.parent.parent.GetComponentInChildren<SpriteText>().Text;
+        ownedCountText = obj.transform.parent.parent.GetComponentInChildren<SpriteText>().Text;
 
-        int jMatId = obj.transform.parent.GetComponent<RecordId>().materId;
-        int rank = int.Parse(UserFile.Instance.ReadString(jMatId.ToString(), "Rank",
+        int matId = obj.transform.parent.GetComponent<RecordId>().materId;
+        int rank = int.Parse(UserFile.Instance.ReadString(matId.ToString(), "Rank",
             UserFile.Instance.m_hasGoodsDicContent));
         ////染料品阶
         if (rank == 3)
@@ -770,8 +768,8 @@ public class ExControl : MonoBehaviour
         }
         // The previous selection is kept so MakeRightMater can roll back to it if the new material
         // has no exchange.
-        yuanId = beClickId;
-        if (int.Parse(tCount) <= 0)
+        previousMatId = selectedMatId;
+        if (int.Parse(ownedCountText) <= 0)
         {
             var goS = Instantiate(YellowBz) as GameObject;
             goS.transform.parent = obj.transform;
@@ -785,23 +783,23 @@ public class ExControl : MonoBehaviour
 
         MakeStar(obj);
 
-        beClickId = jMatId;
+        selectedMatId = matId;
 
-        tName = obj.gameObject.GetComponent<UIButton>().renderer.material.mainTexture.name;
+        iconName = obj.gameObject.GetComponent<UIButton>().renderer.material.mainTexture.name;
 
         // Ids listed in blueArr or buleRarr turn off the left-side icon refresh for this pick only;
         // any other pick turns it back on.
         isMake = true;
         for (int i = 0; i < blueArr.Length; i++)
         {
-            if (blueArr[i] == jMatId)
+            if (blueArr[i] == matId)
             {
                 isMake = false;
             }
         }
         for (int i = 0; i < buleRarr.Length; i++)
         {
-            if (buleRarr[i] == jMatId)
+            if (buleRarr[i] == matId)
             {
                 isMake = false;
             }
@@ -812,7 +810,7 @@ public class ExControl : MonoBehaviour
         {
             Ani.CrossFade("ToLeft");
         }
-        StartCoroutine(MakeRightMater(jMatId, int.Parse(tCount)));
+        StartCoroutine(MakeRightMater(matId, int.Parse(ownedCountText)));
 
         DoEx.gameObject.SetActive(true);
         AnimationController.instance.DoScaleTo(DoEx.gameObject,
@@ -829,9 +827,9 @@ public class ExControl : MonoBehaviour
             judgeCount = count;
             var ico = GameObject.FindGameObjectWithTag("materIco");
             ico.renderer.material.mainTexture =
-                (Texture) Resources.Load("MatTexture/" + tName);
+                (Texture) Resources.Load("MatTexture/" + iconName);
 
-            int rank = int.Parse(UserFile.Instance.ReadString(beClickId.ToString(), "Rank",
+            int rank = int.Parse(UserFile.Instance.ReadString(selectedMatId.ToString(), "Rank",
                 UserFile.Instance.m_hasGoodsDicContent));
 
             //根据染料等级显示不同的背景
@@ -872,8 +870,8 @@ public class ExControl : MonoBehaviour
             WenHao.SetActive(false);
             try
             {
-                newId = GetRid(id);
-                string lastId = UserFile.Instance.ReadString(newId.ToString(), "Exchange",
+                exchangeRow = GetRid(id);
+                string lastId = UserFile.Instance.ReadString(exchangeRow.ToString(), "Exchange",
                     UserFile.Instance.m_hasExchangeDicContent);
 
                 imgNameNewR = UserFile.Instance.ReadString(lastId, "IconName",
@@ -886,7 +884,7 @@ public class ExControl : MonoBehaviour
                     (Texture) Resources.Load("MatTexture/" + imgNameNewR);
                 ico.renderer.material.color = translucenceColor;
 
-                int rank = int.Parse(UserFile.Instance.ReadString(lastId.ToString(), "Rank",
+                int rank = int.Parse(UserFile.Instance.ReadString(lastId, "Rank",
                     UserFile.Instance.m_hasGoodsDicContent));
 
                 //根据染料等级显示不同的背景
@@ -908,35 +906,35 @@ public class ExControl : MonoBehaviour
                     (Texture) Resources.Load("MatTexture/" + strBg);
 
                 MakeBzR();
-                isOk = true;
+                canExchange = true;
 
                 Transform numObj =
                     rightPrefab.transform.FindChild("mater")
                         .transform.FindChild("numBg")
                         .transform.FindChild("num");
-                SpriteText num = numObj.GetComponent<SpriteText>();
+                SpriteText numText = numObj.GetComponent<SpriteText>();
 
                 // This matches the starting amount: 5 chosen gives 1 result, less gives 0.
                 if (count >= 5)
                 {
-                    num.Text = "1";
+                    numText.Text = "1";
                 }
                 else
                 {
-                    num.Text = "0";
+                    numText.Text = "0";
                 }
             }
             catch
             {
-                isOk = false;
-                beClickId = yuanId;
+                canExchange = false;
+                selectedMatId = previousMatId;
                 if (rightParent.transform.childCount > 0)
                 {
-                    newId = GetRid(yuanId);
+                    exchangeRow = GetRid(previousMatId);
                 }
                 else
                 {
-                    newId = GetADVid(yuanId);
+                    exchangeRow = GetADVid(previousMatId);
                 }
                 TiShi.SetActive(true);
                 AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_sup_4"));
@@ -948,8 +946,8 @@ public class ExControl : MonoBehaviour
         {
             ////根据id判断新素材
             WenHao.SetActive(true);
-            newId = GetADVid(id);
-            if (newId != -1)
+            exchangeRow = GetADVid(id);
+            if (exchangeRow != -1)
             {
                 try
                 {
@@ -961,21 +959,21 @@ public class ExControl : MonoBehaviour
                 }
             }
 
-            isOk = true;
+            canExchange = true;
             for (int i = 0; i < buleRarr.Length; i++)
             {
                 if (buleRarr[i] == id)
                 {
-                    beClickId = yuanId;
+                    selectedMatId = previousMatId;
                     // A child under rightParent is used as the sign that the earlier selection
                     // came from the normal list.
                     if (rightParent.transform.childCount > 0)
                     {
-                        newId = GetRid(yuanId);
+                        exchangeRow = GetRid(previousMatId);
                     }
                     else
                     {
-                        newId = GetADVid(yuanId);
+                        exchangeRow = GetADVid(previousMatId);
                     }
 
                     TiShi.SetActive(true);
@@ -992,14 +990,14 @@ public class ExControl : MonoBehaviour
         AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_pub_2"));
         try
         {
-            st = GameObject.FindGameObjectWithTag("leftMaterNum").GetComponent<SpriteText>();
+            amountText = GameObject.FindGameObjectWithTag("leftMaterNum").GetComponent<SpriteText>();
             // The amount never drops below 5, the smallest tradable step.
-            if (int.Parse(st.Text) - 5 <= 0)
+            if (int.Parse(amountText.Text) - 5 <= 0)
             {
                 return;
             }
-            int num = int.Parse(st.Text) - 5;
-            st.Text = num.ToString();
+            int amount = int.Parse(amountText.Text) - 5;
+            amountText.Text = amount.ToString();
 
             GameObject go = GameObject.FindGameObjectWithTag("RightItemMater");
             if (go != null)
@@ -1008,7 +1006,7 @@ public class ExControl : MonoBehaviour
                 SpriteText numSt = numObj.GetComponent<SpriteText>();
                 // The right-hand count shows how many results the amount yields, one per 5 (15
                 // gives 3).
-                numSt.Text = (int.Parse(st.Text)/5).ToString();
+                numSt.Text = (int.Parse(amountText.Text)/5).ToString();
             }
         }
         catch
@@ -1021,24 +1019,24 @@ public class ExControl : MonoBehaviour
         AudioManager.Instance.Play((AudioClip) Resources.Load("Music/sound_pub_2"));
         try
         {
-            st = GameObject.FindGameObjectWithTag("leftMaterNum").GetComponent<SpriteText>();
+            amountText = GameObject.FindGameObjectWithTag("leftMaterNum").GetComponent<SpriteText>();
             // The amount may not exceed judgeCount, the owned count recorded when the material was
             // chosen.
-            if (int.Parse(st.Text) + 5 > judgeCount)
+            if (int.Parse(amountText.Text) + 5 > judgeCount)
             {
                 TiShi.SetActive(true);
                 TiShi.GetComponentInChildren<SpriteText>().Text = "你没有更多的素材可以兑换啦！";
                 HideTiShi();
                 return;
             }
-            int num = int.Parse(st.Text) + 5;
-            st.Text = num.ToString();
+            int amount = int.Parse(amountText.Text) + 5;
+            amountText.Text = amount.ToString();
             GameObject go = GameObject.FindGameObjectWithTag("RightItemMater");
             if (go != null)
             {
                 Transform numObj = go.transform.FindChild("mater").transform.FindChild("numBg").transform.FindChild("num");
                 SpriteText numSt = numObj.GetComponent<SpriteText>();
-                numSt.Text = (int.Parse(st.Text)/5).ToString();
+                numSt.Text = (int.Parse(amountText.Text)/5).ToString();
             }
         }
         catch
@@ -1241,18 +1239,18 @@ public class ExControl : MonoBehaviour
                 string imgName = UserFile.Instance.ReadString(matId.ToString(),
                     "IconName", UserFile.Instance.m_hasGoodsDicContent);
                 ////兑换出的图片
-                int ran = int.Parse(UserFile.Instance.ReadString(matId.ToString(), "Rank",
+                int rank = int.Parse(UserFile.Instance.ReadString(matId.ToString(), "Rank",
                     UserFile.Instance.m_hasGoodsDicContent));
                 ////染料品阶
 
                 string strBg;
 
                 //根据染料等级显示不同的背景
-                if (ran == 1)
+                if (rank == 1)
                 {
                     strBg = "matWhite";
                 }
-                else if (ran == 2)
+                else if (rank == 2)
                 {
                     strBg = "matGreen";
                 }
