@@ -234,7 +234,7 @@ public class BossLevelMaterialsController : MonoBehaviour
     void OnStartFightBtnClick(IUIObject obj)
     {
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-        int curChance = int.Parse(chanceInstance.GetBoosLevelChance(bossLevelID).ToString());
+        int curChance = int.Parse(chanceInstance.GetBossLevelChance(bossLevelID).ToString());
         if (curChance > 0)
         {
             int userPower = UserPower.GetUserPower();
@@ -265,7 +265,7 @@ public class BossLevelMaterialsController : MonoBehaviour
 
             UserPower.SetUserPower(userPower - enemyUsePower);
             // Saving the decremented count and refreshing disables the button once it reaches 0.
-            chanceInstance.SaveBoosLevelChance(IdStr, curChance - 1);
+            chanceInstance.SaveBossLevelChance(IdStr, curChance - 1);
             InitialChance();
             // Disabled right away so a second tap during the sound delay cannot start another
             // fight.
@@ -298,7 +298,7 @@ public class BossLevelMaterialsController : MonoBehaviour
 
     public void InitialChance()
     {
-        chance.Text = chanceInstance.GetBoosLevelChance(bossLevelID).ToString();
+        chance.Text = chanceInstance.GetBossLevelChance(bossLevelID).ToString();
         // The button is disabled only for the exact text "0"; a negative count still leaves it
         // enabled.
         if (chance.Text == "0")

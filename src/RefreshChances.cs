@@ -20,7 +20,7 @@ public class RefreshChances
     /// <summary>
     /// BOSS列表
     /// </summary>
-    private static int[] m_ID = new int[]{2002001, 2002002, 2002003, 2002004, 2002005, 2002006, 2002007, 2002008,};
+    private static int[] m_BossIDs = new int[]{2002001, 2002002, 2002003, 2002004, 2002005, 2002006, 2002007, 2002008,};
     /// <summary>
     /// 基础时间：0年，1月，2日
     /// </summary>
@@ -65,7 +65,7 @@ public class RefreshChances
         // than the stored base date.
         if (Refresh(0))
         {
-            SetBoosLevelChance(extraTimes.ToString());
+            SetBossLevelChance(extraTimes.ToString());
             SetNormalLevelChance(ExtraMopUpTimesForVip.ToString());//两种次数共用BaseTime，新的一天一起刷新
             for (int i = 0; i < 3; i++)
             {
@@ -77,20 +77,20 @@ public class RefreshChances
         }
         else if (UserProfileManager.M_bIsVip && UserProfileManager.GetIsVip() == 0)
         {
-            for (int i = 0; i < m_ID.Length; i++)
+            for (int i = 0; i < m_BossIDs.Length; i++)
             {
-                string gameTimes = m_ID[i].ToString() + "_Chance";
+                string gameTimes = m_BossIDs[i].ToString() + "_Chance";
 
                 if (PlayerPrefs.HasKey(gameTimes))
                 {
 
                     int times = PlayerPrefs.GetInt(gameTimes);
                     times++;
-                    PlayerPrefs.SetInt(m_ID[i].ToString() + "_Chance", times);
+                    PlayerPrefs.SetInt(m_BossIDs[i].ToString() + "_Chance", times);
                 }
                 else
                 {
-                    SetBoosLevelChance(m_ID[i], "1");
+                    SetBossLevelChance(m_BossIDs[i], "1");
                 }                            
 
             }//for
@@ -99,25 +99,25 @@ public class RefreshChances
         }
         
     }
-    private void SetBoosLevelChance(string extraTimes = "1")
+    private void SetBossLevelChance(string extraTimes = "1")
     {
-        for (int i = 0; i < m_ID.Length; i++)
+        for (int i = 0; i < m_BossIDs.Length; i++)
         {
             // Throws if the boss table lacks a "Chance" column or this ID, or if the cell is not
             // an integer.
-            int times = int.Parse(UserFile.Instance.ReadString(m_ID[i].ToString(), "Chance", UserFile.Instance.m_hasBossDicContent));
+            int times = int.Parse(UserFile.Instance.ReadString(m_BossIDs[i].ToString(), "Chance", UserFile.Instance.m_hasBossDicContent));
             if (UserProfileManager.M_bIsVip)
             {
                 times += int.Parse(extraTimes);
                 UserProfileManager.SetIsVip();
             }
-            PlayerPrefs.SetInt(m_ID[i].ToString() + "_Chance", times);
+            PlayerPrefs.SetInt(m_BossIDs[i].ToString() + "_Chance", times);
         }//for
 
-    }//SetBoosLevelChance
+    }//SetBossLevelChance
 
 
-    private void SetBoosLevelChance(int gameID, string extraTimes = "1")
+    private void SetBossLevelChance(int gameID, string extraTimes = "1")
     {
         int times = int.Parse(UserFile.Instance.ReadString(gameID.ToString(), "Chance", UserFile.Instance.m_hasBossDicContent));
         if (UserProfileManager.M_bIsVip)
@@ -126,13 +126,13 @@ public class RefreshChances
         }
         PlayerPrefs.SetInt(gameID.ToString() + "_Chance", times);
 
-    }//SetBoosLevelChance
+    }//SetBossLevelChance
 
 
 
 
 
-    public int GetBoosLevelChance(int gameID)
+    public int GetBossLevelChance(int gameID)
     {
         // Every read runs the daily check first, so a day change is applied before the count is
         // returned.
@@ -140,16 +140,16 @@ public class RefreshChances
 
         if (!PlayerPrefs.HasKey(gameID + "_Chance"))
         {
-            SetBoosLevelChance(gameID);
+            SetBossLevelChance(gameID);
         }
         return PlayerPrefs.GetInt(gameID + "_Chance");
-    }//GetBoosLevelChance
+    }//GetBossLevelChance
 
     /// <summary>
     /// 保存boos关挑战次数
     /// </summary>
     /// <param name="gameID"></param>
-    public void SaveBoosLevelChance(string gameID, int times)
+    public void SaveBossLevelChance(string gameID, int times)
     {
         // Negative counts are rejected with an exception rather than stored.
         if (times < 0)
@@ -197,7 +197,7 @@ public class RefreshChances
         if (Refresh(0))
         {
             SetNormalLevelChance(extraTimes.ToString());
-            SetBoosLevelChance();//两种次数共用BaseTime，新的一天一起刷新
+            SetBossLevelChance();//两种次数共用BaseTime，新的一天一起刷新
             for (int i = 0; i < 3; i++)
             {
                 m_BaseTime[i] = m_CheckTime[i];
@@ -281,10 +281,10 @@ public class RefreshChances
     private void StringToArr()
     {
         string timer = PlayerPrefs.GetString("BaseTime");
-        string[] StrArr = timer.ToString().Split(';');
-        for (int i = 0; i < StrArr.Length; i++)
+        string[] parts = timer.Split(';');
+        for (int i = 0; i < parts.Length; i++)
         {
-            m_BaseTime[i] = int.Parse(StrArr[i]);
+            m_BaseTime[i] = int.Parse(parts[i]);
         }
     }
 
@@ -293,17 +293,17 @@ public class RefreshChances
     /// </summary>
     private void ArrToString()
     {
-        string TimerStr = null;
+        string timeStr = null;
         for (int i = 0; i < 3; i++)
         {
-            TimerStr += m_BaseTime[i].ToString();
+            timeStr += m_BaseTime[i].ToString();
             if (i != 2)
             {
-                TimerStr += ";";
+                timeStr += ";";
             }
         }
 
-        PlayerPrefs.SetString("BaseTime", TimerStr);
+        PlayerPrefs.SetString("BaseTime", timeStr);
     }
 
 
@@ -349,7 +349,7 @@ public class RefreshChances
     /// </summary>
     public static void DeleteBossLevelChances()
     {
-        // Deletes boss keys listed in ConfigData's bossList, which may differ from the m_ID array
+        // Deletes boss keys listed in ConfigData's bossList, which may differ from the m_BossIDs array
         // used above.
         for (int i = 0; i < ConfigData.ConfigDataID.bossList.Count; i++)
         {

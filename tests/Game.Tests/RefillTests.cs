@@ -14,8 +14,8 @@ public class RefillTests
         PlayerPrefs.SetString("BaseTime", "2000;1;1");
 
         // The boss panel reads first that day, then the preparation room.
-        Assert.Equal(3 + 1, new RefreshChances().GetBoosLevelChance(2002001));
+        Assert.Equal(3 + 1, new RefreshChances().GetBossLevelChance(2002001));
         Assert.Equal(3 + 1, new RefreshChances().GetMopUpTimes(2001001));
-        Assert.Equal(3 + 1, new RefreshChances().GetBoosLevelChance(2002001));
+        Assert.Equal(3 + 1, new RefreshChances().GetBossLevelChance(2002001));
     }
 }
