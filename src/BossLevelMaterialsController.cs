@@ -83,9 +83,9 @@ public class BossLevelMaterialsController : MonoBehaviour
         list = new ArrayList();
         for (int i = 0; i < selectedArmyArray.Count; i++)
         {
-            Dictionary<string, string> hash = (Dictionary<string, string>)selectedArmyArray[i];
-            if (hash["id"] != string.Empty)
-                list.Add((hash["id"]));
+            Dictionary<string, string> army = (Dictionary<string, string>)selectedArmyArray[i];
+            if (army["id"] != string.Empty)
+                list.Add((army["id"]));
         }
         // An empty list, an id that isn't a number, or an unreadable audio id all land in the
         // catch, which switches off the wait for the sound.
@@ -94,10 +94,10 @@ public class BossLevelMaterialsController : MonoBehaviour
             // The upper bound is exclusive, so rand always indexes into the list; with a count of
             // 0 it is 0 and list[0] throws.
             int rand = UnityEngine.Random.Range(0, list.Count);
-            int intHid = int.Parse(list[rand].ToString());
+            int roleId = int.Parse(list[rand].ToString());
 
-            int id = int.Parse(UserFile.Instance.ReadString(intHid.ToString(), "EnterLevelAudioId", UserFile.Instance.m_hasRoleDicContent));
-            music.Play(id, false, 1f);
+            int audioId = int.Parse(UserFile.Instance.ReadString(roleId.ToString(), "EnterLevelAudioId", UserFile.Instance.m_hasRoleDicContent));
+            music.Play(audioId, false, 1f);
         }
         catch
         {
@@ -123,11 +123,11 @@ public class BossLevelMaterialsController : MonoBehaviour
         bossMsg.Text = UserFile.Instance.ReadString(IdStr, "BossMsg", UserFile.Instance.m_hasBossDicContent);
         enemyStrengthValue.Text = UserFile.Instance.ReadString(IdStr, "CombatPower", UserFile.Instance.m_hasBossDicContent);
         needStrength.Text = UserFile.Instance.ReadString(IdStr, "UsePower", UserFile.Instance.m_hasBossDicContent);
-        int strenge = UserFile.Instance.ComBat();
-        roleStrengthValue.Text = strenge.ToString();
+        int roleStrength = UserFile.Instance.ComBat();
+        roleStrengthValue.Text = roleStrength.ToString();
         // The combat power text must parse as an integer or this throws; the player's power turns
         // red only when strictly below the enemy's.
-        if (strenge < int.Parse(enemyStrengthValue.Text))
+        if (roleStrength < int.Parse(enemyStrengthValue.Text))
             roleStrengthValue.Color = Color.red;
         else
             roleStrengthValue.Color = Color.white;
@@ -156,27 +156,27 @@ public class BossLevelMaterialsController : MonoBehaviour
         }
         else
         {
-            string mat = string.Empty;
-            GameObject mate;
+            string materials = string.Empty;
+            GameObject materialPanel;
             if (ConfigDataID.BossIDForUpGradeMaterial.Contains(bossLevelID))
             {
-                mate = easyMaterial;
+                materialPanel = easyMaterial;
                 easyMaterial.SetActive(true);
-                mat = UserFile.Instance.ReadString(IdStr, "LevelMaterial", UserFile.Instance.m_hasBossDicContent);
+                materials = UserFile.Instance.ReadString(IdStr, "LevelMaterial", UserFile.Instance.m_hasBossDicContent);
             }
             else if (ConfigDataID.BossIDForAdvancedMaterial.Contains(bossLevelID))
             {
-                mate = hardMaterial;
+                materialPanel = hardMaterial;
                 hardMaterial.SetActive(true);
-                mat = UserFile.Instance.ReadString(IdStr, "StepMaterial", UserFile.Instance.m_hasBossDicContent);
+                materials = UserFile.Instance.ReadString(IdStr, "StepMaterial", UserFile.Instance.m_hasBossDicContent);
             }
             else { throw new Exception("升级/进阶素材不存在！--配置文件"); }
 
-            if (!string.IsNullOrEmpty(mat))
+            if (!string.IsNullOrEmpty(materials))
             {
                 // Entries may be split by either the ASCII or the full-width semicolon; the empty
                 // entries a trailing or doubled separator yields are dropped.
-                string[] rewardMat = mat.Split(new char[] { ';', '；', }, StringSplitOptions.RemoveEmptyEntries);
+                string[] rewardMat = materials.Split(new char[] { ';', '；', }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < rewardMat.Length; i++)
                 {
                     // Only the part before the first apostrophe is the material id; e.g. "301'2"
@@ -185,9 +185,9 @@ public class BossLevelMaterialsController : MonoBehaviour
                     materialIDList.Add(matID);
                     // The reward container needs at least as many children as configured entries,
                     // in the same order, or GetChild throws.
-                    Transform per = mate.transform.GetChild(i);
-                    UIButton btn = per.GetComponent<UIButton>();
-                    SpriteText txt = per.FindChild("Text").GetComponent<SpriteText>();
+                    Transform slot = materialPanel.transform.GetChild(i);
+                    UIButton btn = slot.GetComponent<UIButton>();
+                    SpriteText txt = slot.FindChild("Text").GetComponent<SpriteText>();
 
                     string icon = UserFile.Instance.ReadString(matID, "IconName", UserFile.Instance.m_hasGoodsDicContent);
                     btn.renderer.material.mainTexture = Resources.Load<Texture2D>("MatTexture/" + icon);
@@ -195,7 +195,7 @@ public class BossLevelMaterialsController : MonoBehaviour
                     string name = UserFile.Instance.ReadString(matID, "Name", UserFile.Instance.m_hasGoodsDicContent);
                     txt.Text = name;
 
-                    MaterialRank rank = (MaterialRank)(int.Parse(UserFile.Instance.ReadString(matID.ToString(), "Rank", UserFile.Instance.m_hasGoodsDicContent)));
+                    MaterialRank rank = (MaterialRank)(int.Parse(UserFile.Instance.ReadString(matID, "Rank", UserFile.Instance.m_hasGoodsDicContent)));
                     // Ranks other than White, Green and Blue leave the background texture as it
                     // was.
                     if (rank == MaterialRank.White)
@@ -218,10 +218,10 @@ public class BossLevelMaterialsController : MonoBehaviour
     void OnReturnBtnClick(IUIObject obj)
     {
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-        DoorController.instance.CloseDoor(returnToPre);
+        DoorController.instance.CloseDoor(ReturnToBossLevel);
     }
 
-    void returnToPre()
+    void ReturnToBossLevel()
     {
         bossLevel.SetActive(true);
         bossLevelMaterial.SetActive(false);
@@ -234,7 +234,7 @@ public class BossLevelMaterialsController : MonoBehaviour
     void OnStartFightBtnClick(IUIObject obj)
     {
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-        int curChance = int.Parse(chanceInstance.GetBossLevelChance(bossLevelID).ToString());
+        int curChance = chanceInstance.GetBossLevelChance(bossLevelID);
         if (curChance > 0)
         {
             int userPower = UserPower.GetUserPower();
@@ -271,8 +271,8 @@ public class BossLevelMaterialsController : MonoBehaviour
             // fight.
             startFightBtn.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 
-            LoadingManager _LoadingManager = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
-            _LoadingManager.setSceneId("Mini_Game");
+            LoadingManager loadingManager = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
+            loadingManager.setSceneId("Mini_Game");
             fightBackground.SetActive(true);
             // Must run before the haveMeiZi test, since PlayAudio is what may clear it.
             PlayAudio();
