@@ -50,7 +50,7 @@ public class InitPreparation : MonoBehaviour
         // Button names carry the stage number from the sixth character on, so a name shorter than
         // five characters makes Substring throw. The stage equal to the player's current game
         // level has not been cleared yet, so the quick-clear panels are hidden for it.
-        if (int.Parse(clickedButton.transform.name.ToString().Substring(5)) == userProfile.getGameLevel())
+        if (int.Parse(clickedButton.transform.name.Substring(5)) == userProfile.getGameLevel())
         {
             mopUp.SetActive(false);
             mopUpIsVip.SetActive(false);
@@ -122,15 +122,15 @@ public class InitPreparation : MonoBehaviour
     /// </summary>
     private void MopUp(IUIObject obj)
     {
-        RefreshChances fight = new RefreshChances();
+        RefreshChances chances = new RefreshChances();
         // Here the full button name is parsed, unlike the Substring(5) used in InitInterface, so
         // the name must be all digits.
-        int a = fight.GetMopUpTimes(int.Parse(clickedButton.transform.name.ToString()));
-        if (a > 0)
+        int mopUpTimes = chances.GetMopUpTimes(int.Parse(clickedButton.transform.name));
+        if (mopUpTimes > 0)
         {
-            int IceCreamCount = PlayerPrefs.GetInt("IceCream") - int.Parse(expend.text);
+            int iceCreamLeft = PlayerPrefs.GetInt("IceCream") - int.Parse(expend.text);
             AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-            if (IceCreamCount >= 0)
+            if (iceCreamLeft >= 0)
             {
                 int coinCount;
                 try
@@ -150,11 +150,11 @@ public class InitPreparation : MonoBehaviour
                 if (coinCount >= 0)
                 {
                     PlayerPrefs.SetInt("coin", coinCount);
-                    PlayerPrefs.SetInt("IceCream", IceCreamCount);
+                    PlayerPrefs.SetInt("IceCream", iceCreamLeft);
                     // One try is used up; the new count is saved under this stage before the panel
                     // is refreshed, so the displayed count and cost follow it.
-                    int b = a - 1;
-                    fight.SaveNormalLevelChance(clickedButton.transform.name.ToString(), b);
+                    int timesLeft = mopUpTimes - 1;
+                    chances.SaveNormalLevelChance(clickedButton.transform.name, timesLeft);
                     mopUpAnimation.SetActive(true);
                     RefreshMopUp();
                 }
@@ -183,22 +183,22 @@ public class InitPreparation : MonoBehaviour
         if (UserProfileManager.M_bIsVip != false)
         {
             print("计算扫荡消费");
-            RefreshChances dd = new RefreshChances();
-            int a = dd.GetMopUpTimes(int.Parse(clickedButton.transform.name.ToString()));
-            mopUpIsVipText.Text = a.ToString();
-            mopUpNotVipText.Text = a.ToString();
-            string costStr = UserFile.Instance.ReadString(clickedButton.transform.name.ToString(), "CoinForMopUp", UserFile.Instance.m_hasNormalDicContent);
+            RefreshChances chances = new RefreshChances();
+            int mopUpTimes = chances.GetMopUpTimes(int.Parse(clickedButton.transform.name));
+            mopUpIsVipText.Text = mopUpTimes.ToString();
+            mopUpNotVipText.Text = mopUpTimes.ToString();
+            string costStr = UserFile.Instance.ReadString(clickedButton.transform.name, "CoinForMopUp", UserFile.Instance.m_hasNormalDicContent);
             string[] cost = costStr.Split(';');
             // For premium players the number of cost entries is the maximum try count. With costs
             // "10;20;30" and 2 tries left, the price shown is cost[3-2] = "20", so prices rise as
             // tries are used.
             int maxTimes = cost.Length;
             print("max:" + maxTimes);
-            print("time:" + a);
-            if (a > 0)
+            print("time:" + mopUpTimes);
+            if (mopUpTimes > 0)
             {
                 // Assumes tries never exceed the entry count, else the index goes negative.
-                costText.Text = cost[maxTimes - a];
+                costText.Text = cost[maxTimes - mopUpTimes];
                 costButton.transform.renderer.material.color = new Color(1, 1, 1);
                 mopCostCurrent.GetComponent<SpriteText>().Color = new Color(1, 1, 1);
                 foreach (Transform item in costButton.transform)
@@ -224,20 +224,20 @@ public class InitPreparation : MonoBehaviour
         else if (UserProfileManager.M_bIsVip == false)
         {
             print("计算扫荡消费");
-            RefreshChances dd = new RefreshChances();
-            int a = dd.GetMopUpTimes(int.Parse(clickedButton.transform.name.ToString()));
-            mopUpIsVipText.Text = a.ToString();
-            mopUpNotVipText.Text = a.ToString();
-            string costStr = UserFile.Instance.ReadString(clickedButton.transform.name.ToString(), "CoinForMopUp", UserFile.Instance.m_hasNormalDicContent);
+            RefreshChances chances = new RefreshChances();
+            int mopUpTimes = chances.GetMopUpTimes(int.Parse(clickedButton.transform.name));
+            mopUpIsVipText.Text = mopUpTimes.ToString();
+            mopUpNotVipText.Text = mopUpTimes.ToString();
+            string costStr = UserFile.Instance.ReadString(clickedButton.transform.name, "CoinForMopUp", UserFile.Instance.m_hasNormalDicContent);
             string[] cost = costStr.Split(';');
             // Non-premium players take their maximum from "MopUpTimes", which must not exceed the
-            // number of cost entries or cost[maxTimes - a] runs past the array.
-            int maxTimes = int.Parse(UserFile.Instance.ReadString(clickedButton.transform.name.ToString(), "MopUpTimes", UserFile.Instance.m_hasNormalDicContent));
+            // number of cost entries or cost[maxTimes - mopUpTimes] runs past the array.
+            int maxTimes = int.Parse(UserFile.Instance.ReadString(clickedButton.transform.name, "MopUpTimes", UserFile.Instance.m_hasNormalDicContent));
             print("max:" + maxTimes);
-            print("time:" + a);
-            if (a > 0)
+            print("time:" + mopUpTimes);
+            if (mopUpTimes > 0)
             {
-                costText.Text = cost[maxTimes - a];
+                costText.Text = cost[maxTimes - mopUpTimes];
                 costButton.transform.renderer.material.color = new Color(1, 1, 1);
                 foreach (Transform item in costButton.transform)
                 {
@@ -247,7 +247,7 @@ public class InitPreparation : MonoBehaviour
             else
             {
                 // Unlike the premium branch, mopCostCurrent keeps its colour here.
-                costText.Text = costText.Text = cost[maxTimes - 1];
+                costText.Text = cost[maxTimes - 1];
                 costButton.transform.renderer.material.color = new Color(0.4f, 0.4f, 0.4f);
                 foreach (Transform item in costButton.transform)
                 {
