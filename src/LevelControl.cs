@@ -55,8 +55,8 @@ public class LevelControl : MonoBehaviour {
         }
         try
         {
-            int a = UnityEngine.Random.Range(0, list.Count);
-            int roleId = int.Parse(list[a].ToString());
+            int index = UnityEngine.Random.Range(0, list.Count);
+            int roleId = int.Parse(list[index].ToString());
             int audioId = int.Parse(UserFile.Instance.ReadString(roleId.ToString(), "EnterLevelAudioId", UserFile.Instance.m_hasRoleDicContent));
             music.Play(audioId, false, 1f);
         }
@@ -74,11 +74,11 @@ public class LevelControl : MonoBehaviour {
     void BackSelectLevel()     //返回选择关卡界面
     {
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-        DoorController.instance.CloseDoor(OnCompelete_BackSelectLevel);          
+        DoorController.instance.CloseDoor(OnComplete_BackSelectLevel);          
 
     }
 
-    private void OnCompelete_BackSelectLevel()
+    private void OnComplete_BackSelectLevel()
     {
         selectLevel.SetActive(true);
         preparationRoom.SetActive(false);
@@ -95,24 +95,24 @@ public class LevelControl : MonoBehaviour {
     void StartGame()          //开始游戏
     {
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-        int count = PlayerPrefs.GetInt("IceCream") - int.Parse(expenditureIceCream.Text);
-        if (count >= 0)
+        int iceCreamLeft = PlayerPrefs.GetInt("IceCream") - int.Parse(expenditureIceCream.Text);
+        if (iceCreamLeft >= 0)
         {
             if (InitPreparation.materialIDList != null && InitPreparation.materialIDList.Count > 0)
             {
                 foreach (var item in InitPreparation.materialIDList)
                 {
-                    bool a = MaterialControl.instance.OverUpperLimitNumber(item);
-                    if (a)
+                    bool overLimit = MaterialControl.instance.OverUpperLimitNumber(item);
+                    if (overLimit)
                     {
                         LoadResourceController.ShowOverUpperLimitText();
                         return;
                     }
                 }
             }//检查材料是否达到上限
-            PlayerPrefs.SetInt("IceCream", count);
+            PlayerPrefs.SetInt("IceCream", iceCreamLeft);
             PlayAudio();
-            LoadingManager lvl = GameObject.Find("LvlManager").GetComponent<LoadingManager>(); ;
+            LoadingManager lvl = GameObject.Find("LvlManager").GetComponent<LoadingManager>();
             lvl.setSceneId("Mini_Game");
             // haveMeiZi is set by PlayAudio just above. When audio played, loading waits
             // MusicPlayer.shichang seconds so the clip is heard behind fightBackground.

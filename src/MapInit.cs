@@ -75,10 +75,10 @@ public class MapInit : MonoBehaviour
     {
         iUIObj = obj;          //点击对象
         AudioManager.Instance.Play(Resources.Load("Music/sound_pub_2") as AudioClip);
-        DoorController.instance.CloseDoor(OnCompelete_LevelClick);              
+        DoorController.instance.CloseDoor(OnComplete_LevelClick);              
     }
 
-    private void OnCompelete_LevelClick()
+    private void OnComplete_LevelClick()
     {
         // Stored statically only after the door closes, and read by InitPreparation when the room
         // is enabled.
