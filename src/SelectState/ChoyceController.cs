@@ -46,7 +46,7 @@ public class SelectController : MonoBehaviour
     /// to minY.
     /// </summary>
     private float maxY = 5.681322f, midY = -2.134038f, minY = -9.01795f;
-    private float playerTime = 0.3f;
+    private float moveTime = 0.3f;
     private float delay = 0.2f;
     private float time = 0.6f;
     private iTween.EaseType type = iTween.EaseType.linear;
@@ -93,13 +93,13 @@ public class SelectController : MonoBehaviour
         }
     }
 
-    Hashtable SetOpenDoorHashParam(float y, UIButton btn)
+    Hashtable SetMoveHashParam(float y, UIButton btn)
     {
         Hashtable table = new Hashtable();
         table.Add("easetype", iTween.EaseType.easeInQuad);
         table.Add("looptype", iTween.LoopType.none);
         table.Add("y", y);
-        table.Add("time", this.playerTime);
+        table.Add("time", this.moveTime);
         table.Add("islocal", true);
         // OnComplete gets the button passed as oncompleteparams and sets it to ACTIVE when the
         // move ends.
@@ -145,8 +145,8 @@ public class SelectController : MonoBehaviour
     /// <param name="bottomObj">被压下去的组</param>
     public void MoveToPos(GameObject topObj, GameObject bottomObj, UIButton btn)
     {
-        Hashtable upObjTable = SetOpenDoorHashParam(midY, btn);
-        Hashtable downObjTable = SetOpenDoorHashParam(minY, btn);
+        Hashtable upObjTable = SetMoveHashParam(midY, btn);
+        Hashtable downObjTable = SetMoveHashParam(minY, btn);
 
         topObj.transform.localPosition = new Vector3(topObj.transform.localPosition.x, maxY, topObj.transform.localPosition.z);
         topObj.SetActive(true);
@@ -197,13 +197,13 @@ public class SelectController : MonoBehaviour
 
         for (int i = 0; i < easyObj.transform.childCount; i++)
         {
-            Transform btGo = easyObj.transform.GetChild(i);
+            Transform item = easyObj.transform.GetChild(i);
             // Each child needs an "ID" text and a "BG" button; the ID text becomes the button Data
             // that ShowBossLevelPanel parses as the boss id.
-            string _bgID = btGo.Find("ID").GetComponent<SpriteText>().Text;
-            UIButton btn_Level = btGo.Find("BG").GetComponent<UIButton>();
-            btn_Level.SetValueChangedDelegate(OnLevelIconClick);
-            btn_Level.Data = _bgID;
+            string bossId = item.Find("ID").GetComponent<SpriteText>().Text;
+            UIButton levelButton = item.Find("BG").GetComponent<UIButton>();
+            levelButton.SetValueChangedDelegate(OnLevelIconClick);
+            levelButton.Data = bossId;
         }
 
         hardBtn.transform.FindChild("Icon").renderer.material.mainTexture = Resources.Load<Texture2D>("Images/active");
@@ -214,14 +214,14 @@ public class SelectController : MonoBehaviour
 
         for (int i = 0; i < hardObj.transform.childCount; i++)
         {
-            Transform btGo = hardObj.transform.GetChild(i);
-            string _bgID = btGo.Find("ID").GetComponent<SpriteText>().Text;
-            UIButton animationSpriteController = btGo.Find("BG").GetComponent<UIButton>();
+            Transform item = hardObj.transform.GetChild(i);
+            string bossId = item.Find("ID").GetComponent<SpriteText>().Text;
+            UIButton levelButton = item.Find("BG").GetComponent<UIButton>();
             // Only the hard list's buttons have earlier delegates cleared before the new one is
             // added.
-            animationSpriteController.Clear();
-            animationSpriteController.SetValueChangedDelegate(OnLevelIconClick);
-            animationSpriteController.Data = _bgID;
+            levelButton.Clear();
+            levelButton.SetValueChangedDelegate(OnLevelIconClick);
+            levelButton.Data = bossId;
         }
 
     }
@@ -246,14 +246,14 @@ public class SelectController : MonoBehaviour
 
     void DoTranslateFrom(Selection selection)
     {
-        GameObject parentObj = (easyBtn.transform.parent as Transform).gameObject;
-        parentObj.transform.localScale = tempEasyVec;
-        AnimationController.instance.DoScale(parentObj, new Vector3(parentObj.transform.localScale.x, 0.4f, parentObj.transform.localScale.z),
+        GameObject easyParent = easyBtn.transform.parent.gameObject;
+        easyParent.transform.localScale = tempEasyVec;
+        AnimationController.instance.DoScale(easyParent, new Vector3(easyParent.transform.localScale.x, 0.4f, easyParent.transform.localScale.z),
                                              1f, 0.4f, null, iTween.EaseType.easeOutElastic, true);
 
-        GameObject parentObj2 = (hardBtn.transform.parent as Transform).gameObject;
-        parentObj2.transform.localScale = tempHardVec;
-        AnimationController.instance.DoScale(parentObj2, new Vector3(parentObj2.transform.localScale.x, 0.4f, parentObj2.transform.localScale.z),
+        GameObject hardParent = hardBtn.transform.parent.gameObject;
+        hardParent.transform.localScale = tempHardVec;
+        AnimationController.instance.DoScale(hardParent, new Vector3(hardParent.transform.localScale.x, 0.4f, hardParent.transform.localScale.z),
                                              1f, 0.6f, null, iTween.EaseType.easeOutElastic, true);
 
         if (selection == Selection.Easy)
