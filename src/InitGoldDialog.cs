@@ -22,16 +22,16 @@ public class InitGoldDialog : MonoBehaviour
         line = dic["Glod"];
         for (int i = 0; i < line.Count; i++)
         {
-            int num = i + 1;
+            int rowNumber = i + 1;
             // Ids are built as "1000" plus the row number, so row 1 gives "10001" and row 12 gives
             // "100012"; rows must use this pattern.
-            string itemID = "1000" + num;
-            string text = UserFile.Instance.ReadString(itemID, "Glod", UserFile.Instance.m_hasShopItemDicContent);
-            string text2 = UserFile.Instance.ReadString(itemID, "RMB", UserFile.Instance.m_hasShopItemDicContent);
+            string itemID = "1000" + rowNumber;
+            string gold = UserFile.Instance.ReadString(itemID, "Glod", UserFile.Instance.m_hasShopItemDicContent);
+            string rmb = UserFile.Instance.ReadString(itemID, "RMB", UserFile.Instance.m_hasShopItemDicContent);
             // The template's text is set before each CreateItem, so every copied item carries that
             // row's values.
-            gold_text.text = text;
-            rmb_text.text = "￥ " + text2;
+            gold_text.text = gold;
+            rmb_text.text = "￥ " + rmb;
             scroll.CreateItem(item);
         }
     }

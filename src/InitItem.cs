@@ -25,14 +25,14 @@ public class InitItem : MonoBehaviour {
 	void Start () {
 		dic = UserFile.Instance.m_hasShopItemDicContent;
 		line = dic["Glod"];
-		// Row keys run "10001", "10002" and so on; j is appended after "1000", so row 10 gives
+		// Row keys run "10001", "10002" and so on; rowNumber is appended after "1000", so row 10 gives
 		// "100010".
 		for(int i = 0 ; i < line.Count; i++ )
 		{
-			int j = i+1;
-			string str = "1000"+j;
-			gold = UserFile.Instance.ReadString(str,"Glod",UserFile.Instance.m_hasShopItemDicContent);
-			rmb = UserFile.Instance.ReadString(str,"RMB",UserFile.Instance.m_hasShopItemDicContent);
+			int rowNumber = i+1;
+			string itemID = "1000"+rowNumber;
+			gold = UserFile.Instance.ReadString(itemID,"Glod",UserFile.Instance.m_hasShopItemDicContent);
+			rmb = UserFile.Instance.ReadString(itemID,"RMB",UserFile.Instance.m_hasShopItemDicContent);
 			// The shared labels are filled before each CreateItem so that the new entry copies the
 			// current values.
 			gold_text.text = gold;
