@@ -28,8 +28,8 @@ public class CutWorld : MonoBehaviour {
 		armySelect.ShowPreviousArmySelection();
 		
 		// Home positions are recorded once so each slide can be reset to them.
-		foreach(Transform tempW in worldList){
-			worldPosList.Add(tempW.localPosition);
+		foreach(Transform world in worldList){
+			worldPosList.Add(world.localPosition);
 		}
 		leftButton.SetValueChangedDelegate(PriorWorld);
 		rightButton.SetValueChangedDelegate(NextWorld);
@@ -100,8 +100,8 @@ public class CutWorld : MonoBehaviour {
 	/// Hides every world before the target is shown, so only one stays active.
 	/// </summary>
 	private void CloseAll(){
-		foreach(Transform tempWorld in worlds){
-			tempWorld.gameObject.SetActive(false);
+		foreach(Transform world in worlds){
+			world.gameObject.SetActive(false);
 		}
 	}
 	void OnEnable(){

@@ -12,14 +12,14 @@ public class GoldWindowController : MonoBehaviour
 	void Start () 
 	{
 		// Each button calls its handler through the EZ GUI value-changed delegate.
-		glod.SetValueChangedDelegate( this.OnGlodBtnClick );
+		glod.SetValueChangedDelegate( this.OnGoldBtnClick );
 		VIP.SetValueChangedDelegate( this.OnVIPBtnClick );
 		iceCream.SetValueChangedDelegate( this.OnIceCreamClick ); 
 		
 	}
 	
 	
-	void OnGlodBtnClick( IUIObject obj )
+	void OnGoldBtnClick( IUIObject obj )
 	{
 		AudioManager.Instance.Play( Resources.Load( "Music/sound_pub_9" ) as AudioClip );
 		LoadResourceController.ShowGoldWindowDialog();

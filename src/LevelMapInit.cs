@@ -30,7 +30,7 @@ public class LevelMapInit : MonoBehaviour {
     private void InitMap()
     {
         List<Transform> levelsList = new List<Transform>();
-        string[] bigWorld = new string[transform.FindChild("Levels").childCount];
+        string[] levelStates = new string[transform.FindChild("Levels").childCount];
         foreach (Transform item in transform.FindChild("Levels"))
         {
             levelsList.Add(item);
@@ -38,17 +38,17 @@ public class LevelMapInit : MonoBehaviour {
         switch (transform.name)
         {
             case "World1":
-                bigWorld = PlayerPrefs.GetString("World1_state").Split(',');
+                levelStates = PlayerPrefs.GetString("World1_state").Split(',');
                 break;
             default:
                 break;
         }//将当前需要加载世界对应的状态保存
         // The state string needs at least as many entries as there are Levels children, or
-        // bigWorld[i] throws. For worlds other than World1 the array holds nulls and each stage
+        // levelStates[i] throws. For worlds other than World1 the array holds nulls and each stage
         // falls to the default case.
         for (int i = 0; i < levelsList.Count; i++)
         {
-            switch (bigWorld[i])
+            switch (levelStates[i])
             {
                 // 0 shows the victory mark, 1 is open but not cleared, and 2 is greyed and made
                 // unclickable by removing the invoke target.

@@ -74,21 +74,21 @@ public class WorldMapsController : MonoBehaviour {
 		
 		if(world!=null)
 		{
-			Transform _bg = world.Find("BG").transform;
+			Transform bg = world.Find("BG").transform;
 			     // The BG is put back at its saved position before tweening, so every entry slides
 			     // from the same place. Otherwise offsets would build up over repeated entries.
-			     _bg.localPosition= originalBG;
-			AnimationController.RemoveItween(_bg.gameObject);
-			AnimationController.RemoveItween(_bg.gameObject);
+			     bg.localPosition= originalBG;
+			AnimationController.RemoveItween(bg.gameObject);
+			AnimationController.RemoveItween(bg.gameObject);
 			
 			
 			if(CutWorld.ByClickRightDirection)
 			{
-				AnimationController.instance.DoTranslate(_bg.gameObject,new Vector3(_bg.localPosition.x+1200,_bg.localPosition.y,_bg.localPosition.z),time,0,null,iTween.EaseType.easeInQuint,true);
+				AnimationController.instance.DoTranslate(bg.gameObject,new Vector3(bg.localPosition.x+1200,bg.localPosition.y,bg.localPosition.z),time,0,null,iTween.EaseType.easeInQuint,true);
 			}
 			else if(CutWorld.ByClickLeftDirection)
 			{
-				AnimationController.instance.DoTranslate(_bg.gameObject,new Vector3(_bg.localPosition.x-1200,_bg.localPosition.y,_bg.localPosition.z),time,0,null,iTween.EaseType.easeInQuint,true);
+				AnimationController.instance.DoTranslate(bg.gameObject,new Vector3(bg.localPosition.x-1200,bg.localPosition.y,bg.localPosition.z),time,0,null,iTween.EaseType.easeInQuint,true);
 				
 			}
 			
