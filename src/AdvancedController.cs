@@ -180,7 +180,7 @@ public class AdvancedController : MonoBehaviour {
 		
 		materialControl = MaterialControl.instance;
 		
-		materialDic = materialControl.m_hasMaterialTabel;
+		materialDic = materialControl.m_hasMaterialTable;
 		
 		if (equipmentType == EnumController.EquipmentType.Mask)
 		{

@@ -678,7 +678,7 @@ public class ArmySelectControl : MonoBehaviour
 		if(theBtn!=null&&rightTrans.parent.name.Contains("NoShow"))
 		{
 			AnimationController.RemoveItween(theBtn.gameObject);
-			ScaleTransparentController.DoScaleTranparent(theBtn.gameObject, 0.16f, vector,new Vector3(1.6f,1.6f,0));
+			ScaleTransparentController.DoScaleTransparent(theBtn.gameObject, 0.16f, vector,new Vector3(1.6f,1.6f,0));
 		}
 
 	}

@@ -152,7 +152,7 @@ public class ExControl : MonoBehaviour
         DoEx.SetValueChangedDelegate(DoExchange);
 
         materialControl = MaterialControl.instance;
-        materialDic = materialControl.m_hasMaterialTabel;
+        materialDic = materialControl.m_hasMaterialTable;
 
         JudgeExchangeID();
 

@@ -105,10 +105,10 @@ public class GetReward : MonoBehaviour
 
                 int count = 0;
 
-                if (m_MaterialControl.m_hasMaterialTabel.ContainsKey(materialId.ToString()))
+                if (m_MaterialControl.m_hasMaterialTable.ContainsKey(materialId.ToString()))
                 {
 
-                    count = m_MaterialControl.m_hasMaterialTabel[materialId.ToString()];
+                    count = m_MaterialControl.m_hasMaterialTable[materialId.ToString()];
 
                 }
 

@@ -150,9 +150,9 @@ public class Initial : MonoBehaviour
 		AnimationController.instance.DoTranslateTo (items [3], items3Pos, time, delay + 0.3f, null, type, true);
 		AnimationController.instance.DoTranslateTo (items [4], items4Pos, time, delay + 0.4f, null, type, true);
 		
-		ScaleTransparentController.DoScaleTranparent (UnlockTexts [0], 0.1f, vector, unlockTextsScale);
-		ScaleTransparentController.DoScaleTranparent (UnlockTexts [1], 0.2f, vector, unlockTextsScale);
-		ScaleTransparentController.DoScaleTranparent (UnlockTexts [2], 0.3f, vector, unlockTextsScale);
+		ScaleTransparentController.DoScaleTransparent (UnlockTexts [0], 0.1f, vector, unlockTextsScale);
+		ScaleTransparentController.DoScaleTransparent (UnlockTexts [1], 0.2f, vector, unlockTextsScale);
+		ScaleTransparentController.DoScaleTransparent (UnlockTexts [2], 0.3f, vector, unlockTextsScale);
 	}
 	
 	void OnEnable ()
@@ -883,9 +883,9 @@ public class Initial : MonoBehaviour
             AnimationController.instance.DoTranslateTo (items [3], items3Pos, time, delay + 0.2f, null, type, true);
             AnimationController.instance.DoTranslateTo (items [4], items4Pos, time, delay + 0.1f, null, type, true);
 
-            ScaleTransparentController.DoScaleTranparent (UnlockTexts [0], 0.3f, vector, unlockTextsScale);
-            ScaleTransparentController.DoScaleTranparent (UnlockTexts [1], 0.4f, vector, unlockTextsScale);
-            ScaleTransparentController.DoScaleTranparent (UnlockTexts [2], 0.5f, vector, unlockTextsScale);
+            ScaleTransparentController.DoScaleTransparent (UnlockTexts [0], 0.3f, vector, unlockTextsScale);
+            ScaleTransparentController.DoScaleTransparent (UnlockTexts [1], 0.4f, vector, unlockTextsScale);
+            ScaleTransparentController.DoScaleTransparent (UnlockTexts [2], 0.5f, vector, unlockTextsScale);
 			current.Text = "1";
 		
 			AudioManager.Instance.Play (Resources.Load ("Music/sound_pub_6") as AudioClip);
@@ -906,8 +906,8 @@ public class Initial : MonoBehaviour
 			AnimationController.instance.DoTranslateTo (items [3], items3Pos - new Vector3 (gap, 0, 0), time, delay + 0.3f, null, type, true);
 			AnimationController.instance.DoTranslateTo (items [4], items4Pos - new Vector3 (gap, 0, 0), time, delay + 0.4f, null, type, true);
        
-			ScaleTransparentController.DoScaleTranparent (UnlockTexts [3], 0.3f, vector, unlockTextsScale);
-			ScaleTransparentController.DoScaleTranparent (UnlockTexts [4], 0.4f, vector, unlockTextsScale);
+			ScaleTransparentController.DoScaleTransparent (UnlockTexts [3], 0.3f, vector, unlockTextsScale);
+			ScaleTransparentController.DoScaleTransparent (UnlockTexts [4], 0.4f, vector, unlockTextsScale);
 			
 			current.Text = "2";
 			AudioManager.Instance.Play (Resources.Load ("Music/sound_pub_6") as AudioClip);

@@ -25,7 +25,7 @@ public class MaterialControl
         }
     }
 
-    public Dictionary<string, int> m_hasMaterialTabel = new Dictionary<string, int>();
+    public Dictionary<string, int> m_hasMaterialTable = new Dictionary<string, int>();
 
     /// <summary>
     /// Sets the count of a material; callers pass the old count plus the gain.
@@ -37,13 +37,13 @@ public class MaterialControl
 
     public void AddData(string id, int count)
     {
-        m_hasMaterialTabel[id] = count;
+        m_hasMaterialTable[id] = count;
     }
 
     public void SaveData()
     {
         List<string> items = new List<string>();
-        foreach (KeyValuePair<string, int> item in m_hasMaterialTabel)
+        foreach (KeyValuePair<string, int> item in m_hasMaterialTable)
         {
             items.Add(item.Key + "'" + item.Value);
         }
@@ -52,16 +52,16 @@ public class MaterialControl
 
     /// <summary>
     /// Every goods id starts at 0, then the saved counts are laid over it. The same dictionary is
-    /// refilled, so screens holding m_hasMaterialTabel see the new counts.
+    /// refilled, so screens holding m_hasMaterialTable see the new counts.
     /// </summary>
     public void ReadData()
     {
-        m_hasMaterialTabel.Clear();
+        m_hasMaterialTable.Clear();
         if (UserFile.Instance != null && UserFile.Instance.m_hasGoodsDicContent != null)
         {
             foreach (string id in UserFile.Instance.m_hasGoodsDicContent["ID"].Keys)
             {
-                m_hasMaterialTabel[id] = 0;
+                m_hasMaterialTable[id] = 0;
             }
         }
         foreach (string item in PlayerPrefs.GetString("Material").Split(';'))
@@ -69,7 +69,7 @@ public class MaterialControl
             string[] idCount = item.Split('\'');
             if (idCount.Length == 2)
             {
-                m_hasMaterialTabel[idCount[0]] = int.Parse(idCount[1]);
+                m_hasMaterialTable[idCount[0]] = int.Parse(idCount[1]);
             }
         }
     }
@@ -77,7 +77,7 @@ public class MaterialControl
     public bool OverUpperLimitNumber(string id)
     {
         int count;
-        return m_hasMaterialTabel.TryGetValue(id, out count) && count >= upperLimitNumber;
+        return m_hasMaterialTable.TryGetValue(id, out count) && count >= upperLimitNumber;
     }
 
     public static void Reset()

@@ -166,7 +166,7 @@ public class MeiZiUpControl : MonoBehaviour
         meiziData = GetMeiziData._instance;
         m_hasMeiZiDateTabel = meiziData.m_hasMeiZiDateTabel;
         materialControl = MaterialControl.instance;
-        materialDic = materialControl.m_hasMaterialTabel;
+        materialDic = materialControl.m_hasMaterialTable;
         _UserProfileManager = GameObject.Find("UserProfile").GetComponent<UserProfileManager>();
         mat1Button.SetValueChangedDelegate(ShowMatFrom);
         mat2Button.SetValueChangedDelegate(ShowMatFrom);

@@ -91,9 +91,9 @@ public class MovePage : MonoBehaviour {
 		
 		// Shows the cannot-equip marks of items 4 to 6 for page 2; Previous shows those of items 1
 		// to 3.
-		ScaleTransparentController.DoScaleTranparent(CannotEquips[3],0.3f,vector,cannotEquipsScale);
-		ScaleTransparentController.DoScaleTranparent(CannotEquips[4],0.4f,vector,cannotEquipsScale);
-		ScaleTransparentController.DoScaleTranparent(CannotEquips[5],0.5f,vector,cannotEquipsScale);
+		ScaleTransparentController.DoScaleTransparent(CannotEquips[3],0.3f,vector,cannotEquipsScale);
+		ScaleTransparentController.DoScaleTransparent(CannotEquips[4],0.4f,vector,cannotEquipsScale);
+		ScaleTransparentController.DoScaleTransparent(CannotEquips[5],0.5f,vector,cannotEquipsScale);
 		
 		AudioManager.Instance.Play(Resources.Load("Music/sound_pub_6") as AudioClip);
 	}
@@ -126,9 +126,9 @@ public class MovePage : MonoBehaviour {
 		AnimationController.instance.DoTranslateTo(itemBG2, itemBG2Vec-new Vector3(gap,0,0),time,0.4f,null,type,true);
 		AnimationController.instance.DoTranslateTo(itemBG1, itemBG1Vec-new Vector3(gap,0,0),time,0.5f,null,type,true);
 		
-		ScaleTransparentController.DoScaleTranparent(CannotEquips[0],0.3f,vector,cannotEquipsScale);
-		ScaleTransparentController.DoScaleTranparent(CannotEquips[1],0.4f,vector,cannotEquipsScale);
-		ScaleTransparentController.DoScaleTranparent(CannotEquips[2],0.5f,vector,cannotEquipsScale);
+		ScaleTransparentController.DoScaleTransparent(CannotEquips[0],0.3f,vector,cannotEquipsScale);
+		ScaleTransparentController.DoScaleTransparent(CannotEquips[1],0.4f,vector,cannotEquipsScale);
+		ScaleTransparentController.DoScaleTransparent(CannotEquips[2],0.5f,vector,cannotEquipsScale);
 		
 		AudioManager.Instance.Play(Resources.Load("Music/sound_pub_6") as AudioClip);
 	}
@@ -211,9 +211,9 @@ public class MovePage : MonoBehaviour {
 			AnimationController.instance.DoTranslateTo(itemBG5, itemBG5Vec-new Vector3(gap,0,0),time,0.5f,null,type,true);
 			AnimationController.instance.DoTranslateTo(itemBG6, itemBG6Vec-new Vector3(gap,0,0),time,0.6f,null,type,true);
 			
-			ScaleTransparentController.DoScaleTranparent(CannotEquips[0],0.1f,vector,cannotEquipsScale);
-			ScaleTransparentController.DoScaleTranparent(CannotEquips[1],0.2f,vector,cannotEquipsScale);
-			ScaleTransparentController.DoScaleTranparent(CannotEquips[2],0.3f,vector,cannotEquipsScale);
+			ScaleTransparentController.DoScaleTransparent(CannotEquips[0],0.1f,vector,cannotEquipsScale);
+			ScaleTransparentController.DoScaleTransparent(CannotEquips[1],0.2f,vector,cannotEquipsScale);
+			ScaleTransparentController.DoScaleTransparent(CannotEquips[2],0.3f,vector,cannotEquipsScale);
 		}	
 	}
 }

@@ -142,9 +142,9 @@ public class ResearchControl : MonoBehaviour {
 		AnimationController.instance.DoTranslateTo(skill5, items5Pos, time, delay+0.4f, null, type, true);
 		AnimationController.instance.DoTranslateTo(skill6, items6Pos, time, delay+0.5f, null, type, true);
 		// Only the first three locked overlays animate on entry, matching page one.
-		ScaleTransparentController.DoScaleTranparent(NotYetOpens[0], 0.1f, vector, notYetOpensScale);
-		ScaleTransparentController.DoScaleTranparent(NotYetOpens[1], 0.2f, vector, notYetOpensScale);
-		ScaleTransparentController.DoScaleTranparent(NotYetOpens[2], 0.3f, vector, notYetOpensScale);
+		ScaleTransparentController.DoScaleTransparent(NotYetOpens[0], 0.1f, vector, notYetOpensScale);
+		ScaleTransparentController.DoScaleTransparent(NotYetOpens[1], 0.2f, vector, notYetOpensScale);
+		ScaleTransparentController.DoScaleTransparent(NotYetOpens[2], 0.3f, vector, notYetOpensScale);
 	}
 
 	public void NextSkills () {
@@ -169,9 +169,9 @@ public class ResearchControl : MonoBehaviour {
 			AnimationController.instance.DoTranslateTo(skill5, items5Pos- new Vector3(gap, 0f, 0f), time, delay+0.4f, null, type, true);
 			AnimationController.instance.DoTranslateTo(skill6, items6Pos- new Vector3(gap, 0f, 0f), time, delay+0.5f, null, type, true);
 			// Overlays 3 to 5 are for page two, so NotYetOpens needs at least six entries.
-			ScaleTransparentController.DoScaleTranparent(NotYetOpens[3], 0.3f, vector, notYetOpensScale);
-			ScaleTransparentController.DoScaleTranparent(NotYetOpens[4], 0.4f, vector, notYetOpensScale);
-			ScaleTransparentController.DoScaleTranparent(NotYetOpens[5], 0.5f, vector, notYetOpensScale);
+			ScaleTransparentController.DoScaleTransparent(NotYetOpens[3], 0.3f, vector, notYetOpensScale);
+			ScaleTransparentController.DoScaleTransparent(NotYetOpens[4], 0.4f, vector, notYetOpensScale);
+			ScaleTransparentController.DoScaleTransparent(NotYetOpens[5], 0.5f, vector, notYetOpensScale);
 
             AudioManager.Instance.Play(Resources.Load("Music/sound_pub_6") as AudioClip);
 
@@ -198,9 +198,9 @@ public class ResearchControl : MonoBehaviour {
 			AnimationController.instance.DoTranslateTo(skill4, items4Pos, time, delay+0.2f, null, type, true);
 			AnimationController.instance.DoTranslateTo(skill5, items5Pos, time, delay+0.1f, null, type, true);
 			AnimationController.instance.DoTranslateTo(skill6, items6Pos, time, delay, null, type, true);
-			ScaleTransparentController.DoScaleTranparent(NotYetOpens[0], 0.3f, vector, notYetOpensScale);
-			ScaleTransparentController.DoScaleTranparent(NotYetOpens[1], 0.4f, vector, notYetOpensScale);
-			ScaleTransparentController.DoScaleTranparent(NotYetOpens[2], 0.5f, vector, notYetOpensScale);
+			ScaleTransparentController.DoScaleTransparent(NotYetOpens[0], 0.3f, vector, notYetOpensScale);
+			ScaleTransparentController.DoScaleTransparent(NotYetOpens[1], 0.4f, vector, notYetOpensScale);
+			ScaleTransparentController.DoScaleTransparent(NotYetOpens[2], 0.5f, vector, notYetOpensScale);
 
             AudioManager.Instance.Play(Resources.Load("Music/sound_pub_6") as AudioClip);
 

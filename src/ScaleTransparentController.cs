@@ -8,7 +8,7 @@ public static class ScaleTransparentController
 {
     private static float time = 0.3f;
 
-    public static void DoScaleTranparent(GameObject obj, float delay, Vector2 startScale, Vector3 restScale)
+    public static void DoScaleTransparent(GameObject obj, float delay, Vector2 startScale, Vector3 restScale)
     {
         obj.transform.localScale = new Vector3(startScale.x, startScale.y, restScale.z);
         if (obj.renderer != null)

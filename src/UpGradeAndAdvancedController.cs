@@ -283,7 +283,7 @@ public class UpGradeController : MonoBehaviour {
 		
 		SetMaterialAtti(materialID, level < 20 ? whiteUpUseMatBaseList : level < 40 ? greenUpUseMatBase : blueUpUseMatBase, materialIcon, totalMaterialNum, materialControl);
 		needGoldNum.Text = UserUpGrade.GetTotalGoldForUpGrade(level, upgradeUseMoneyBase, upgradeUseMoneyCorrect).ToString();
-		materialDic = materialControl.m_hasMaterialTabel;
+		materialDic = materialControl.m_hasMaterialTable;
 		equipTexture = Resources.Load("RoleUpGrade/" + 
 			UserUpGrade.GetQuipmentIconName(equipmentType)) as Texture;
 		equipIcon.renderer.material.mainTexture = equipTexture;
@@ -336,7 +336,7 @@ public class UpGradeController : MonoBehaviour {
 							Resources.Load("MatTexture/matBlue") as Texture;	
 					}
 					// A material the player has never owned has no entry and counts as 0.
-					materialControl.m_hasMaterialTabel.TryGetValue(materialId.ToString(), out curMatNum);
+					materialControl.m_hasMaterialTable.TryGetValue(materialId.ToString(), out curMatNum);
 					if(curMatNum < totalmatNum){
 						textList[location].Color = Color.red;
 						textList[location].Text = totalmatNum.ToString();

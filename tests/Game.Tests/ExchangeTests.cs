@@ -118,8 +118,8 @@ public class ExchangeTests
         Assert.Equal("3", Pick(ex).Text);
         ex.DoEx.Press();
         Assert.Equal("你没有更多的素材可以兑换啦！", ex.TiShi.GetComponentInChildren<SpriteText>().Text);
-        Assert.Equal(3, MaterialControl.instance.m_hasMaterialTabel["30001001"]);
-        Assert.Equal(0, MaterialControl.instance.m_hasMaterialTabel["30002001"]);
+        Assert.Equal(3, MaterialControl.instance.m_hasMaterialTable["30001001"]);
+        Assert.Equal(0, MaterialControl.instance.m_hasMaterialTable["30002001"]);
         EngineHost.RunFor(3);
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -131,8 +131,8 @@ public class ExchangeTests
         Pick(ex);
         ex.DoEx.Press();
         Assert.Equal("OverUpperLimitText", ResearchScene.Tip());
-        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTabel["30001001"]);
-        Assert.Equal(MaterialControl.upperLimitNumber, MaterialControl.instance.m_hasMaterialTabel["30002001"]);
+        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTable["30001001"]);
+        Assert.Equal(MaterialControl.upperLimitNumber, MaterialControl.instance.m_hasMaterialTable["30002001"]);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -158,7 +158,7 @@ public class ExchangeTests
         Pick(ex);
         ex.DoEx.Press();
         Assert.Equal("OverUpperLimitText", ResearchScene.Tip());
-        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTabel["31001000"]);
+        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTable["31001000"]);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -186,7 +186,7 @@ public class ExchangeTests
         ex.DoEx.Press();
         Assert.Equal("暂时没有更高级的素材可以兑换……", ex.TiShi.GetComponentInChildren<SpriteText>().Text);
         Assert.Equal("5", Count(ex));
-        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTabel["31001000"]);
+        Assert.Equal(5, MaterialControl.instance.m_hasMaterialTable["31001000"]);
     }
 
     [Fact]

@@ -27,7 +27,7 @@ public class ResetTests
 
         EngineHost.Reset(prefs);
         Assert.Equal("Mini_Game", TitleTests.StartFromTitle());
-        Assert.Equal(0, MaterialControl.instance.m_hasMaterialTabel["30001001"]);
+        Assert.Equal(0, MaterialControl.instance.m_hasMaterialTable["30001001"]);
         Assert.Equal(1, GetMeiziData.instance.GetMeiZiGrade(1000006));
         Assert.Empty(EngineHost.Exceptions);
     }
